@@ -1,0 +1,333 @@
+using System;
+using System.Drawing;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using System.Security;
+using Microsoft.DirectX;
+
+internal static partial class NativeHelpers
+{
+	[SuppressUnmanagedCodeSecurity]
+	[DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	public static extern unsafe void* @new(uint p0);
+
+	internal static float fabsf(float _X)
+	{
+		return (float)Math.Abs(_X);
+	}
+
+	internal static float asinf(float _X)
+	{
+		return (float)Math.Asin(_X);
+	}
+
+	internal static float atan2f(float _X, float _Y)
+	{
+		return (float)Math.Atan2(_X, _Y);
+	}
+
+	internal static float cosf(float _X)
+	{
+		return (float)Math.Cos(_X);
+	}
+
+	internal static float sinf(float _X)
+	{
+		return (float)Math.Sin(_X);
+	}
+
+	internal static float asin(float _X)
+	{
+		return (float)Math.Asin(_X);
+	}
+
+	internal static float atan2(float _Y, float _X)
+	{
+		return (float)Math.Atan2(_Y, _X);
+	}
+
+	internal static float cos(float _X)
+	{
+		return (float)Math.Cos(_X);
+	}
+
+	internal static float fabs(float _X)
+	{
+		return (float)Math.Abs(_X);
+	}
+
+	internal static float sin(float _X)
+	{
+		return (float)Math.Sin(_X);
+	}
+
+	/// <summary>
+	/// Writes X, Y and Z as three consecutive floats at byte offsets 0, 4 and 8, so the target must
+	/// hold at least twelve bytes.
+	/// </summary>
+	internal unsafe static void ToNativeVector(Vector3 vm, D3DXVECTOR3* v)
+	{
+		*(float*)v = vm.X;
+		*(float*)((IntPtr)(void*)v + 4) = vm.Y;
+		*(float*)((IntPtr)(void*)v + 8) = vm.Z;
+	}
+
+	/// <summary>
+	/// Any nonzero component, negative or NaN included, becomes 1 and only an exact zero becomes 0,
+	/// so (-2, 0, 0.5) turns into (1, 0, 1).
+	/// </summary>
+	internal unsafe static void ToMask(D3DXVECTOR3* v)
+	{
+		if (*(float*)v != 0f)
+		{
+			*(float*)v = 1f;
+		}
+		else
+		{
+			*(float*)v = 0f;
+		}
+		if (*(float*)((IntPtr)(void*)v + 4) != 0f)
+		{
+			*(float*)((IntPtr)(void*)v + 4) = 1f;
+		}
+		else
+		{
+			*(float*)((IntPtr)(void*)v + 4) = 0f;
+		}
+		if (*(float*)((IntPtr)(void*)v + 8) != 0f)
+		{
+			*(float*)((IntPtr)(void*)v + 8) = 1f;
+		}
+		else
+		{
+			*(float*)((IntPtr)(void*)v + 8) = 0f;
+		}
+	}
+
+	/// <summary>
+	/// Replaces each component with -1, 0 or 1 by its sign, in place; a component equal to zero,
+	/// including negative zero, becomes 0.
+	/// </summary>
+	internal unsafe static void ToSign(D3DXVECTOR3* v)
+	{
+		if (*(float*)v != 0f)
+		{
+			float num;
+			if (*(float*)v > 0f)
+			{
+				num = 1f;
+			}
+			else
+			{
+				num = -1f;
+			}
+			*(float*)v = num;
+		}
+		else
+		{
+			*(float*)v = 0f;
+		}
+		if (*(float*)((IntPtr)(void*)v + 4) != 0f)
+		{
+			float num2;
+			if (*(float*)((IntPtr)(void*)v + 4) > 0f)
+			{
+				num2 = 1f;
+			}
+			else
+			{
+				num2 = -1f;
+			}
+			*(float*)((IntPtr)(void*)v + 4) = num2;
+		}
+		else
+		{
+			*(float*)((IntPtr)(void*)v + 4) = 0f;
+		}
+		if (*(float*)((IntPtr)(void*)v + 8) != 0f)
+		{
+			float num3;
+			if (*(float*)((IntPtr)(void*)v + 8) > 0f)
+			{
+				num3 = 1f;
+			}
+			else
+			{
+				num3 = -1f;
+			}
+			*(float*)((IntPtr)(void*)v + 8) = num3;
+		}
+		else
+		{
+			*(float*)((IntPtr)(void*)v + 8) = 0f;
+		}
+	}
+
+	internal unsafe static void Check(D3DXVECTOR3* v, [MarshalAs(UnmanagedType.U1)] bool ZeroForbidden)
+	{
+		Check((ValueType)(*(float*)v), ZeroForbidden);
+		Check((ValueType)(*(float*)((IntPtr)(void*)v + 4)), ZeroForbidden);
+		Check((ValueType)(*(float*)((IntPtr)(void*)v + 8)), ZeroForbidden);
+	}
+
+	/// <summary>
+	/// Reads sixteen floats row by row at four-byte steps, so offset 16 starts row two and offset
+	/// 48 starts row four.
+	/// </summary>
+	internal unsafe static void ToManagedMatrix(D3DXMATRIX* m, ref Matrix M)
+	{
+		M.M11 = *(float*)m;
+		M.M12 = *(float*)((IntPtr)(void*)m + 4);
+		M.M13 = *(float*)((IntPtr)(void*)m + 8);
+		M.M14 = *(float*)((IntPtr)(void*)m + 12);
+		M.M21 = *(float*)((IntPtr)(void*)m + 16);
+		M.M22 = *(float*)((IntPtr)(void*)m + 20);
+		M.M23 = *(float*)((IntPtr)(void*)m + 24);
+		M.M24 = *(float*)((IntPtr)(void*)m + 28);
+		M.M31 = *(float*)((IntPtr)(void*)m + 32);
+		M.M32 = *(float*)((IntPtr)(void*)m + 36);
+		M.M33 = *(float*)((IntPtr)(void*)m + 40);
+		M.M34 = *(float*)((IntPtr)(void*)m + 44);
+		M.M41 = *(float*)((IntPtr)(void*)m + 48);
+		M.M42 = *(float*)((IntPtr)(void*)m + 52);
+		M.M43 = *(float*)((IntPtr)(void*)m + 56);
+		M.M44 = *(float*)((IntPtr)(void*)m + 60);
+	}
+
+	/// <summary>
+	/// Each channel is divided by 255, so a byte of 255 maps to 1.0 and 128 to about 0.502; alpha
+	/// goes at offset 12 after R, G and B.
+	/// </summary>
+	internal unsafe static void ToColorValue(Color c, _D3DCOLORVALUE* v)
+	{
+		*(float*)((IntPtr)(void*)v + 12) = (float)((float)c.A / 255.0);
+		*(float*)v = (float)((float)c.R / 255.0);
+		*(float*)((IntPtr)(void*)v + 4) = (float)((float)c.G / 255.0);
+		*(float*)((IntPtr)(void*)v + 8) = (float)((float)c.B / 255.0);
+	}
+
+	/// <summary>
+	/// Packs the channels as 0xAARRGGBB: alpha ends in the top byte after three eight-bit shifts,
+	/// so A=255, R=1, G=2, B=3 gives 0xFF010203.
+	/// </summary>
+	internal unsafe static void ToArgb(Color c, uint* v)
+	{
+		uint num = (uint)c.A << 8;
+		uint num2 = (c.R | num) << 8;
+		uint num3 = (c.G | num2) << 8;
+		*(int*)v = c.B | (int)num3;
+	}
+
+	/// <summary>
+	/// The target must hold Length + 1 characters because a terminating zero follows the text; an
+	/// empty string writes only that zero.
+	/// </summary>
+	internal static unsafe void CopyToChars(string pString, char* pChars)
+	{
+		int num = 0;
+		checked
+		{
+			int num2 = pString.Length - 1;
+			if (num <= num2)
+			{
+				int num3 = num2;
+				int num4 = num;
+				while (true)
+				{
+					*(char*)((IntPtr)(void*)pChars + 2 * num4) = pString[num4];
+					int num5;
+					if (num4 == num3)
+					{
+						num5 = 1;
+					}
+					else
+					{
+						num5 = 0;
+					}
+					if (unchecked(num5 != 0))
+					{
+						break;
+					}
+					num4++;
+				}
+				num = num3 + 1;
+			}
+			*(short*)((IntPtr)(void*)pChars + 2 * num) = 0;
+		}
+	}
+
+	/// <summary>
+	/// Allocates two bytes per character plus two for the terminator, so "abc" takes eight bytes;
+	/// the size saturates at uint.MaxValue when the count would overflow.
+	/// </summary>
+	internal static unsafe char* ToChars(string pString)
+	{
+		checked
+		{
+			int num;
+			char* array = (char*)@new(unchecked(((uint)pString.Length + 1u <= int.MaxValue) ? ((uint)(2 * pString.Length + 2)) : uint.MaxValue));
+			num = 0;
+			int num2 = pString.Length - 1;
+			if (num <= num2)
+			{
+				int num3 = num2;
+				int num4 = num;
+				while (true)
+				{
+					array[num4] = pString[num4];
+					int num5;
+					if (num4 == num3)
+					{
+						num5 = 1;
+					}
+					else
+					{
+						num5 = 0;
+					}
+					if (unchecked(num5 != 0))
+					{
+						break;
+					}
+					num4++;
+				}
+				num = num3 + 1;
+			}
+			*(short*)(array + num) = 0;
+			return array;
+		}
+	}
+
+	internal static void PrintMatrix(ref Matrix M)
+	{
+		Console.WriteLine("{0} {1} {2} {3}", M.M11, M.M12, M.M13, M.M14);
+		Console.WriteLine("{0} {1} {2} {3}", M.M21, M.M22, M.M23, M.M24);
+		Console.WriteLine("{0} {1} {2} {3}", M.M31, M.M32, M.M33, M.M34);
+		Console.WriteLine("{0} {1} {2} {3}", M.M41, M.M42, M.M43, M.M44);
+	}
+
+	/// <summary>
+	/// Brings an angle into [-π, π) by whole turns; for example 4 becomes 4 - 2π ≈ -2.283, and
+	/// exactly π maps to -π.
+	/// </summary>
+	internal static double NormalizeAngle(double angle)
+	{
+		if (angle >= Math.PI)
+		{
+			do
+			{
+				angle -= Math.PI * 2.0;
+			}
+			while (angle >= Math.PI);
+		}
+		if (angle < 0.0 - Math.PI)
+		{
+			do
+			{
+				angle += Math.PI * 2.0;
+			}
+			while (angle < 0.0 - Math.PI);
+		}
+		return angle;
+	}
+}

@@ -1,0 +1,9 @@
+using Microsoft.DirectX;
+using MarilouPHX;
+using Marilou.Entities;
+
+
+
+namespace ImportVRML
+{
+}

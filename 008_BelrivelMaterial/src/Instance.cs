@@ -1,0 +1,23 @@
+namespace Belrivel.Material
+{
+	public class Instance
+	{
+		public static object CreateInstance(ulong renderHandle, ulong nodeHandle)
+		{
+			// Both handles are ignored; each call returns a new plugin.
+			MaterialPlugin	object_ = new MaterialPlugin() ;
+
+			return object_ ;
+		}
+
+		private static string GetClass()
+		{
+			return "material" ;
+		}
+
+		private static string GetClassService()
+		{
+			return "physics" ;
+		}
+	}
+}

@@ -1,0 +1,46 @@
+using System.Runtime.InteropServices;
+
+namespace Moda {
+public partial class DevicesGroupSurfaceMotion : DevicesGroup {
+  // Final Destructor...
+  private unsafe void Destroy()
+  {
+	// ***NEW*** v1.2
+	ModaCPP.DevicesGroupSurfaceMotion *p = _pGroup;
+	// Native cleanup first, then free.
+	if (p != null)
+	{
+	  // Obligated sequence: Kill in the class, then the object
+	  Module1.od(p);
+	  
+	  Module1.delete(p);
+	}
+  }
+
+  // protected
+  protected override unsafe ModaCPP.DevicesGroup *GetGroup()
+  {
+	return (ModaCPP.DevicesGroup *)(_pGroup);
+  }
+
+  protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool bDisposing)
+  {
+	if (bDisposing)
+	{
+	  try
+	  {
+	Destroy();
+	  }
+	  finally
+	  {
+		base.Dispose(true);
+	  }
+	}
+	else
+	  base.Dispose(false);
+  }
+
+  //private
+  private unsafe ModaCPP.DevicesGroupSurfaceMotion *_pGroup;
+}
+}
