@@ -7,10 +7,13 @@ using Microsoft.DirectX;
 
 internal static partial class NativeHelpers
 {
-	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
-	public static extern unsafe void* @new(uint p0);
+	/// <summary>
+	/// Native operator new: unmanaged memory of p0 bytes, which the garbage collector never moves.
+	/// </summary>
+	public static unsafe void* @new(uint p0)
+	{
+		return (void*)Marshal.AllocHGlobal((IntPtr)p0);
+	}
 
 	internal static float fabsf(float _X)
 	{
@@ -169,6 +172,18 @@ internal static partial class NativeHelpers
 		Check((ValueType)(*(float*)v), ZeroForbidden);
 		Check((ValueType)(*(float*)((IntPtr)(void*)v + 4)), ZeroForbidden);
 		Check((ValueType)(*(float*)((IntPtr)(void*)v + 8)), ZeroForbidden);
+	}
+
+	/// <summary>
+	/// A component must be a finite number, and not zero where zero is forbidden.
+	/// </summary>
+	internal static void Check(ValueType value, [MarshalAs(UnmanagedType.U1)] bool ZeroForbidden)
+	{
+		float f = (float)value;
+		if (float.IsNaN(f) || float.IsInfinity(f) || (ZeroForbidden && f == 0f))
+		{
+			throw new ArgumentOutOfRangeException("value", f, "invalid vector component");
+		}
 	}
 
 	/// <summary>

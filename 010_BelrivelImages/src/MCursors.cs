@@ -20,7 +20,7 @@ namespace Belrivel.Images
 		private static Cursor LoadCursors(string  cursorName)
 		{
 			Assembly ass = Assembly.GetAssembly(typeof(MCursors));
-			Stream s = ass.GetManifestResourceStream("Marilou.Images.Cursors." + cursorName);
+			Stream s = ass.GetManifestResourceStream("Belrivel.Images.Cursors." + cursorName);
 			Cursor c = new Cursor(s);
 			s.Close();
 			

@@ -16,8 +16,8 @@ namespace Belrivel.Images
 		{
 			Assembly ass = Assembly.GetAssembly(assemblyType);
 			// Resource names are the default namespace plus the folder path, so "Images.Plus.bmp"
-			// resolves to "Marilou.Images.Images.Plus.bmp".
-			Stream s = ass.GetManifestResourceStream("Marilou.Images." + imageName);
+			// resolves to "Belrivel.Images.Images.Plus.bmp".
+			Stream s = ass.GetManifestResourceStream("Belrivel.Images." + imageName);
 			Bitmap bitmap = new Bitmap(s, true);
 			if (makeTransparent)
 			{

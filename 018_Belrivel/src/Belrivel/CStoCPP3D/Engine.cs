@@ -25,6 +25,38 @@ namespace Belrivel.CStoCPP3D
             pnmRender = null;
         }
 
+        /// <summary>
+        /// Starts the renderer and returns its handle; 0 means failure, with the reason in error.
+        /// </summary>
+        public unsafe UInt64 Startup(ref string error)
+        {
+            pnmRender = nmRender.Create();
+            if (pnmRender == null)
+            {
+                error = "Unable to create the renderer";
+            }
+            return (UInt64)pnmRender;
+        }
+
+        /// <summary>
+        /// False when the device of the renderer behind renderHandle is lost and must be reset.
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool CheckD3DDevice(UInt64 renderHandle, ref uint canSaveAccess)
+        {
+            nmRender* pRender = (nmRender*)renderHandle;
+            return pRender != null && pRender->CheckDevice(ref canSaveAccess);
+        }
+
+        public unsafe void ResetD3DDevice(UInt64 renderHandle)
+        {
+            nmRender* pRender = (nmRender*)renderHandle;
+            if (pRender != null)
+            {
+                pRender->ResetDevice();
+            }
+        }
+
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool CreatePrimaryDeviceSurface(IntPtr hwnd, [MarshalAs(UnmanagedType.U1)] bool PresentImmediate)
         {

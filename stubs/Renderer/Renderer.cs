@@ -1,0 +1,139 @@
+// Stand-in for the native Direct3D 9 renderer that 018 drives (nmRender, nmPrimaryDeviceSurface),
+// its module helpers (_Module) and the CRT heap (_memory_manager). A renderer is not rebuilt here:
+// this keeps the state that the bridge asks for, in unmanaged memory as the native objects are,
+// and draws nothing.
+using System;
+using System.Runtime.InteropServices;
+
+public static unsafe class _memory_manager
+{
+	public static void* malloc(uint size)
+	{
+		return (void*)Marshal.AllocHGlobal((IntPtr)size);
+	}
+
+	public static void free(void* p)
+	{
+		Marshal.FreeHGlobal((IntPtr)p);
+	}
+}
+
+[StructLayout(LayoutKind.Sequential)]
+public unsafe struct nmPrimaryDeviceSurface
+{
+	int _hWnd;
+	bool _bPresentImmediate;
+
+	/// <summary>A surface needs the window it presents into.</summary>
+	public bool Test()
+	{
+		return _hWnd != 0;
+	}
+
+	public void SetPresentImmediate(bool bPresentImmediate)
+	{
+		_bPresentImmediate = bPresentImmediate;
+	}
+
+	internal static nmPrimaryDeviceSurface* Create(int hwnd)
+	{
+		nmPrimaryDeviceSurface* p = (nmPrimaryDeviceSurface*)_memory_manager.malloc((uint)sizeof(nmPrimaryDeviceSurface));
+		p->_hWnd = hwnd;
+		p->_bPresentImmediate = false;
+		return p;
+	}
+}
+
+[StructLayout(LayoutKind.Sequential)]
+public unsafe struct nmRender
+{
+	nmPrimaryDeviceSurface* _pPrimarySurface;
+	long _NodesCount;
+
+	public static nmRender* Create()
+	{
+		nmRender* p = (nmRender*)_memory_manager.malloc((uint)sizeof(nmRender));
+		p->_pPrimarySurface = null;
+		p->_NodesCount = 0;
+		return p;
+	}
+
+	/// <summary>The device is made with the primary surface, which replaces any earlier one.</summary>
+	public nmPrimaryDeviceSurface* CreatePrimaryDeviceSurface(int hwnd)
+	{
+		if (_pPrimarySurface != null)
+		{
+			_memory_manager.free(_pPrimarySurface);
+		}
+		_pPrimarySurface = nmPrimaryDeviceSurface.Create(hwnd);
+		return _pPrimarySurface;
+	}
+
+	/// <summary>Each node gets the next number, from 1.</summary>
+	public long CreateNode()
+	{
+		return ++_NodesCount;
+	}
+
+	/// <summary>
+	/// The device is usable, and its surface can be read back, once the primary surface is made.
+	/// </summary>
+	public bool CheckDevice(ref uint canSaveAccess)
+	{
+		bool ready = _pPrimarySurface != null && _pPrimarySurface->Test();
+		canSaveAccess = ready ? 1u : 0u;
+		return ready;
+	}
+
+	/// <summary>A reset keeps the surface of the same window.</summary>
+	public void ResetDevice()
+	{
+	}
+}
+
+public static unsafe class _Module
+{
+	/// <summary>A process here already writes to its terminal.</summary>
+	public static void AllocConsole()
+	{
+	}
+
+	// A pelravik::lib::String holds a buffer pointer and its length in characters.
+	static char** Buffer(pelravik.lib.String* s)
+	{
+		return (char**)s;
+	}
+
+	static int* Length(pelravik.lib.String* s)
+	{
+		return (int*)((byte*)s + sizeof(char*));
+	}
+
+	public static void StringAssign(pelravik.lib.String* pDest, char* chars, int length)
+	{
+		StringDestruct(pDest);
+		char* copy = (char*)_memory_manager.malloc((uint)(length * sizeof(char)));
+		for (int i = 0; i < length; i++)
+		{
+			copy[i] = chars[i];
+		}
+		*Buffer(pDest) = copy;
+		*Length(pDest) = length;
+	}
+
+	public static void StringCopy(pelravik.lib.String* pDest, pelravik.lib.String* pSource)
+	{
+		if (pDest != pSource)
+			StringAssign(pDest, *Buffer(pSource), *Length(pSource));
+	}
+
+	public static void StringDestruct(pelravik.lib.String* s)
+	{
+		if (*Buffer(s) != null)
+		{
+			_memory_manager.free(*Buffer(s));
+		}
+		*Buffer(s) = null;
+		*Length(s) = 0;
+	}
+}
