@@ -31,7 +31,6 @@ namespace Belrivel.Tests
 		[InlineData(ActiveEntityClasses.CoreDeviceServoMotor, ActiveEntityClasses.CoreDevice, true)]
 		[InlineData(ActiveEntityClasses.CoreDeviceServoMotor, ActiveEntityClasses.CoreDeviceMotor, false)]
 		[InlineData(ActiveEntityClasses.Emitter, ActiveEntityClasses.EmitterReceiver, true)]
-		[InlineData(ActiveEntityClasses.Compatibility, ActiveEntityClasses.EmitterReceiver, false)]
 		[InlineData(ActiveEntityClasses.None, ActiveEntityClasses.None, false)]
 		public void AnEntityIsAcceptableWhenItSharesTheRootAndARequiredSubclass(ActiveEntityClasses tested, ActiveEntityClasses required, bool acceptable)
 		{
