@@ -14,13 +14,10 @@ status=0
 MONO_IOMAP=all timeout 900 xvfb-run -a mono "$runner" tests/Belrivel.Tests/bin/Belrivel.Tests.dll 2>&1 | tee "$log" || status=$?
 
 summary=$(grep -E 'Total: [0-9]+' "$log" | tail -n 1 || true)
-if [ -z "$summary" ]; then
+if ! [[ $summary =~ Total:\ ([0-9]+),\ Errors:\ ([0-9]+),\ Failed:\ ([0-9]+),\ Skipped:\ ([0-9]+) ]]; then
 	echo "0 passed, 0 failed (the runner gave no summary)"
 	exit 1
 fi
-total=$(sed -E 's/.*Total: ([0-9]+).*/\1/' <<<"$summary")
-failed=$(sed -E 's/.*Failed: ([0-9]+).*/\1/' <<<"$summary")
-errors=$(sed -E 's/.*Errors: ([0-9]+).*/\1/' <<<"$summary")
-skipped=$(sed -E 's/.*Skipped: ([0-9]+).*/\1/' <<<"$summary")
+total=${BASH_REMATCH[1]} errors=${BASH_REMATCH[2]} failed=${BASH_REMATCH[3]} skipped=${BASH_REMATCH[4]}
 echo "$((total - failed - skipped)) passed, $failed failed"
 [ "$status" -eq 0 ] && [ "$failed" -eq 0 ] && [ "$errors" -eq 0 ]
