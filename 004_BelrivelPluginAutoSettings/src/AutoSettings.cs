@@ -214,7 +214,7 @@ namespace Belrivel.PluginAutoSettings
 			RequiredVariable rv = null;
 			switch (type)
 			{
-				case CommonsManaged.RequieredVariableTypes.RequiredTCPPort:
+				case CommonsManaged.RequieredVariableTypes.TCPPort:
 					rv = new RequiredTCPPort("");
 					break;
 			}
@@ -278,7 +278,7 @@ namespace Belrivel.PluginAutoSettings
 	public class RequiredTCPPort : RequiredVariable
 	{
 		int _Port;
-		public RequiredTCPPort(string VariableName) : base(VariableName, CommonsManaged.RequieredVariableTypes.RequiredTCPPort)
+		public RequiredTCPPort(string VariableName) : base(VariableName, CommonsManaged.RequieredVariableTypes.TCPPort)
 		{
 			_Port = 50000;
 		}
