@@ -3,8 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Marilou.Help;
-
 namespace Belrivel
 {
     /// <summary>
@@ -23,8 +21,8 @@ namespace Belrivel
         {
             InitializeComponent();
 
-            comboBoxLanguage.Items.Add(new LanguageItem("Français", Langage.French));
-            comboBoxLanguage.Items.Add(new LanguageItem("English", Langage.English));
+            comboBoxLanguage.Items.Add(new LanguageItem("Français", Langage.FR));
+            comboBoxLanguage.Items.Add(new LanguageItem("English", Langage.EN));
 
             // Runs after the items are added, so the stored language can be matched against them.
             ChooseLanguage(EditorConfig.ChoosenLanguage);
@@ -57,7 +55,7 @@ namespace Belrivel
             }
 
             // Default is English
-            if (!bFound) { ChooseLanguage(Langage.English); }
+            if (!bFound) { ChooseLanguage(Langage.EN); }
         }
 
         private void InitializeComponent()

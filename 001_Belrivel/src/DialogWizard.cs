@@ -5,7 +5,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using Belrivel.PluginAutoSettings;
-using Marilou.Loader;
+using Belrivel.Loader;
 
 namespace Belrivel
 {

@@ -8,15 +8,13 @@ namespace Belrivel
 
 	using Crownwood.DotNetMagic.Docking;
 
-	using Marilou.IHM;
-	using Marilou.Loader;
+	using Belrivel.IHM;
+	using Belrivel.Loader;
 	using Belrivel.PluginAutoSettings;
 	using Belrivel.CStoCPP3D;
-	using Marilou.Log;
-	using Marilou.Static;
-	using Marilou.XML;
+	using Belrivel.Log;
+	using Belrivel.Static;
 	using Belrivel.CommonsManaged;
-    using Marilou.Project;
     using Belrivel.Images;
 
 	#region Form1 class
@@ -235,7 +233,7 @@ namespace Belrivel
 			//
 			// May be your langage is not english
 			//
-			Strings.ChooseLangage(Langage.English);
+			Strings.ChooseLangage(Langage.EN);
 
 			// The instance is not kept, so only the constructor's side effects matter here.
 			new Belrivel.CommonsManaged.Version();
@@ -262,7 +260,7 @@ namespace Belrivel
             
             try
             {
-                PluginProcess.StartInfo.FileName = Belrivel.Static.Folders.BinFolder + "\\MarilouNL.exe";
+                PluginProcess.StartInfo.FileName = Belrivel.Static.Folders.BinFolder + "\\BelrivelNL.exe";
                 PluginProcess.StartInfo.Verb = "";
                 PluginProcess.StartInfo.CreateNoWindow = true;
 
@@ -1005,10 +1003,10 @@ namespace Belrivel
 				Application.EnableVisualStyles();
 
 				// init statics from the installation root folder
-				System.Diagnostics.Process CurrentProcess = System.Diagnostics.Process.GetCurrentProcess();
-				// The root is the parent of the folder holding the executable. For example,
-				// C:\App\bin\Marilou.exe gives C:\App.
-				string sRootFolder = System.IO.Path.GetDirectoryName(CurrentProcess.MainModule.FileName);
+				// The root is the parent of the folder holding the studio's assembly (not the
+				// process, which under Mono is the runtime). For example, C:\App\bin\Belrivel.exe
+				// gives C:\App.
+				string sRootFolder = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
 				sRootFolder += "\\..";
 				sRootFolder = System.IO.Path.GetFullPath(sRootFolder);
 				Belrivel.Static.Tools.StartupStatics(sRootFolder);
@@ -1029,7 +1027,7 @@ namespace Belrivel
 					if (S.ToLower() == "/li")
 					{
 						bStart = false;
-						MarilouNI.NI.DoInstall();
+						BelrivelNI.NI.DoInstall();
 					}
 					else if (S.ToLower().StartsWith("/project:"))
 					{
@@ -1143,7 +1141,7 @@ namespace Belrivel
 
 			// The licence must be valid, or be installed now, before the 3D engine starts.
 			// Declining or failing the install closes the form without saving the configuration.
-			if (MarilouNI.NI.DoCheck())
+			if (BelrivelNI.NI.DoCheck())
 			{
 				bAllowStartup = true;
 			}
@@ -1151,7 +1149,7 @@ namespace Belrivel
 			{
 				if (System.Windows.Forms.MessageBox.Show("Licence file not found or invalid.\nDo you want to install new licence file ?", "Marilou Licence Manager", System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.Yes)
 				{
-					if (MarilouNI.NI.DoInstall())
+					if (BelrivelNI.NI.DoInstall())
 					{
 						bAllowStartup = true;
 					}
@@ -1212,6 +1210,11 @@ namespace Belrivel
 		/// <param name="e"></param>
 		private void OnFirstShown(object sender, System.EventArgs e)
 		{
+			// Mono still raises Shown after OnLoad closed the form (licence refused, engine down),
+			// where Windows does not: nothing past those checks may run then.
+			if (this.IsDisposed)
+				return;
+
 			// it is the best place to put your startup code as the Engine has allready rendered
 			// an image (so behing display should be better and no more black flicker)
 			Belrivel.Loader.Loader.Startup(this.RenderHandle);
@@ -1278,11 +1281,11 @@ namespace Belrivel
 
             System.Collections.ArrayList Files = new System.Collections.ArrayList();
 
-            Files.Add("Marilou.Material.dll");
-            Files.Add("Marilou.PHX.dll");
+            Files.Add("Belrivel.Material.dll");
+            Files.Add("Belrivel.PHX.dll");
             Files.Add("ImportVRML.dll");
             Files.Add("ImportWBT.dll");
-            Files.Add("Marilou.HTMLDocument.dll");
+            Files.Add("Belrivel.HTMLDocument.dll");
 
             Belrivel.Loader.Loader.LoadFiles(Files);
         }
@@ -1341,7 +1344,7 @@ namespace Belrivel
 				{
 					try
 					{
-						System.IO.File.Delete(sFileFullPath);
+						System.IO.File.Delete(s);
 					}
 					catch (System.Exception)
 					{
@@ -1682,13 +1685,13 @@ namespace Belrivel
 				if (V.TimeLimited)
 					sBody += ", limited to " + V.LimitedTime.ToString("D");
 
-				Tools.ShellExecute(System.IntPtr.Zero, "open", "mailto://support@vendor.example?subject=Help requested&body="+sBody, "", "", 1);
+				Belrivel.Static.Tools.ShellExecute(System.IntPtr.Zero, "open", "mailto:support@vendor.example?subject=Help requested&body="+sBody, "", "", 1);
 
 			}
 			else if (Command == CommandGoForum)
 			{
 				string url = "http://forum.vendor.example?req=MARILOU";
-				Tools.ShellExecute(System.IntPtr.Zero, "open", url, "", "", 1);
+				Belrivel.Static.Tools.ShellExecute(System.IntPtr.Zero, "open", url, "", "", 1);
 			}
 		}
 		#endregion
@@ -1717,7 +1720,7 @@ namespace Belrivel
         {
             System.Diagnostics.Process PluginProcess = new System.Diagnostics.Process();
 
-            PluginProcess.StartInfo.FileName = Belrivel.Static.Folders.BinFolder + "\\Marilou.exe";
+            PluginProcess.StartInfo.FileName = Belrivel.Static.Folders.BinFolder + "\\Belrivel.exe";
             PluginProcess.StartInfo.Verb = "";
             PluginProcess.StartInfo.CreateNoWindow = false;
             PluginProcess.StartInfo.Arguments = "/li";

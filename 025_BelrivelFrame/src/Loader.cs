@@ -1,0 +1,108 @@
+using System;
+using System.Collections;
+using System.Reflection;
+
+using Belrivel.Log;
+using Belrivel.Static;
+
+namespace Belrivel.Loader
+{
+	/// <summary>
+	/// Loads plug-in assemblies and keeps their entry classes: each plug-in DLL has a class named
+	/// Instance, public or not, with static CreateInstance(UInt64, UInt64), GetClass() and
+	/// GetClassService().
+	/// </summary>
+	public static class Loader
+	{
+		internal static UInt64 RenderHandle = 0;
+		static ArrayList Plugins = new ArrayList();
+
+		public static void Startup(UInt64 RenderHandle)
+		{
+			Loader.RenderHandle = RenderHandle;
+		}
+
+		public static void LoadFiles(string[] Files)
+		{
+			LoadFiles(new ArrayList(Files));
+		}
+
+		/// <summary>
+		/// Relative names are taken from the bin folder. A file that can't be loaded is reported
+		/// in the Messages log and skipped.
+		/// </summary>
+		public static void LoadFiles(ArrayList Files)
+		{
+			foreach (string File in Files)
+			{
+				string FilePath = Tools.ToFullPath(File, Folders.BinFolder);
+				try
+				{
+					foreach (Type t in Assembly.LoadFrom(FilePath).GetTypes())
+					{
+						if (t.Name == "Instance" && t.GetMethod("CreateInstance", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic) != null)
+							Plugins.Add(new Plugin(t, FilePath));
+					}
+				}
+				catch (Exception e)
+				{
+					Logs.QueryMessageList(Logs.ClassMessages).WriteLine("Unable to load " + FilePath + ": " + e.Message);
+				}
+			}
+		}
+
+		/// <summary>
+		/// The loaded plug-ins of that class and service.
+		/// </summary>
+		public static ArrayList QueryPlugins(string Class, string Service)
+		{
+			ArrayList Results = new ArrayList();
+			foreach (Plugin p in Plugins)
+			{
+				if (p.GetClass() == Class && p.GetClassService() == Service)
+					Results.Add(p);
+			}
+			return Results;
+		}
+	}
+
+	public class Plugin
+	{
+		Type InstanceClass;
+		string AssemblyFilePath;
+
+		internal Plugin(Type InstanceClass, string AssemblyFilePath)
+		{
+			this.InstanceClass = InstanceClass;
+			this.AssemblyFilePath = AssemblyFilePath;
+		}
+
+		object Call(string Method, params object[] Arguments)
+		{
+			return InstanceClass.GetMethod(Method, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Invoke(null, Arguments);
+		}
+
+		/// <summary>
+		/// A new plug-in object, made with the studio's render handle and this node handle.
+		/// </summary>
+		public object CreateInstance(UInt64 NodeHandle)
+		{
+			return Call("CreateInstance", Loader.RenderHandle, NodeHandle);
+		}
+
+		public string GetClass()
+		{
+			return (string)Call("GetClass");
+		}
+
+		public string GetClassService()
+		{
+			return (string)Call("GetClassService");
+		}
+
+		public string GetAssemblyFilePath()
+		{
+			return AssemblyFilePath;
+		}
+	}
+}

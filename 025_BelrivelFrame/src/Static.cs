@@ -1,0 +1,76 @@
+using System;
+using System.IO;
+
+namespace Belrivel.Static
+{
+	/// <summary>
+	/// The install tree, set from its root by Tools.StartupStatics, and the folders last used.
+	/// </summary>
+	public static class Folders
+	{
+		public static string BinFolder = "";
+		public static string VersionFolder = "";
+		public static string DevicesCoreFolder = "";
+		public static string DevicesPluginsFolder = "";
+		public static string WizardsFolder = "";
+		public static string CompatibilityPluginsFolder = "";
+		public static string DocumentationFolder = "";
+		public static string LastProjectFolder = "";
+		public static string LastImportFolder = "";
+	}
+
+	public static class Files
+	{
+		public static string CurrentProjectFilePath = "";
+		public static string DocumentationFile = "Belrivel.htm";
+	}
+
+	public static class Tools
+	{
+		/// <summary>
+		/// Sets the folders from the install root, the parent of bin.
+		/// </summary>
+		public static void StartupStatics(string RootFolder)
+		{
+			Folders.VersionFolder = RootFolder;
+			Folders.BinFolder = Path.Combine(RootFolder, "bin");
+			Folders.DevicesCoreFolder = Path.Combine(RootFolder, Path.Combine("Devices", "Core"));
+			Folders.DevicesPluginsFolder = Path.Combine(RootFolder, Path.Combine("Devices", "Plugins"));
+			Folders.WizardsFolder = Path.Combine(RootFolder, "Wizards");
+			Folders.CompatibilityPluginsFolder = Path.Combine(RootFolder, "Compatibility");
+			Folders.DocumentationFolder = Path.Combine(RootFolder, "Documentation");
+		}
+
+		/// <summary>
+		/// A relative path is taken from BaseFolder; the result is absolute and normalized.
+		/// </summary>
+		public static string ToFullPath(string Path, string BaseFolder)
+		{
+			if (System.IO.Path.IsPathRooted(Path))
+				return System.IO.Path.GetFullPath(Path);
+
+			return System.IO.Path.GetFullPath(System.IO.Path.Combine(BaseFolder, Path));
+		}
+
+		/// <summary>
+		/// Hands the file or address to the desktop's opener (xdg-open); false when it can't be started.
+		/// </summary>
+		public static bool ShellExecute(IntPtr hWnd, string Verb, string File, string Parameters, string Directory, int ShowCommand)
+		{
+			try
+			{
+				System.Diagnostics.ProcessStartInfo Info = new System.Diagnostics.ProcessStartInfo("xdg-open", "\"" + File.Replace("\"", "\\\"") + "\"");
+				Info.UseShellExecute = false;
+				if (Directory != "")
+					Info.WorkingDirectory = Directory;
+
+				System.Diagnostics.Process.Start(Info);
+				return true;
+			}
+			catch (Exception)
+			{
+				return false;
+			}
+		}
+	}
+}

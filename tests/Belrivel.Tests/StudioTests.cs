@@ -1,0 +1,478 @@
+using System;
+using System.CodeDom.Compiler;
+using System.Collections;
+using System.Collections.Concurrent;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Belrivel.IHM;
+using Belrivel.Log;
+using Belrivel.Static;
+using Xunit;
+
+namespace Belrivel.Tests
+{
+	/// <summary>
+	/// The studio as Form1 builds it once the licence check has let it start: a temporary install
+	/// tree, the frame and panels of OnLoad, then OnFirstShown. All its work runs on one UI thread.
+	/// </summary>
+	public class Studio
+	{
+		static Studio _Instance;
+
+		/// <summary>
+		/// Made on first use, outside the type's initializer, which the UI thread would wait on.
+		/// </summary>
+		public static Studio Instance
+		{
+			get
+			{
+				lock (typeof(StudioTests))
+				{
+					if (_Instance == null)
+						_Instance = new Studio();
+					return _Instance;
+				}
+			}
+		}
+
+		public readonly string Root = Path.Combine(Path.GetTempPath(), "studio" + Guid.NewGuid().ToString("N"));
+		public readonly string CommandLineProject;
+		public readonly string Recorded;
+		public string StartupProject;
+		public string[] StartupRecentProjects;
+		public Form1 Form;
+		readonly BlockingCollection<Action> Work = new BlockingCollection<Action>();
+
+		Studio()
+		{
+			Belrivel.Static.Tools.StartupStatics(Root);
+			foreach (string f in new[] { Folders.BinFolder, Folders.DevicesCoreFolder, Folders.DevicesPluginsFolder, Path.Combine(Folders.WizardsFolder, "Sub"), Folders.CompatibilityPluginsFolder, Folders.DocumentationFolder })
+				Directory.CreateDirectory(f);
+			string TestBin = Path.GetDirectoryName(new Uri(typeof(Studio).Assembly.CodeBase).LocalPath);
+			File.Copy(Path.Combine(TestBin, "BelrivelNL.exe"), Path.Combine(Folders.BinFolder, "BelrivelNL.exe"));
+			File.WriteAllText(Path.Combine(Folders.DocumentationFolder, Files.DocumentationFile), "<html></html>");
+
+			// Plug-ins: a wizard in a subfolder of Wizards, and in Devices/Core one plug-in that loads,
+			// one named in IgnoreList.txt and a leftover *.mtemp.dll.
+			Plugin(Path.Combine(Folders.WizardsFolder, "Sub", "TestWizard.dll"), "wizard");
+			Plugin(Path.Combine(Folders.DevicesCoreFolder, "TestDevice.dll"), "device");
+			Plugin(Path.Combine(Folders.DevicesCoreFolder, "Ignored.dll"), "ignored");
+			Plugin(Path.Combine(Folders.DevicesCoreFolder, "Old.mtemp.dll"), "temporary");
+			File.WriteAllText(Path.Combine(Folders.DevicesCoreFolder, "IgnoreList.txt"), "Ignored.dll\r\n");
+
+			// A recorder in place of the programs that the studio starts and the desktop's opener.
+			Recorded = Path.Combine(Root, "recorded.txt");
+			string Recorder = Path.Combine(Root, "recorder.exe");
+			Compile(Recorder, "class P { static void Main(string[] a) { System.IO.File.AppendAllText(@\"" + Recorded + "\", string.Join(\" \", a) + \"\\n\"); } }", true);
+			File.Copy(Recorder, Path.Combine(Folders.BinFolder, "Belrivel.exe"));
+			string Opener = Path.Combine(Root, "xdg-open");
+			File.WriteAllText(Opener, "#!/bin/sh\nexec mono " + Recorder + " \"$@\"\n");
+			System.Diagnostics.Process.Start("chmod", "+x " + Opener).WaitForExit();
+			Environment.SetEnvironmentVariable("PATH", Root + ":" + Environment.GetEnvironmentVariable("PATH"));
+			Environment.SetEnvironmentVariable("MONO_HELP_VIEWER", Opener);
+
+			// The saved configuration names two recent projects; the command line names a third.
+			File.WriteAllText(Path.Combine(Folders.VersionFolder, "EditorConfig.xml"), "<document type=\"EditorConfig\"><item key=\"CurrentProject\" type=\"System.String\"></item><item key=\"Language\" type=\"System.String\">EN</item><item key=\"AllocConsole\" type=\"System.Boolean\">False</item><item key=\"LastOpenProjects\" type=\"System.Collections.ArrayList\"><item type=\"System.String\">/new.mdsp</item><item type=\"System.String\">/old.mdsp</item></item></document>");
+			CommandLineProject = Path.Combine(Root, "start.mdsp");
+			new Belrivel.Project.Project(null).SaveProjectAs(CommandLineProject);
+			EditorConfig.CommandLineProject = CommandLineProject;
+
+			Thread Ui = new Thread(() => { foreach (Action a in Work.GetConsumingEnumerable()) a(); });
+			Ui.IsBackground = true;
+			Ui.SetApartmentState(ApartmentState.STA);
+			Ui.Start();
+
+			Do(() =>
+			{
+				Form = new Form1();
+				ActiveIHMParts Parts = new ActiveIHMParts();
+				Parts.ActiveIHMPartActived += (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), Form, "IHMActiveParts_ActiveIHMPartActived");
+				Parts.NoActiveIHMPart += (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), Form, "IHMActiveParts_NoActiveIHMPart");
+				Set("IHMActiveParts", Parts);
+				Manager IHMManager = new Manager(Get<Crownwood.DotNetMagic.Controls.TabControl>("DocumentsTab"), Get<MenuStrip>("menuControl1"), Get<StatusStrip>("statusStripStatus"), Get<ToolStripContainer>("toolStripContainer1"), Get<ToolStripContainer>("toolStripContainer1").ContentPanel, Get<Crownwood.DotNetMagic.Controls.TabControl>("DocumentsTab"));
+				Set("IHMManager", IHMManager);
+				DockingPanel Output = new DockingPanel(IHMManager, "Output", "output", Crownwood.DotNetMagic.Docking.State.DockBottom);
+				new DockingPanel(Output, "Messages", "messages");
+				Set("LogOutput", Logs.NewLog(Logs.ClassOutputs));
+				Set("LogMessages", Logs.NewLog(Logs.ClassMessages));
+				Belrivel.CStoCPP3D.Engine Engine = new Belrivel.CStoCPP3D.Engine();
+				string Error = "";
+				Set("Engine", Engine);
+				Set("RenderHandle", Engine.Startup(ref Error));
+				Call("OnFirstShown", null, EventArgs.Empty);
+				StartupProject = ProjectPath;
+				StartupRecentProjects = RecentProjects();
+			});
+		}
+
+		static void Compile(string Output, string Source, bool Exe)
+		{
+			CompilerParameters p = new CompilerParameters(new[] { "System.dll", "System.Drawing.dll", "System.Windows.Forms.dll", typeof(Belrivel.PluginAutoSettings.AutoSettings).Assembly.Location }, Output);
+			p.GenerateExecutable = Exe;
+			CompilerResults r = new Microsoft.CSharp.CSharpCodeProvider().CompileAssemblyFromSource(p, Source);
+			if (r.Errors.HasErrors)
+				throw new Exception(r.Errors[0].ToString());
+		}
+
+		/// <summary>
+		/// A plug-in of that service whose entry class is not public; as a wizard it offers the
+		/// template Tests;Sub/Template, which writes Location/Name.txt.
+		/// </summary>
+		static void Plugin(string File, string Service)
+		{
+			Compile(File, @"using System.Collections; using Belrivel.PluginAutoSettings;
+class Instance {
+	static object CreateInstance(ulong r, ulong n) { return new Wizard(); }
+	static string GetClass() { return STDClasses.ClassConfigurablePlugin; }
+	static string GetClassService() { return """ + Service + @"""; }
+}
+public class Wizard : WizardAutoSettings {
+	ArrayList Categories = new ArrayList();
+	public override void OnLoad() {
+		WizardAutoSettingsCategory c = new WizardAutoSettingsCategory(this, ""Template"", ""A template"", ""Tests;Sub"", (System.Drawing.Image)null);
+		c.NameRequired = c.LocationRequired = c.CreatesolutionDirectoryEnabled = true;
+		Categories.Add(c);
+	}
+	public override ArrayList GetCategories() { return Categories; }
+	public override bool ChooseCategory(AutoSettingsCategory c, AutoSettingsCategoryStartupParameters p) {
+		WizardCategoryStartupParameters w = (WizardCategoryStartupParameters)p;
+		System.IO.File.WriteAllText(System.IO.Path.Combine(w.Location, w.Name + "".txt""), w.CreateSolutionDirectory.ToString());
+		return true;
+	}
+	public override System.Windows.Forms.UserControl GetSettingsUC() { return null; }
+}", false);
+		}
+
+		/// <summary>
+		/// Runs the action on the studio's UI thread and waits for it.
+		/// </summary>
+		public void Do(Action Action)
+		{
+			Exception Failure = null;
+			using (ManualResetEventSlim Done = new ManualResetEventSlim())
+			{
+				Work.Add(() =>
+				{
+					try { Action(); }
+					catch (Exception e) { Failure = e; }
+					Done.Set();
+				});
+				Done.Wait();
+			}
+			if (Failure != null)
+				throw new Exception("On the UI thread: " + Failure.Message, Failure);
+		}
+
+		/// <summary>
+		/// Once the next dialog is up, hands it to Answer (on the UI thread, inside its modal loop).
+		/// </summary>
+		public void WhenDialog(Action<Form> Answer)
+		{
+			System.Windows.Forms.Timer Timer = new System.Windows.Forms.Timer();
+			Timer.Interval = 200;
+			Timer.Tick += (s, e) =>
+			{
+				foreach (Form f in Application.OpenForms)
+				{
+					if (f != Form && f.Visible)
+					{
+						Timer.Stop();
+						Answer(f);
+						return;
+					}
+				}
+			};
+			Timer.Start();
+		}
+
+		/// <summary>
+		/// Answers a file dialog with that file.
+		/// </summary>
+		public void WhenFileDialog(string FileName)
+		{
+			WhenDialog(f =>
+			{
+				foreach (ComboBox c in Find<ComboBox>(f))
+				{
+					if (c.DropDownStyle == ComboBoxStyle.DropDown)
+						c.Text = FileName;
+				}
+				((Button)f.AcceptButton).PerformClick();
+			});
+		}
+
+		public static ArrayList Find<T>(Control Parent)
+		{
+			ArrayList Found = new ArrayList();
+			foreach (Control c in Parent.Controls)
+			{
+				if (c is T)
+					Found.Add(c);
+				Found.AddRange(Find<T>(c));
+			}
+			return Found;
+		}
+
+		public T Get<T>(string Field)
+		{
+			return (T)typeof(Form1).GetField(Field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Form);
+		}
+
+		void Set(string Field, object Value)
+		{
+			typeof(Form1).GetField(Field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Form, Value);
+		}
+
+		public object Call(string Method, params object[] Arguments)
+		{
+			return typeof(Form1).GetMethod(Method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Form, Arguments);
+		}
+
+		/// <summary>
+		/// Runs the command as a click on it would, answering its dialog if it opens one.
+		/// </summary>
+		public void Command(string Field)
+		{
+			Do(() => Form.OnCommandClick(Get<Belrivel.IHM.Command>(Field)));
+		}
+
+		public string ProjectPath
+		{
+			get
+			{
+				Belrivel.Project.Project p = Get<Belrivel.Project.Project>("Project");
+				return p == null ? null : p.ProjectFilePath;
+			}
+		}
+
+		public string[] RecentProjects()
+		{
+			ArrayList l = new ArrayList();
+			foreach (ToolStripItem i in Get<ToolStripMenuItem>("menuFileRecentProjects").DropDownItems)
+				l.Add(i.Text);
+			return (string[])l.ToArray(typeof(string));
+		}
+	}
+
+	public class StudioTests
+	{
+		readonly Studio S = Studio.Instance;
+
+		string NewProjectFile()
+		{
+			string f = Path.Combine(S.Root, Guid.NewGuid().ToString("N") + ".mdsp");
+			new Belrivel.Project.Project(null).SaveProjectAs(f);
+			return f;
+		}
+
+		string[] WaitRecorded(int Lines)
+		{
+			for (int i = 0; i < 100 && (!File.Exists(S.Recorded) || File.ReadAllLines(S.Recorded).Length < Lines); i++)
+				Thread.Sleep(100);
+			return File.ReadAllLines(S.Recorded);
+		}
+
+		class TestDocument : Document
+		{
+			public int Saves;
+			public bool Disposed;
+			public TestDocument() : base("Doc", "") { }
+			public override Control DoOpen() { return new Panel(); }
+			public override void DoClose() { }
+			public override void DoSave() { Saves++; }
+			public override bool DoAcceptClose() { return true; }
+			public override void DoDispose() { Disposed = true; }
+			public override void OnCommandClick(Belrivel.IHM.Command Command) { DoSave(); }
+		}
+
+		[Fact]
+		public void PluginsLoadFromTheFoldersAndAreQueriedByClassAndService()
+		{
+			ArrayList Wizards = Belrivel.Loader.Loader.QueryPlugins("configurable-plugin", "wizard");
+			Assert.Single(Wizards);
+			Assert.EndsWith("TestWizard.dll", ((Belrivel.Loader.Plugin)Wizards[0]).GetAssemblyFilePath());
+			Assert.Single(Belrivel.Loader.Loader.QueryPlugins("configurable-plugin", "device"));
+			Assert.Empty(Belrivel.Loader.Loader.QueryPlugins("configurable-plugin", "ignored"));
+			Assert.Empty(Belrivel.Loader.Loader.QueryPlugins("configurable-plugin", "temporary"));
+			Assert.False(File.Exists(Path.Combine(Folders.DevicesCoreFolder, "Old.mtemp.dll")));
+		}
+
+		[Fact]
+		public void StartupOpensTheCommandLineProjectAndReadsTheRecentList()
+		{
+			Assert.Equal(S.CommandLineProject, S.StartupProject);
+			Assert.Equal(new[] { S.CommandLineProject, "/new.mdsp", "/old.mdsp" }, S.StartupRecentProjects);
+		}
+
+		[Fact]
+		public void NewProjectCreatesTheFileAndMakesItCurrentAndMostRecent()
+		{
+			string f = Path.Combine(S.Root, Guid.NewGuid().ToString("N") + ".mdsp");
+			S.Do(() => S.WhenFileDialog(f));
+			S.Command("CommandNewProject");
+
+			Assert.True(File.Exists(f));
+			Assert.Equal(f, S.ProjectPath);
+			Assert.Equal(f, EditorConfig.CurrentProject);
+			Assert.Equal(f, S.RecentProjects()[0]);
+		}
+
+		[Fact]
+		public void OpenProjectReadsTheFileBackAndRefusesOneThatIsNotAProject()
+		{
+			string f = NewProjectFile();
+			S.Do(() => S.WhenFileDialog(f));
+			S.Command("CommandOpenProject");
+			Assert.Equal(f, S.ProjectPath);
+			Assert.Equal(f, EditorConfig.CurrentProject);
+
+			// Another document type of the studio's form, then a file that is not of that form.
+			string Other = Path.Combine(S.Root, "other.mdsp");
+			foreach (string Content in new[] { File.ReadAllText(f).Replace("ProjectDocument", "MaterialDocument"), "not a project" })
+			{
+				S.Do(() => S.Call("OpenProject", f));
+				File.WriteAllText(Other, Content);
+				S.Do(() => S.WhenFileDialog(Other));
+				S.Command("CommandOpenProject");
+				Assert.Null(S.ProjectPath);
+				Assert.Equal("", EditorConfig.CurrentProject);
+			}
+		}
+
+		[Fact]
+		public void RecentProjectGoesToTheTopOnceAndOpensFromItsMenuItem()
+		{
+			string a = NewProjectFile(), b = NewProjectFile();
+			S.Do(() => { S.Call("OpenProject", a); S.Call("OpenProject", b); });
+			Assert.Equal(new[] { b, a }, new[] { S.RecentProjects()[0], S.RecentProjects()[1] });
+
+			S.Do(() => S.Get<ToolStripMenuItem>("menuFileRecentProjects").DropDownItems[1].PerformClick());
+			Assert.Equal(a, S.ProjectPath);
+			Assert.Equal(new[] { a, b }, new[] { S.RecentProjects()[0], S.RecentProjects()[1] });
+			Assert.Single(Array.FindAll(S.RecentProjects(), p => p == a));
+		}
+
+		[Fact]
+		public void SaveGoesToTheActiveDocumentAndSaveAsAndSaveAllWriteTheProjectAndConfiguration()
+		{
+			string a = NewProjectFile(), b = Path.Combine(S.Root, Guid.NewGuid().ToString("N") + ".mdsp");
+			TestDocument Doc = new TestDocument();
+			S.Do(() => { S.Call("OpenProject", a); Documents.DisplayDocument(Doc); });
+
+			S.Do(() => S.Get<Belrivel.IHM.Command>("CommandSave").CreateMenuItem().PerformClick());
+			Assert.Equal(1, Doc.Saves);
+
+			S.Do(() => S.WhenFileDialog(b));
+			S.Command("CommandSaveAs");
+			Assert.True(File.Exists(b));
+			Assert.Equal(b, S.ProjectPath);
+			Assert.Equal(b, EditorConfig.CurrentProject);
+
+			File.Delete(b);
+			S.Command("CommandSaveAll");
+			Assert.True(File.Exists(b));
+			Assert.Equal(2, Doc.Saves);
+			Hashtable Config = Belrivel.XML.XML.ReadFromFile(Path.Combine(Folders.VersionFolder, "EditorConfig.xml"), "EditorConfig");
+			Assert.Equal(b, Config["CurrentProject"]);
+			Assert.Equal(b, ((ArrayList)Config["LastOpenProjects"])[0]);
+			S.Do(() => Documents.DisposeAllDocuments());
+		}
+
+		[Fact]
+		public void CloseDocumentAndCloseProjectReleaseThem()
+		{
+			TestDocument Doc = new TestDocument();
+			S.Do(() => { S.Call("OpenProject", NewProjectFile()); Documents.DisplayDocument(Doc); });
+			S.Command("CommandCloseDocument");
+			Assert.True(Doc.Disposed);
+			Assert.Empty(Documents.DocumentsAssociations);
+
+			S.Command("CommandCloseProject");
+			Assert.Null(S.ProjectPath);
+			Assert.Equal("", EditorConfig.CurrentProject);
+		}
+
+		[Fact]
+		public void ChosenLanguageIsSavedAndShownAgain()
+		{
+			S.Do(() => S.WhenDialog(d =>
+			{
+				ComboBox c = (ComboBox)Studio.Find<ComboBox>(d)[0];
+				c.SelectedIndex = 0;
+				((Button)d.AcceptButton).PerformClick();
+			}));
+			S.Command("CommandHelpLanguage");
+			Assert.Equal(Langage.FR, EditorConfig.ChoosenLanguage);
+			Assert.Equal("FR", Belrivel.XML.XML.ReadFromFile(Path.Combine(Folders.VersionFolder, "EditorConfig.xml"), "EditorConfig")["Language"]);
+
+			string Shown = null;
+			S.Do(() => S.WhenDialog(d =>
+			{
+				Shown = ((ComboBox)Studio.Find<ComboBox>(d)[0]).SelectedItem.ToString();
+				d.Close();
+			}));
+			S.Command("CommandHelpLanguage");
+			Assert.Equal("Fran\u00e7ais", Shown);
+		}
+
+		[Fact]
+		public void NewFromWizardListsTheCategoriesAsATreeAndStartsTheChosenTemplate()
+		{
+			string Location = Path.Combine(S.Root, "wizard" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(Location);
+			string Tree = null;
+			S.Do(() => S.WhenDialog(d =>
+			{
+				Func<string, object> Field = n => typeof(DialogWizard).GetField(n, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(d);
+				TreeView Types = (TreeView)Field("WizardTypes");
+				Tree = Types.Nodes[0].Text + "/" + Types.Nodes[0].Nodes[0].Text;
+				Types.SelectedNode = Types.Nodes[0].Nodes[0];
+				ListView Templates = (ListView)Field("WizardTemplates");
+				Templates.Items[0].Selected = true;
+				((TextBox)Field("TemplateName")).Text = "Robot";
+				((TextBox)Field("TemplateLocation")).Text = Location;
+				((CheckBox)Field("checkBoxCreateDirectoryForSolution")).Checked = true;
+				((Button)Field("OK")).PerformClick();
+			}));
+			S.Command("CommandNewFromWizard");
+
+			Assert.Equal("Tests/Sub", Tree);
+			Assert.Equal("True", File.ReadAllText(Path.Combine(Location, "Robot.txt")));
+		}
+
+		[Fact]
+		public void HelpContentsSupportForumAndLicencesManagerHandOnTheirFileOrAddress()
+		{
+			// Mono's Help.ShowHelp does nothing when given a HelpNavigator, so Index and Search are
+			// left out here.
+			File.Delete(S.Recorded);
+			foreach (string c in new[] { "CommandHelpTOC", "CommandContactSupport", "CommandGoForum", "CommandLicenceManager" })
+			{
+				int Before = File.Exists(S.Recorded) ? File.ReadAllLines(S.Recorded).Length : 0;
+				S.Command(c);
+				WaitRecorded(Before + 1);
+			}
+
+			string[] Lines = WaitRecorded(4);
+			Assert.Equal(Path.Combine(Folders.DocumentationFolder, Files.DocumentationFile), Lines[0]);
+			Assert.StartsWith("mailto:support@vendor.example?subject=Help requested&body=" + new Belrivel.CommonsManaged.Version().CommercialName, Lines[1]);
+			Assert.StartsWith("http://forum.vendor.example", Lines[2]);
+			Assert.Equal("/li", Lines[3]);
+		}
+
+		[Fact]
+		public void AboutShowsTheVersion()
+		{
+			string Shown = null;
+			S.Do(() => S.WhenDialog(d =>
+			{
+				Shown = ((Label)Studio.Find<Label>(d)[0]).Text;
+				d.Close();
+			}));
+			S.Command("CommandAbout");
+			Assert.Contains(new Belrivel.CommonsManaged.Version().VersionString, Shown);
+		}
+	}
+}
