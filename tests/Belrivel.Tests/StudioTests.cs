@@ -256,6 +256,7 @@ public class Wizard : WizardAutoSettings {
 		}
 	}
 
+	[Collection("Studio")]
 	public class StudioTests
 	{
 		readonly Studio S = Studio.Instance;
@@ -473,6 +474,55 @@ public class Wizard : WizardAutoSettings {
 			}));
 			S.Command("CommandAbout");
 			Assert.Contains(new Belrivel.CommonsManaged.Version().VersionString, Shown);
+		}
+	}
+
+	/// <summary>
+	/// In the studio's collection, so that no dialog of the other tests takes the focus meanwhile.
+	/// </summary>
+	[Collection("Studio")]
+	public class StudioStartTests
+	{
+		static string Run(string File, string Arguments)
+		{
+			System.Diagnostics.ProcessStartInfo i = new System.Diagnostics.ProcessStartInfo(File, Arguments);
+			i.UseShellExecute = false;
+			i.RedirectStandardOutput = true;
+			using (System.Diagnostics.Process p = System.Diagnostics.Process.Start(i))
+			{
+				string Output = p.StandardOutput.ReadToEnd();
+				p.WaitForExit();
+				return Output;
+			}
+		}
+
+		/// <summary>
+		/// The studio as the README starts it, from the built tree: it reaches the licence
+		/// question, and once that is answered (the install is refused) it ends without an error
+		/// and without writing its settings.
+		/// </summary>
+		[Fact]
+		public void StartStopsAtTheLicenceCheckAndClosesWithoutSavingTheSettings()
+		{
+			string Bin = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(new Uri(typeof(StudioStartTests).Assembly.CodeBase).LocalPath), "..", "..", "..", "out", "bin"));
+			string Config = Path.Combine(Bin, "..", "EditorConfig.xml");
+			Func<DateTime> Saved = () => File.Exists(Config) ? File.GetLastWriteTimeUtc(Config) : DateTime.MinValue;
+			DateTime Before = Saved();
+
+			System.Diagnostics.ProcessStartInfo i = new System.Diagnostics.ProcessStartInfo("mono", "Belrivel.exe");
+			i.WorkingDirectory = Bin;
+			i.UseShellExecute = false;
+			i.RedirectStandardOutput = i.RedirectStandardError = true;
+			using (System.Diagnostics.Process Studio = System.Diagnostics.Process.Start(i))
+			{
+				System.Threading.Tasks.Task<string> Output = Studio.StandardOutput.ReadToEndAsync(), Errors = Studio.StandardError.ReadToEndAsync();
+				string Window = Run("xdotool", "search --sync --name \"Licence Manager\"").Trim();
+				Run("xdotool", "windowfocus --sync " + Window + " key Return");
+				Assert.True(Studio.WaitForExit(30000));
+				Assert.Equal(0, Studio.ExitCode);
+				Assert.DoesNotContain("Exception", Output.Result + Errors.Result);
+			}
+			Assert.Equal(Before, Saved());
 		}
 	}
 }
