@@ -101,6 +101,7 @@ namespace Belrivel.IHM
 			DocumentsAssociations.Add(Association);
 			Tab.TabPages.Add(Association.Page);
 			Tab.SelectedTab = Association.Page;
+			// The first tab of an empty tab control is selected without a SelectedIndexChanged.
 			OnSelectedDocumentChanged(null, EventArgs.Empty);
 		}
 

@@ -18,16 +18,12 @@ namespace Belrivel.IHM
 		internal static Manager Current;
 
 		internal MenuStrip MenuBar;
-		internal StatusStrip StatusBar;
-		internal ToolStripContainer ToolStrips;
 		internal Control ContentPanel;
 		internal TabControl DocumentsTab;
 
 		public Manager(Crownwood.DotNetMagic.Controls.TabControl MainTab, MenuStrip MenuBar, StatusStrip StatusBar, ToolStripContainer ToolStrips, ToolStripContentPanel ContentPanel, Crownwood.DotNetMagic.Controls.TabControl DocumentsTab)
 		{
 			this.MenuBar = MenuBar;
-			this.StatusBar = StatusBar;
-			this.ToolStrips = ToolStrips;
 			this.ContentPanel = ContentPanel;
 			this.DocumentsTab = DocumentsTab;
 
