@@ -7,8 +7,8 @@ using Belrivel.PluginAutoSettings;
 namespace Belrivel
 {
 	/// <summary>
-	/// Lists the items of the device plug-ins; Default Settings opens the chosen item's default
-	/// settings in its plug-in.
+	/// Lists the items of the device plug-ins, core and external; Default Settings opens the
+	/// chosen item's default settings in its plug-in.
 	/// </summary>
 	public class DialogEditDevicesDefaults : Form
 	{
@@ -47,7 +47,9 @@ namespace Belrivel
 			StartPosition = FormStartPosition.CenterParent;
 			Text = "Devices/Plugins Default Settings";
 
-			foreach (Belrivel.Loader.Plugin p in Belrivel.Loader.Loader.QueryPlugins(STDClasses.ClassConfigurablePlugin, STDClasses.ClassServiceConfigurablePluginDevice))
+			ArrayList Plugins = Belrivel.Loader.Loader.QueryPlugins(STDClasses.ClassConfigurablePlugin, STDClasses.ClassServiceConfigurablePluginDevice);
+			Plugins.AddRange(Belrivel.Loader.Loader.QueryPlugins(STDClasses.ClassConfigurablePlugin, STDClasses.ClassServiceConfigurablePluginExternalPluginDevice));
+			foreach (Belrivel.Loader.Plugin p in Plugins)
 			{
 				AutoSettingsWithCategoryItems Plugin = p.CreateInstance(0) as AutoSettingsWithCategoryItems;
 				if (Plugin == null)

@@ -3,9 +3,9 @@ using System.Collections;
 using System.IO;
 using System.Windows.Forms;
 using Belrivel.PluginAutoSettings;
-using Marilou.Static;
+using Belrivel.Static;
 using GenericDevicesTools;
-using Marilou.Log;
+using Belrivel.Log;
 
 namespace GenericMotorDevice
 {
@@ -45,7 +45,7 @@ namespace GenericMotorDevice
                 string[] DirEntries = Directory.GetFiles(Folders.DevicesCoreFolder, "GenericMotor*.ini", SearchOption.AllDirectories);
                 foreach (string DirEntry in DirEntries)
                 {
-                    ConfigManagement.ProcessINIFile<GenericDeviceMotorIniFileConfig>(DirEntry, this, ref _DevicesCache, ref _CategoriesCache, Belrivel.CommonsManaged.ActiveEntityClasses.CategoryMark, "Motor device", "genericmotor");
+                    ConfigManagement.ProcessINIFile<GenericDeviceMotorIniFileConfig>(DirEntry, this, ref _DevicesCache, ref _CategoriesCache, Belrivel.CommonsManaged.ActiveEntityClasses.CoreDeviceMotor, "Motor device", "genericmotor");
                 }
             }
             // Each instance gets its own category objects and its own copies of the device
@@ -77,7 +77,7 @@ namespace GenericMotorDevice
         {
             if (IgnoreEvent == false && AssemblyFilePath.ToLower() == LoadInfo.AssemblyFileName)
             {
-                ConfigManagement.ProcessINIFile<GenericDeviceMotorIniFileConfig>(AddedFilePath, this, ref _DevicesCache, ref _CategoriesCache, Belrivel.CommonsManaged.ActiveEntityClasses.CategoryMark, "Motor device", "genericmotor");
+                ConfigManagement.ProcessINIFile<GenericDeviceMotorIniFileConfig>(AddedFilePath, this, ref _DevicesCache, ref _CategoriesCache, Belrivel.CommonsManaged.ActiveEntityClasses.CoreDeviceMotor, "Motor device", "genericmotor");
                 IgnoreEvent = true;
             }
         }
@@ -193,7 +193,7 @@ namespace GenericMotorDevice
 
         /// <summary>
         /// Does nothing when c is null, for example when the category has no devices. Location
-        /// enums become booleans: true means Right.
+        /// enums become booleans: true means after the gearbox.
         /// </summary>
         public void MakeOverride(GenericDeviceMotorIniFileConfig c)
         {
@@ -201,11 +201,11 @@ namespace GenericMotorDevice
             {
                 OverrideVariable(STDOverridableVariables.MotorMaxRotationalSpeed, c.MaxRotationalSpeed);
                 OverrideVariable(STDOverridableVariables.MotorReduction, c.Reduction);
-                OverrideVariable(STDOverridableVariables.MotorODOLocation, (c.OdometerLocation == Belrivel.Enums.Locations.Right ? true : false ));
+                OverrideVariable(STDOverridableVariables.MotorODOLocation, (c.OdometerLocation == Belrivel.CommonsManaged.EntityLocations.AfterGearBox ? true : false ));
                 OverrideVariable(STDOverridableVariables.MotorODOTops, c.OdometerCounter);
                 OverrideVariable(STDOverridableVariables.MotorMaxTorque, c.MaxTorque);
                 OverrideVariable(STDOverridableVariables.MotorODOSigned, c.OdoSigned);
-                OverrideVariable(STDOverridableVariables.MotorMaxTorqueLocation, (c.MaxTorqueLocation == Belrivel.Enums.Locations.Right ? true : false));
+                OverrideVariable(STDOverridableVariables.MotorMaxTorqueLocation, (c.MaxTorqueLocation == Belrivel.CommonsManaged.EntityLocations.AfterGearBox ? true : false));
                 OverrideVariable(STDOverridableVariables.MotorODOTopsEnabled, c.OdometerEnabled);
                 OverrideVariable(STDOverridableVariables.MotorMaxAcceleration, c.MaxAcceleration);
 
@@ -300,12 +300,12 @@ namespace GenericMotorDevice
                             if (FileItemConfig == null)
                             {
                                 MessageList ML = Logs.QueryMessageList(Logs.ClassOutputs);
-                                ML.WriteLine(MessageTypes.AlertError, this.LoadInfo.AssemblyFileName + ": unable to find category item config associated with file " + FilePath);
+                                ML.WriteLine(MessageTypes.Error, this.LoadInfo.AssemblyFileName + ": unable to find category item config associated with file " + FilePath);
                             }
                             else
                             {
                                 MessageList ML = Logs.QueryMessageList(Logs.ClassOutputs);
-                                ML.WriteLine(MessageTypes.AlertError, this.LoadInfo.AssemblyFileName + ": unable to find plugin category associated with item category " + FileItemConfig.ToAutoSettingsCategoryFamilyString());
+                                ML.WriteLine(MessageTypes.Error, this.LoadInfo.AssemblyFileName + ": unable to find plugin category associated with item category " + FileItemConfig.ToAutoSettingsCategoryFamilyString());
                             }
                         }
                     }

@@ -515,9 +515,14 @@ namespace Belrivel.PluginAutoSettings
 			}
 		}
 
+		/// <summary>
+		/// A trace for the debugger: Mono closes the console before it runs the last finalizers
+		/// at exit, so a console write here would end every program that keeps a plug-in with an
+		/// error.
+		/// </summary>
 		~AutoSettings()
 		{
-			Console.WriteLine("~AutoSettings()");
+			System.Diagnostics.Debug.WriteLine("~AutoSettings()");
 		}
 
 		/// <summary>
@@ -943,10 +948,10 @@ namespace Belrivel.PluginAutoSettings
 			foreach (GenericDeviceIniFileConfig disk in ArrayToSearch)
 			{
 				// Only the stored path is lowered, so FilePath must already be passed in lower
-				// case to match.
+				// case to match; the file is read again from the stored path, which keeps its case.
 				if (disk.FilePath.ToLower() == FilePath)
 				{
-					disk.FromFile(FilePath);		// calls fromprofile of child, not of this...
+					disk.FromFile(disk.FilePath);		// calls fromprofile of child, not of this...
 					// Forced valid after reloading because the INI reading does not set it itself.
 					disk.Valid = true;				// just to be sure- the INI form usually doesn't set the valid byte
 					break;

@@ -29,7 +29,7 @@ namespace WizardGenericDevices
         private void InitializeComponent()
         {
             this.comboBoxAxis = new System.Windows.Forms.ComboBox();
-            this._Axis = new WizardGenericDevices.GyroAxisSettingsUC();
+            this._Axis = new global::WizardGenericDevices.GyroAxisSettingsUC();
             this.GravitySensitive = new System.Windows.Forms.CheckBox();
             this.groupBox1 = new System.Windows.Forms.GroupBox();
             this.groupBox1.SuspendLayout();

@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Collections;
 using Belrivel.PluginAutoSettings;
-using Marilou.Static;
+using Belrivel.Static;
 namespace WizardGenericDevices
 {
     /// <summary>
@@ -162,7 +162,7 @@ namespace WizardGenericDevices
                 // Radio and IR devices share this assembly name and folder, so they differ only by
                 // the category string. A radio and an IR device with the same Name resolve to the
                 // same path.
-                c.SettingsAssemblyFile = "GenericEmiterReceiverDevice.dll";
+                c.SettingsAssemblyFile = "GenericEmitterReceiverDevice.dll";
                 c.SettingsAssemblyGenericDeviceCategory = "emitterreceiverradio";
                 string File = Folders.DevicesPluginsFolder + @"\" + c.SettingsAssemblyFile + "-" + Parameters.Name + ".ini";
                 c.SaveInFile(File);
@@ -176,7 +176,7 @@ namespace WizardGenericDevices
             if (s.ShowDialog() == DialogResult.OK)
             {
                 GenericDevicesTools.GenericDeviceEmitterReceiverIniFileConfig c = s.GetConfig();
-                c.SettingsAssemblyFile = "GenericEmiterReceiverDevice.dll";
+                c.SettingsAssemblyFile = "GenericEmitterReceiverDevice.dll";
                 // ModifyDevice for the plain emitter/receiver config checks for this exact string
                 // before it opens the IR dialog.
                 c.SettingsAssemblyGenericDeviceCategory = "emitterreceiverlight";

@@ -5,8 +5,9 @@ using System.Collections;
 using System.Windows.Forms;
 
 using Belrivel.CommonsManaged;
-using Marilou.Static;
-using Marilou.Log;
+using Belrivel.Static;
+using Tools = Belrivel.Static.Tools;
+using Belrivel.Log;
 
 using Belrivel.PluginAutoSettings;
 using GenericDevicesTools;
@@ -46,7 +47,7 @@ namespace GenericDistanceDevice
                 files = System.IO.Directory.GetFiles(Folders.DevicesCoreFolder, "GenericDistance*.ini", SearchOption.AllDirectories);
                 foreach (string s in files)
                     ConfigManagement.ProcessINIFile<GenericDeviceDistanceIniFileConfig>(s, this, ref _DevicesCache, ref _CategoriesCache,
-                        ActiveEntityClasses.EntDistanceSensor,
+                        ActiveEntityClasses.CoreDeviceRayDistance,
                         "Distance device",
                         "genericdistance");
             }
@@ -78,7 +79,7 @@ namespace GenericDistanceDevice
             if (!IgnoreEvent && AssemblyFilePath.ToLower() == LoadInfo.AssemblyFileName)
             {
                 ConfigManagement.ProcessINIFile<GenericDeviceDistanceIniFileConfig>(AddedFilePath, this, ref _DevicesCache, ref _CategoriesCache,
-                        ActiveEntityClasses.EntDistanceSensor,
+                        ActiveEntityClasses.CoreDeviceRayDistance,
                         "Distance device",
                         "genericdistance");
                 IgnoreEvent = true;

@@ -3,11 +3,11 @@ using System.Collections.Generic;
 using System.Collections;
 using System.IO;
 using System.Windows.Forms;
-using Marilou.Static;
+using Belrivel.Static;
+using Tools = Belrivel.Static.Tools;
 using GenericDevicesTools;
 using Belrivel.PluginAutoSettings;
-using Marilou.Log;
-using Marilou.Controls;
+using Belrivel.Log;
 using Belrivel.CommonsManaged;
 
 namespace GenericServoDevice
@@ -47,7 +47,7 @@ namespace GenericServoDevice
                 foreach (string ConfigFileShortname in pFiles)
                 {
                     ConfigManagement.ProcessINIFile<GenericDeviceServoMotorIniFileConfig>(ConfigFileShortname, this, ref _DevicesCache, ref _CategoriesCache,
-                    ActiveEntityClasses.ACTIVEENTITY_MOTOR, "Servo Motor device", "genericservomotor");
+                    ActiveEntityClasses.CoreDeviceServoMotor, "Servo Motor device", "genericservomotor");
                 }
             }
 
@@ -55,7 +55,7 @@ namespace GenericServoDevice
             // built from the shared cache.
             foreach (AutoSettingsCategory pItem in _CategoriesCache)
             {
-                CoreDeviceAutoSettingsCategory pNewCategory = CoreDeviceAutoSettingsCategory.From(this, pItem);
+                CoreDeviceAutoSettingsCategory pNewCategory = CoreDeviceAutoSettingsCategory.From(this, (CoreDeviceAutoSettingsCategory)pItem);
                 _Categories.Add(pNewCategory);
             }
 
@@ -81,7 +81,7 @@ namespace GenericServoDevice
                 if (AssemblyFilePath.ToLower() == LoadInfo.AssemblyFileName)
                 {
                     ConfigManagement.ProcessINIFile<GenericDeviceServoMotorIniFileConfig>(AddedFilePath, this, ref _DevicesCache, ref _CategoriesCache,
-                    ActiveEntityClasses.ACTIVEENTITY_MOTOR, "Servo Motor device", "genericservomotor");
+                    ActiveEntityClasses.CoreDeviceServoMotor, "Servo Motor device", "genericservomotor");
 
                     IgnoreEvent = true;
                 }

@@ -1,7 +1,6 @@
 using GenericDevicesTools;
 using System;
 using System.Windows.Forms;
-using Marilou.Commons;
 
 namespace GenericEmitterReceiverDevice
 {

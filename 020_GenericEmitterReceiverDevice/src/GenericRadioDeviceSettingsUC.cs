@@ -1,7 +1,6 @@
 using GenericDevicesTools;
 using System;
 using System.Windows.Forms;
-using Marilou.Commons;
 using Belrivel.CommonsManaged;
 using Win32Calls;
 
@@ -27,9 +26,9 @@ namespace GenericEmitterReceiverDevice
 
             DefaultNetworkName.Text = Config.NetworkName;
 
-            // The network name can only be edited for the two G2 zone norms; for any other norm
-            // the box shows the value but stays read-only.
-            if (_Config.Norm == EmitterReceiverNorms.G2_Short_Zone || _Config.Norm == EmitterReceiverNorms.G2_Long_Zone)
+            // The network name can only be edited for the Bluetooth and 802.11 norms; for any
+            // other norm the box shows the value but stays read-only.
+            if (_Config.Norm == EmitterReceiverNorms._Bluetooth || _Config.Norm == EmitterReceiverNorms._80211)
                 DefaultNetworkName.Enabled = true;
             else
                 DefaultNetworkName.Enabled = false;

@@ -7,7 +7,7 @@ using Belrivel.PluginAutoSettings;
 using Belrivel.PluginAutoSettings.AutoVariable;
 using Win32Calls;
 using Belrivel.CommonsManaged;
-using Marilou.Static;
+using Belrivel.Static;
 using GenericDevicesTools;
 using WizardGenericDevices;
 
@@ -95,7 +95,7 @@ namespace GenericEmitterReceiverDevice
 
             if (cat == null)
             {
-                cat = new CoreDeviceAutoSettingsCategory(this, Belrivel.CommonsManaged.ActiveEntityClasses.enSensor, Title, "", categoryId, c.Image);
+                cat = new CoreDeviceAutoSettingsCategory(this, Belrivel.CommonsManaged.ActiveEntityClasses.EmitterReceiver, Title, "", categoryId, c.Image);
                 _Categories.Add(cat);
             }
         }

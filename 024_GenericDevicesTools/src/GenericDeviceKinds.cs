@@ -60,6 +60,20 @@ namespace GenericDevicesTools
 
 	public class GenericDeviceServoMotorIniFileConfig : GenericDeviceIniFileConfig
 	{
+		public GenericDeviceServoMotorIniFileConfig()
+		{
+			MaxSpeed = Belrivel.DefaultValues.ServoRotationalSpeedDefault;
+			MaxTorque = Belrivel.DefaultValues.ServoTorqueDefault;
+		}
+
+		/// <summary>
+		/// In degrees per second.
+		/// </summary>
+		public double MaxSpeed { get; set; }
+		/// <summary>
+		/// In N.m.
+		/// </summary>
+		public double MaxTorque { get; set; }
 		public bool ContinuousRotationEnabled { get; set; }
 		public bool MaintainsAbsoluteAngle { get; set; }
 
@@ -68,11 +82,15 @@ namespace GenericDevicesTools
 			base.Serialize(keys, bWrite);
 			if (bWrite)
 			{
+				keys["maxspeed"] = Text(MaxSpeed);
+				keys["maxtorque"] = Text(MaxTorque);
 				keys["continuousrotation"] = Text(ContinuousRotationEnabled);
 				keys["maintainsabsoluteangle"] = Text(MaintainsAbsoluteAngle);
 			}
 			else
 			{
+				MaxSpeed = Read(keys, "maxspeed", MaxSpeed);
+				MaxTorque = Read(keys, "maxtorque", MaxTorque);
 				ContinuousRotationEnabled = Read(keys, "continuousrotation", ContinuousRotationEnabled);
 				MaintainsAbsoluteAngle = Read(keys, "maintainsabsoluteangle", MaintainsAbsoluteAngle);
 			}

@@ -31,6 +31,11 @@ namespace Belrivel.Log
 		}
 	}
 
+	public enum MessageTypes
+	{
+		Error
+	}
+
 	public class MessageList
 	{
 		TextBox Lines;
@@ -66,6 +71,14 @@ namespace Belrivel.Log
 		public void WriteLine(string Text)
 		{
 			Write(Text + Environment.NewLine);
+		}
+
+		/// <summary>
+		/// The line, preceded by its type.
+		/// </summary>
+		public void WriteLine(MessageTypes Type, string Text)
+		{
+			WriteLine(Type + ": " + Text);
 		}
 	}
 }

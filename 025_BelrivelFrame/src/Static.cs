@@ -53,6 +53,46 @@ namespace Belrivel.Static
 		}
 
 		/// <summary>
+		/// Absolute is the file's full path; Relative is its path below ReferenceDirectory, or empty
+		/// when the file is not below it.
+		/// </summary>
+		public static void ComputeRelativeAndAbsoluteFromReferenceDirectory(string File, string ReferenceDirectory, ref string Relative, ref string Absolute)
+		{
+			Absolute = Normalize(File);
+			string Directory = Normalize(ReferenceDirectory).TrimEnd(System.IO.Path.DirectorySeparatorChar) + System.IO.Path.DirectorySeparatorChar;
+			Relative = Absolute.StartsWith(Directory, StringComparison.OrdinalIgnoreCase) ? Absolute.Substring(Directory.Length) : "";
+		}
+
+		/// <summary>
+		/// The existing file that the relative path (taken from ReferenceDirectory) names, else the
+		/// one that the absolute path names, else "".
+		/// </summary>
+		public static string WhatIsTheFile(string ReferenceDirectory, string Relative, string Absolute)
+		{
+			if (Relative != "" && System.IO.File.Exists(Normalize(System.IO.Path.Combine(ReferenceDirectory, Relative))))
+				return Normalize(System.IO.Path.Combine(ReferenceDirectory, Relative));
+
+			if (Absolute != "" && System.IO.File.Exists(Normalize(Absolute)))
+				return Normalize(Absolute);
+
+			return "";
+		}
+
+		/// <summary>
+		/// Compares the full paths as the studio's paths are meant, without regard to case or to
+		/// the kind of separator.
+		/// </summary>
+		public static bool IsSamePath(string Path1, string Path2)
+		{
+			return string.Equals(Normalize(Path1), Normalize(Path2), StringComparison.OrdinalIgnoreCase);
+		}
+
+		static string Normalize(string Path)
+		{
+			return System.IO.Path.GetFullPath(Path.Replace('\\', System.IO.Path.DirectorySeparatorChar));
+		}
+
+		/// <summary>
 		/// Hands the file or address to the desktop's opener (xdg-open); false when it can't be started.
 		/// </summary>
 		public static bool ShellExecute(IntPtr hWnd, string Verb, string File, string Parameters, string Directory, int ShowCommand)

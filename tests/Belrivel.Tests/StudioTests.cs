@@ -9,6 +9,7 @@ using System.Windows.Forms;
 using Belrivel.IHM;
 using Belrivel.Log;
 using Belrivel.Static;
+using GenericDevicesTools;
 using Xunit;
 
 namespace Belrivel.Tests
@@ -61,6 +62,21 @@ namespace Belrivel.Tests
 			Plugin(Path.Combine(Folders.DevicesCoreFolder, "Ignored.dll"), "ignored");
 			Plugin(Path.Combine(Folders.DevicesCoreFolder, "Old.mtemp.dll"), "temporary");
 			File.WriteAllText(Path.Combine(Folders.DevicesCoreFolder, "IgnoreList.txt"), "Ignored.dll\r\n");
+
+			// The device plug-ins and the device wizard where the build installs them, and a few devices.
+			string Out = Path.Combine(TestBin, "..", "..", "..", "out");
+			foreach (string[] Folder in new[] { new[] { "Devices/Core", Folders.DevicesCoreFolder }, new[] { "Devices/Plugins", Folders.DevicesPluginsFolder }, new[] { "Wizards", Folders.WizardsFolder } })
+			{
+				foreach (string f in Directory.GetFiles(Path.Combine(Out, Folder[0]), "*.dll"))
+					File.Copy(f, Path.Combine(Folder[1], Path.GetFileName(f)));
+			}
+			Device(new GenericDeviceMotorIniFileConfig { MaxRotationalSpeed = 100 }, "GenericMotorDevice.dll", "genericmotor", "M1", "A");
+			Device(new GenericDeviceMotorIniFileConfig { MaxRotationalSpeed = 200 }, "GenericMotorDevice.dll", "genericmotor", "M1", "B");
+			Device(new GenericDeviceMotorIniFileConfig { MaxRotationalSpeed = 300 }, "GenericMotorDevice.dll", "genericmotor", "M2", "C");
+			Device(new GenericDeviceServoMotorIniFileConfig { MaxSpeed = 90, MaxTorque = 2, ContinuousRotationEnabled = true }, "GenericServoDevice.dll", "genericservomotor", "S1", "S");
+			Device(new GenericDeviceDistanceIniFileConfig { Length = 1.5 }, "GenericDistanceDevice.dll", "genericdistance", "D1", "D");
+			Device(new GenericDeviceEmitterReceiverWithIPAddrIniFileConfig { NetworkName = "net", IPAddr = "10.0.0.7", LimitRangeToZoneLength = true }, "GenericEmitterReceiverDevice.dll", "emitterreceiverradio", "R1", "R");
+			Device(new GenericDeviceEmitterReceiverIniFileConfig(), "GenericEmitterReceiverDevice.dll", "emitterreceiverlight", "L1", "L");
 
 			// A recorder in place of the programs that the studio starts and the desktop's opener.
 			Recorded = Path.Combine(Root, "recorded.txt");
@@ -117,6 +133,19 @@ namespace Belrivel.Tests
 		}
 
 		/// <summary>
+		/// A device of Acme, described in the folder of its plug-in.
+		/// </summary>
+		static void Device(GenericDeviceIniFileConfig Config, string Assembly, string Category, string Family, string Model)
+		{
+			Config.SettingsAssemblyFile = Assembly;
+			Config.SettingsAssemblyGenericDeviceCategory = Category;
+			Config.Manufacturer = "Acme";
+			Config.ManufacturerFamily = Family;
+			Config.ManufacturerModel = Model;
+			Config.SaveInFile(Path.Combine(Category.StartsWith("generic") ? Folders.DevicesCoreFolder : Folders.DevicesPluginsFolder, Assembly + "-" + Model + ".ini"));
+		}
+
+		/// <summary>
 		/// A plug-in of that service whose entry class is not public; as a wizard it offers the
 		/// template Tests;Sub/Template, which writes Location/Name.txt.
 		/// </summary>
@@ -166,7 +195,7 @@ public class Wizard : WizardAutoSettings {
 		}
 
 		/// <summary>
-		/// Once the next dialog is up, hands it to Answer (on the UI thread, inside its modal loop).
+		/// Once the next dialog is up (the last one opened), hands it to Answer (on the UI thread, inside its modal loop).
 		/// </summary>
 		public void WhenDialog(Action<Form> Answer)
 		{
@@ -174,14 +203,16 @@ public class Wizard : WizardAutoSettings {
 			Timer.Interval = 200;
 			Timer.Tick += (s, e) =>
 			{
+				Form Last = null;
 				foreach (Form f in Application.OpenForms)
 				{
 					if (f != Form && f.Visible)
-					{
-						Timer.Stop();
-						Answer(f);
-						return;
-					}
+						Last = f;
+				}
+				if (Last != null)
+				{
+					Timer.Stop();
+					Answer(Last);
 				}
 			};
 			Timer.Start();
@@ -201,6 +232,39 @@ public class Wizard : WizardAutoSettings {
 				}
 				((Button)f.AcceptButton).PerformClick();
 			});
+		}
+
+		/// <summary>
+		/// File > New from wizard on the template at that path of the tree ("Tests/Sub"); Then, if
+		/// given, answers the dialog that the template opens.
+		/// </summary>
+		public void NewFromWizard(string TreePath, string Template, string Name, string Location, bool SolutionFolder, Action<Form> Then)
+		{
+			Do(() => WhenDialog(d =>
+			{
+				Func<string, object> Field = n => typeof(DialogWizard).GetField(n, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(d);
+				TreeNodeCollection Nodes = ((TreeView)Field("WizardTypes")).Nodes;
+				TreeNode Node = null;
+				foreach (string Part in TreePath.Split('/'))
+				{
+					foreach (TreeNode n in Nodes)
+					{
+						if (n.Text == Part)
+							Node = n;
+					}
+					Nodes = Node.Nodes;
+				}
+				((TreeView)Field("WizardTypes")).SelectedNode = Node;
+				foreach (ListViewItem i in ((ListView)Field("WizardTemplates")).Items)
+					i.Selected = i.Text == Template;
+				((TextBox)Field("TemplateName")).Text = Name;
+				((TextBox)Field("TemplateLocation")).Text = Location;
+				((CheckBox)Field("checkBoxCreateDirectoryForSolution")).Checked = SolutionFolder;
+				if (Then != null)
+					WhenDialog(Then);
+				((Button)Field("OK")).PerformClick();
+			}));
+			Command("CommandNewFromWizard");
 		}
 
 		public static ArrayList Find<T>(Control Parent)
@@ -291,10 +355,17 @@ public class Wizard : WizardAutoSettings {
 		[Fact]
 		public void PluginsLoadFromTheFoldersAndAreQueriedByClassAndService()
 		{
-			ArrayList Wizards = Belrivel.Loader.Loader.QueryPlugins("configurable-plugin", "wizard");
-			Assert.Single(Wizards);
-			Assert.EndsWith("TestWizard.dll", ((Belrivel.Loader.Plugin)Wizards[0]).GetAssemblyFilePath());
-			Assert.Single(Belrivel.Loader.Loader.QueryPlugins("configurable-plugin", "device"));
+			Func<string, string> Loaded = Service =>
+			{
+				ArrayList Names = new ArrayList();
+				foreach (Belrivel.Loader.Plugin p in Belrivel.Loader.Loader.QueryPlugins("configurable-plugin", Service))
+					Names.Add(Path.GetFileName(p.GetAssemblyFilePath()));
+				Names.Sort();
+				return string.Join(" ", (string[])Names.ToArray(typeof(string)));
+			};
+			Assert.Equal("TestWizard.dll WizardGenericDevices.dll", Loaded("wizard"));
+			Assert.Equal("GenericDistanceDevice.dll GenericMotorDevice.dll GenericServoDevice.dll TestDevice.dll", Loaded("device"));
+			Assert.Equal("GenericEmitterReceiverDevice.dll", Loaded("externalplugindevice"));
 			Assert.Empty(Belrivel.Loader.Loader.QueryPlugins("configurable-plugin", "ignored"));
 			Assert.Empty(Belrivel.Loader.Loader.QueryPlugins("configurable-plugin", "temporary"));
 			Assert.False(File.Exists(Path.Combine(Folders.DevicesCoreFolder, "Old.mtemp.dll")));
@@ -423,23 +494,7 @@ public class Wizard : WizardAutoSettings {
 		{
 			string Location = Path.Combine(S.Root, "wizard" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(Location);
-			string Tree = null;
-			S.Do(() => S.WhenDialog(d =>
-			{
-				Func<string, object> Field = n => typeof(DialogWizard).GetField(n, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(d);
-				TreeView Types = (TreeView)Field("WizardTypes");
-				Tree = Types.Nodes[0].Text + "/" + Types.Nodes[0].Nodes[0].Text;
-				Types.SelectedNode = Types.Nodes[0].Nodes[0];
-				ListView Templates = (ListView)Field("WizardTemplates");
-				Templates.Items[0].Selected = true;
-				((TextBox)Field("TemplateName")).Text = "Robot";
-				((TextBox)Field("TemplateLocation")).Text = Location;
-				((CheckBox)Field("checkBoxCreateDirectoryForSolution")).Checked = true;
-				((Button)Field("OK")).PerformClick();
-			}));
-			S.Command("CommandNewFromWizard");
-
-			Assert.Equal("Tests/Sub", Tree);
+			S.NewFromWizard("Tests/Sub", "Template", "Robot", Location, true, null);
 			Assert.Equal("True", File.ReadAllText(Path.Combine(Location, "Robot.txt")));
 		}
 

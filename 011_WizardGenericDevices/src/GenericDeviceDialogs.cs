@@ -1,0 +1,353 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using Belrivel;
+using Belrivel.CommonsManaged;
+using GenericDevicesTools;
+
+namespace WizardGenericDevices
+{
+    /// <summary>
+    /// Edits a device description: manufacturer, family, model and picture, then the rows that each
+    /// kind adds. OK writes the rows into the config given to the constructor, which GetConfig
+    /// hands back; Cancel leaves it as it was.
+    /// </summary>
+    public class GenericDeviceDialog : Form
+    {
+        private GenericDeviceIniFileConfig _Config;
+        private TextBox Manufacturer;
+        private TextBox Family;
+        private TextBox Model;
+        private TextBox Picture;
+        private int _Top = 12;
+
+        protected GenericDeviceDialog(string Title, GenericDeviceIniFileConfig Config)
+        {
+            _Config = Config;
+            Text = Title;
+            FormBorderStyle = FormBorderStyle.FixedDialog;
+            StartPosition = FormStartPosition.CenterParent;
+            MinimizeBox = MaximizeBox = false;
+            Manufacturer = AddTextBox("Manufacturer:", Config.Manufacturer);
+            Family = AddTextBox("Family:", Config.ManufacturerFamily);
+            Model = AddTextBox("Model:", Config.ManufacturerModel);
+            Picture = AddTextBox("Picture:", Config.ImageFile);
+            Picture.Width -= 36;
+            Button Browse = new Button();
+            Browse.Text = "...";
+            Browse.Bounds = new Rectangle(Picture.Right + 6, Picture.Top, 30, 20);
+            Browse.Click += new EventHandler(Browse_Click);
+            Controls.Add(Browse);
+        }
+
+        /// <summary>
+        /// Places the control on a new row, with its label on the left, or across the row when the
+        /// label is null.
+        /// </summary>
+        protected T AddRow<T>(string Label, T Control) where T : Control
+        {
+            if (Label != null)
+            {
+                Label l = new Label();
+                l.AutoSize = true;
+                l.Location = new Point(12, _Top + 3);
+                l.Text = Label;
+                Controls.Add(l);
+                Control.Bounds = new Rectangle(150, _Top, 180, 20);
+            }
+            else
+            {
+                Control.Location = new Point(12, _Top);
+            }
+            Controls.Add(Control);
+            _Top += Control.Height + 6;
+            return Control;
+        }
+
+        protected TextBox AddTextBox(string Label, string Value)
+        {
+            TextBox t = new TextBox();
+            t.Text = Value;
+            return AddRow(Label, t);
+        }
+
+        /// <summary>
+        /// A value out of the range shows as its nearest bound.
+        /// </summary>
+        protected NumericUpDown AddNumeric(string Label, double Minimum, double Maximum, int DecimalPlaces, double Value)
+        {
+            NumericUpDown n = new NumericUpDown();
+            n.DecimalPlaces = DecimalPlaces;
+            n.Increment = (decimal)Math.Pow(10, -DecimalPlaces);
+            n.Minimum = (decimal)Minimum;
+            n.Maximum = (decimal)Maximum;
+            n.Value = (decimal)Math.Max(Minimum, Math.Min(Maximum, Value));
+            return AddRow(Label, n);
+        }
+
+        protected CheckBox AddCheckBox(string Text, bool Value)
+        {
+            CheckBox c = new CheckBox();
+            c.AutoSize = true;
+            c.Text = Text;
+            c.Checked = Value;
+            return AddRow(null, c);
+        }
+
+        protected ComboBox AddComboBox(string Label, Array Values, object Value)
+        {
+            ComboBox c = new ComboBox();
+            c.DropDownStyle = ComboBoxStyle.DropDownList;
+            foreach (object v in Values)
+            {
+                c.Items.Add(v);
+            }
+            c.SelectedItem = Value;
+            return AddRow(Label, c);
+        }
+
+        /// <summary>
+        /// The OK and Cancel buttons go below the last row.
+        /// </summary>
+        protected override void OnLoad(EventArgs e)
+        {
+            Button OK = new Button();
+            OK.Text = "OK";
+            OK.Location = new Point(174, _Top + 6);
+            OK.Click += new EventHandler(OK_Click);
+            Button Cancel = new Button();
+            Cancel.Text = "Cancel";
+            Cancel.DialogResult = DialogResult.Cancel;
+            Cancel.Location = new Point(255, _Top + 6);
+            Controls.Add(OK);
+            Controls.Add(Cancel);
+            AcceptButton = OK;
+            CancelButton = Cancel;
+            ClientSize = new Size(342, _Top + 41);
+            base.OnLoad(e);
+        }
+
+        private void Browse_Click(object sender, EventArgs e)
+        {
+            OpenFileDialog d = new OpenFileDialog();
+            d.Filter = "Pictures|*.bmp;*.gif;*.jpg;*.jpeg;*.png|All files|*.*";
+            if (d.ShowDialog() == DialogResult.OK)
+            {
+                Picture.Text = d.FileName;
+            }
+        }
+
+        private void OK_Click(object sender, EventArgs e)
+        {
+            _Config.Manufacturer = Manufacturer.Text;
+            _Config.ManufacturerFamily = Family.Text;
+            _Config.ManufacturerModel = Model.Text;
+            _Config.ImageFile = Picture.Text;
+            Apply();
+            DialogResult = DialogResult.OK;
+            Close();
+        }
+
+        /// <summary>
+        /// Writes the kind's own rows into the config.
+        /// </summary>
+        protected virtual void Apply()
+        {
+        }
+    }
+
+    public class GenericMotor : GenericDeviceDialog
+    {
+        private GenericDeviceMotorIniFileConfig _Config;
+        private NumericUpDown MaxRotationalSpeed, Reduction, OdometerCounter, MaxTorque, MaxAcceleration;
+        private CheckBox OdometerEnabled, OdoSigned;
+        private ComboBox OdometerLocation, MaxTorqueLocation;
+
+        public GenericMotor() : this(new GenericDeviceMotorIniFileConfig())
+        {
+        }
+
+        public GenericMotor(GenericDeviceMotorIniFileConfig Config) : base("Generic motor", Config)
+        {
+            _Config = Config;
+            MaxRotationalSpeed = AddNumeric("Max. speed (RPM):", DefaultValues.MotorRotationalSpeedRPMMin, DefaultValues.MotorRotationalSpeedRPMMax, DefaultValues.MotorRotationalSpeedRPMDecimalPlaces, Config.MaxRotationalSpeed);
+            Reduction = AddNumeric("Reduction:", DefaultValues.MotorReductionMin, DefaultValues.MotorReductionMax, DefaultValues.MotorReductionDecimalPlaces, Config.Reduction);
+            MaxTorque = AddNumeric("Max. torque (N.m):", DefaultValues.MotorTorqueMin, DefaultValues.MotorTorqueMax, DefaultValues.MotorTorqueDecimalPlaces, Config.MaxTorque);
+            MaxTorqueLocation = AddComboBox("Max. torque location:", Enum.GetValues(typeof(EntityLocations)), Config.MaxTorqueLocation);
+            MaxAcceleration = AddNumeric("Max. acceleration:", 0, 1E6, 3, Config.MaxAcceleration);
+            OdometerEnabled = AddCheckBox("Odometer", Config.OdometerEnabled);
+            OdometerCounter = AddNumeric("Odometer tops:", DefaultValues.MotorODOMin, DefaultValues.MotorODOMax, DefaultValues.MotorODODecimalPlaces, Config.OdometerCounter);
+            OdometerLocation = AddComboBox("Odometer location:", Enum.GetValues(typeof(EntityLocations)), Config.OdometerLocation);
+            OdoSigned = AddCheckBox("Signed odometer", Config.OdoSigned);
+        }
+
+        public GenericDeviceMotorIniFileConfig GetConfig()
+        {
+            return _Config;
+        }
+
+        protected override void Apply()
+        {
+            _Config.MaxRotationalSpeed = (double)MaxRotationalSpeed.Value;
+            _Config.Reduction = (double)Reduction.Value;
+            _Config.MaxTorque = (double)MaxTorque.Value;
+            _Config.MaxTorqueLocation = (EntityLocations)MaxTorqueLocation.SelectedItem;
+            _Config.MaxAcceleration = (double)MaxAcceleration.Value;
+            _Config.OdometerEnabled = OdometerEnabled.Checked;
+            _Config.OdometerCounter = (double)OdometerCounter.Value;
+            _Config.OdometerLocation = (EntityLocations)OdometerLocation.SelectedItem;
+            _Config.OdoSigned = OdoSigned.Checked;
+        }
+    }
+
+    public class GenericServoMotor : GenericDeviceDialog
+    {
+        private GenericDeviceServoMotorIniFileConfig _Config;
+        private NumericUpDown MaxSpeed, MaxTorque;
+        private CheckBox ContinuousRotation, MaintainsAbsoluteAngle;
+
+        public GenericServoMotor() : this(new GenericDeviceServoMotorIniFileConfig())
+        {
+        }
+
+        public GenericServoMotor(GenericDeviceServoMotorIniFileConfig Config) : base("Generic servo motor", Config)
+        {
+            _Config = Config;
+            MaxSpeed = AddNumeric("Max. speed (deg/s):", DefaultValues.ServoRotationalSpeedMin, DefaultValues.ServoRotationalSpeedMax, DefaultValues.ServoRotationalSpeedDecimalPlaces, Config.MaxSpeed);
+            MaxTorque = AddNumeric("Max. torque (N.m):", DefaultValues.ServoTorqueMin, DefaultValues.ServoTorqueMax, DefaultValues.ServoTorqueDecimalPlaces, Config.MaxTorque);
+            ContinuousRotation = AddCheckBox("Continuous rotation", Config.ContinuousRotationEnabled);
+            MaintainsAbsoluteAngle = AddCheckBox("Maintains absolute angle", Config.MaintainsAbsoluteAngle);
+        }
+
+        public GenericDeviceServoMotorIniFileConfig GetConfig()
+        {
+            return _Config;
+        }
+
+        protected override void Apply()
+        {
+            _Config.MaxSpeed = (double)MaxSpeed.Value;
+            _Config.MaxTorque = (double)MaxTorque.Value;
+            _Config.ContinuousRotationEnabled = ContinuousRotation.Checked;
+            _Config.MaintainsAbsoluteAngle = MaintainsAbsoluteAngle.Checked;
+        }
+    }
+
+    public class GenericDistance : GenericDeviceDialog
+    {
+        private GenericDeviceDistanceIniFileConfig _Config;
+        private NumericUpDown Length;
+
+        public GenericDistance() : this(new GenericDeviceDistanceIniFileConfig())
+        {
+        }
+
+        public GenericDistance(GenericDeviceDistanceIniFileConfig Config) : base("Generic distance sensor", Config)
+        {
+            _Config = Config;
+            Length = AddNumeric("Detection length (m):", 0, 1000, 3, Config.Length);
+        }
+
+        public GenericDeviceDistanceIniFileConfig GetConfig()
+        {
+            return _Config;
+        }
+
+        protected override void Apply()
+        {
+            _Config.Length = (double)Length.Value;
+        }
+    }
+
+    public class GenericGyro : GenericDeviceDialog
+    {
+        private GenericDeviceGyroIniFileConfig _Config;
+        private GenericGyroSettingsUC Settings;
+
+        public GenericGyro() : this(new GenericDeviceGyroIniFileConfig())
+        {
+        }
+
+        /// <summary>
+        /// The axes are edited on a copy, which OK writes back.
+        /// </summary>
+        public GenericGyro(GenericDeviceGyroIniFileConfig Config) : base("Generic gyroscope / accelerometer", Config)
+        {
+            _Config = Config;
+            GenericDeviceIniFileConfig Copy = new GenericDeviceGyroIniFileConfig();
+            Config.CopyTo(ref Copy);
+            Settings = AddRow(null, new GenericGyroSettingsUC());
+            Settings.Construct((GenericDeviceGyroIniFileConfig)Copy);
+        }
+
+        public GenericDeviceGyroIniFileConfig GetConfig()
+        {
+            return _Config;
+        }
+
+        protected override void Apply()
+        {
+            Settings.FillConfiguration(_Config);
+        }
+    }
+
+    public class GenericEmitterReceiverRadio : GenericDeviceDialog
+    {
+        private GenericDeviceEmitterReceiverWithIPAddrIniFileConfig _Config;
+        private ComboBox Norm;
+        private TextBox NetworkName, IPAddr;
+        private CheckBox LimitRangeToZoneLength;
+
+        public GenericEmitterReceiverRadio() : this(new GenericDeviceEmitterReceiverWithIPAddrIniFileConfig())
+        {
+        }
+
+        public GenericEmitterReceiverRadio(GenericDeviceEmitterReceiverWithIPAddrIniFileConfig Config) : base("Generic radio emitter/receiver", Config)
+        {
+            _Config = Config;
+            Norm = AddComboBox("Norm:", Enum.GetValues(typeof(EmitterReceiverNorms)), Config.Norm);
+            NetworkName = AddTextBox("Network name:", Config.NetworkName);
+            IPAddr = AddTextBox("IP address:", Config.IPAddr);
+            LimitRangeToZoneLength = AddCheckBox("Limit range to zone length", Config.LimitRangeToZoneLength);
+        }
+
+        public GenericDeviceEmitterReceiverWithIPAddrIniFileConfig GetConfig()
+        {
+            return _Config;
+        }
+
+        protected override void Apply()
+        {
+            _Config.Norm = (EmitterReceiverNorms)Norm.SelectedItem;
+            _Config.NetworkName = NetworkName.Text;
+            _Config.IPAddr = IPAddr.Text;
+            _Config.LimitRangeToZoneLength = LimitRangeToZoneLength.Checked;
+        }
+    }
+
+    public class GenericEmitterReceiverIR : GenericDeviceDialog
+    {
+        private GenericDeviceEmitterReceiverIniFileConfig _Config;
+        private CheckBox LimitRangeToZoneLength;
+
+        public GenericEmitterReceiverIR() : this(new GenericDeviceEmitterReceiverIniFileConfig())
+        {
+        }
+
+        public GenericEmitterReceiverIR(GenericDeviceEmitterReceiverIniFileConfig Config) : base("Generic infrared emitter/receiver", Config)
+        {
+            _Config = Config;
+            LimitRangeToZoneLength = AddCheckBox("Limit range to zone length", Config.LimitRangeToZoneLength);
+        }
+
+        public GenericDeviceEmitterReceiverIniFileConfig GetConfig()
+        {
+            return _Config;
+        }
+
+        protected override void Apply()
+        {
+            _Config.LimitRangeToZoneLength = LimitRangeToZoneLength.Checked;
+        }
+    }
+}
