@@ -12,16 +12,16 @@ namespace WizardGenericDevices
     /// kind adds. OK writes the rows into the config given to the constructor, which GetConfig
     /// hands back; Cancel leaves it as it was.
     /// </summary>
-    public class GenericDeviceDialog : Form
+    public class GenericDeviceDialog<T> : Form where T : GenericDeviceIniFileConfig
     {
-        private GenericDeviceIniFileConfig _Config;
+        protected T _Config;
         private TextBox Manufacturer;
         private TextBox Family;
         private TextBox Model;
         private TextBox Picture;
         private int _Top = 12;
 
-        protected GenericDeviceDialog(string Title, GenericDeviceIniFileConfig Config)
+        protected GenericDeviceDialog(string Title, T Config)
         {
             _Config = Config;
             Text = Title;
@@ -44,7 +44,7 @@ namespace WizardGenericDevices
         /// Places the control on a new row, with its label on the left, or across the row when the
         /// label is null.
         /// </summary>
-        protected T AddRow<T>(string Label, T Control) where T : Control
+        protected C AddRow<C>(string Label, C Control) where C : Control
         {
             if (Label != null)
             {
@@ -107,7 +107,7 @@ namespace WizardGenericDevices
         }
 
         /// <summary>
-        /// The OK and Cancel buttons go below the last row.
+        /// The OK and Cancel buttons go below the last row; the dialog is as wide as its widest row.
         /// </summary>
         protected override void OnLoad(EventArgs e)
         {
@@ -123,8 +123,18 @@ namespace WizardGenericDevices
             Controls.Add(Cancel);
             AcceptButton = OK;
             CancelButton = Cancel;
-            ClientSize = new Size(342, _Top + 41);
+            int Width = 342;
+            foreach (Control c in Controls)
+            {
+                Width = Math.Max(Width, c.Right + 12);
+            }
+            ClientSize = new Size(Width, _Top + 41);
             base.OnLoad(e);
+        }
+
+        public T GetConfig()
+        {
+            return _Config;
         }
 
         private void Browse_Click(object sender, EventArgs e)
@@ -156,9 +166,8 @@ namespace WizardGenericDevices
         }
     }
 
-    public class GenericMotor : GenericDeviceDialog
+    public class GenericMotor : GenericDeviceDialog<GenericDeviceMotorIniFileConfig>
     {
-        private GenericDeviceMotorIniFileConfig _Config;
         private NumericUpDown MaxRotationalSpeed, Reduction, OdometerCounter, MaxTorque, MaxAcceleration;
         private CheckBox OdometerEnabled, OdoSigned;
         private ComboBox OdometerLocation, MaxTorqueLocation;
@@ -169,7 +178,6 @@ namespace WizardGenericDevices
 
         public GenericMotor(GenericDeviceMotorIniFileConfig Config) : base("Generic motor", Config)
         {
-            _Config = Config;
             MaxRotationalSpeed = AddNumeric("Max. speed (RPM):", DefaultValues.MotorRotationalSpeedRPMMin, DefaultValues.MotorRotationalSpeedRPMMax, DefaultValues.MotorRotationalSpeedRPMDecimalPlaces, Config.MaxRotationalSpeed);
             Reduction = AddNumeric("Reduction:", DefaultValues.MotorReductionMin, DefaultValues.MotorReductionMax, DefaultValues.MotorReductionDecimalPlaces, Config.Reduction);
             MaxTorque = AddNumeric("Max. torque (N.m):", DefaultValues.MotorTorqueMin, DefaultValues.MotorTorqueMax, DefaultValues.MotorTorqueDecimalPlaces, Config.MaxTorque);
@@ -179,11 +187,6 @@ namespace WizardGenericDevices
             OdometerCounter = AddNumeric("Odometer tops:", DefaultValues.MotorODOMin, DefaultValues.MotorODOMax, DefaultValues.MotorODODecimalPlaces, Config.OdometerCounter);
             OdometerLocation = AddComboBox("Odometer location:", Enum.GetValues(typeof(EntityLocations)), Config.OdometerLocation);
             OdoSigned = AddCheckBox("Signed odometer", Config.OdoSigned);
-        }
-
-        public GenericDeviceMotorIniFileConfig GetConfig()
-        {
-            return _Config;
         }
 
         protected override void Apply()
@@ -200,9 +203,8 @@ namespace WizardGenericDevices
         }
     }
 
-    public class GenericServoMotor : GenericDeviceDialog
+    public class GenericServoMotor : GenericDeviceDialog<GenericDeviceServoMotorIniFileConfig>
     {
-        private GenericDeviceServoMotorIniFileConfig _Config;
         private NumericUpDown MaxSpeed, MaxTorque;
         private CheckBox ContinuousRotation, MaintainsAbsoluteAngle;
 
@@ -212,16 +214,10 @@ namespace WizardGenericDevices
 
         public GenericServoMotor(GenericDeviceServoMotorIniFileConfig Config) : base("Generic servo motor", Config)
         {
-            _Config = Config;
             MaxSpeed = AddNumeric("Max. speed (deg/s):", DefaultValues.ServoRotationalSpeedMin, DefaultValues.ServoRotationalSpeedMax, DefaultValues.ServoRotationalSpeedDecimalPlaces, Config.MaxSpeed);
             MaxTorque = AddNumeric("Max. torque (N.m):", DefaultValues.ServoTorqueMin, DefaultValues.ServoTorqueMax, DefaultValues.ServoTorqueDecimalPlaces, Config.MaxTorque);
             ContinuousRotation = AddCheckBox("Continuous rotation", Config.ContinuousRotationEnabled);
             MaintainsAbsoluteAngle = AddCheckBox("Maintains absolute angle", Config.MaintainsAbsoluteAngle);
-        }
-
-        public GenericDeviceServoMotorIniFileConfig GetConfig()
-        {
-            return _Config;
         }
 
         protected override void Apply()
@@ -233,9 +229,8 @@ namespace WizardGenericDevices
         }
     }
 
-    public class GenericDistance : GenericDeviceDialog
+    public class GenericDistance : GenericDeviceDialog<GenericDeviceDistanceIniFileConfig>
     {
-        private GenericDeviceDistanceIniFileConfig _Config;
         private NumericUpDown Length;
 
         public GenericDistance() : this(new GenericDeviceDistanceIniFileConfig())
@@ -244,13 +239,7 @@ namespace WizardGenericDevices
 
         public GenericDistance(GenericDeviceDistanceIniFileConfig Config) : base("Generic distance sensor", Config)
         {
-            _Config = Config;
             Length = AddNumeric("Detection length (m):", 0, 1000, 3, Config.Length);
-        }
-
-        public GenericDeviceDistanceIniFileConfig GetConfig()
-        {
-            return _Config;
         }
 
         protected override void Apply()
@@ -259,9 +248,8 @@ namespace WizardGenericDevices
         }
     }
 
-    public class GenericGyro : GenericDeviceDialog
+    public class GenericGyro : GenericDeviceDialog<GenericDeviceGyroIniFileConfig>
     {
-        private GenericDeviceGyroIniFileConfig _Config;
         private GenericGyroSettingsUC Settings;
 
         public GenericGyro() : this(new GenericDeviceGyroIniFileConfig())
@@ -273,16 +261,10 @@ namespace WizardGenericDevices
         /// </summary>
         public GenericGyro(GenericDeviceGyroIniFileConfig Config) : base("Generic gyroscope / accelerometer", Config)
         {
-            _Config = Config;
             GenericDeviceIniFileConfig Copy = new GenericDeviceGyroIniFileConfig();
             Config.CopyTo(ref Copy);
             Settings = AddRow(null, new GenericGyroSettingsUC());
             Settings.Construct((GenericDeviceGyroIniFileConfig)Copy);
-        }
-
-        public GenericDeviceGyroIniFileConfig GetConfig()
-        {
-            return _Config;
         }
 
         protected override void Apply()
@@ -291,9 +273,8 @@ namespace WizardGenericDevices
         }
     }
 
-    public class GenericEmitterReceiverRadio : GenericDeviceDialog
+    public class GenericEmitterReceiverRadio : GenericDeviceDialog<GenericDeviceEmitterReceiverWithIPAddrIniFileConfig>
     {
-        private GenericDeviceEmitterReceiverWithIPAddrIniFileConfig _Config;
         private ComboBox Norm;
         private TextBox NetworkName, IPAddr;
         private CheckBox LimitRangeToZoneLength;
@@ -304,16 +285,10 @@ namespace WizardGenericDevices
 
         public GenericEmitterReceiverRadio(GenericDeviceEmitterReceiverWithIPAddrIniFileConfig Config) : base("Generic radio emitter/receiver", Config)
         {
-            _Config = Config;
             Norm = AddComboBox("Norm:", Enum.GetValues(typeof(EmitterReceiverNorms)), Config.Norm);
             NetworkName = AddTextBox("Network name:", Config.NetworkName);
             IPAddr = AddTextBox("IP address:", Config.IPAddr);
             LimitRangeToZoneLength = AddCheckBox("Limit range to zone length", Config.LimitRangeToZoneLength);
-        }
-
-        public GenericDeviceEmitterReceiverWithIPAddrIniFileConfig GetConfig()
-        {
-            return _Config;
         }
 
         protected override void Apply()
@@ -325,9 +300,8 @@ namespace WizardGenericDevices
         }
     }
 
-    public class GenericEmitterReceiverIR : GenericDeviceDialog
+    public class GenericEmitterReceiverIR : GenericDeviceDialog<GenericDeviceEmitterReceiverIniFileConfig>
     {
-        private GenericDeviceEmitterReceiverIniFileConfig _Config;
         private CheckBox LimitRangeToZoneLength;
 
         public GenericEmitterReceiverIR() : this(new GenericDeviceEmitterReceiverIniFileConfig())
@@ -336,13 +310,7 @@ namespace WizardGenericDevices
 
         public GenericEmitterReceiverIR(GenericDeviceEmitterReceiverIniFileConfig Config) : base("Generic infrared emitter/receiver", Config)
         {
-            _Config = Config;
             LimitRangeToZoneLength = AddCheckBox("Limit range to zone length", Config.LimitRangeToZoneLength);
-        }
-
-        public GenericDeviceEmitterReceiverIniFileConfig GetConfig()
-        {
-            return _Config;
         }
 
         protected override void Apply()

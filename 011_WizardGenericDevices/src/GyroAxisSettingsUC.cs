@@ -12,7 +12,6 @@ namespace WizardGenericDevices
     /// </summary>
     public class GyroAxisSettingsUC : UserControl
     {
-        private GenericDeviceGyroIniFileConfig _Configuration;
         private GenericDeviceGyroAxis _Axis;
         private NumericUpDown LinearRange;
         private NumericUpDown AngularRange;
@@ -33,7 +32,6 @@ namespace WizardGenericDevices
             n.Bounds = new Rectangle(140, Top, 110, 20);
             n.DecimalPlaces = 3;
             n.Maximum = 100000;
-            n.Enabled = false;
             n.ValueChanged += new EventHandler(Range_ValueChanged);
             Controls.Add(l);
             Controls.Add(n);
@@ -41,11 +39,12 @@ namespace WizardGenericDevices
         }
 
         /// <summary>
-        /// The device whose axes are shown.
+        /// Shows the device's X axis.
         /// </summary>
         public void SetConfig(ref GenericDeviceGyroIniFileConfig Config)
         {
-            _Configuration = Config;
+            GenericDeviceGyroAxis X = Config.AxisXSettings;
+            DisplayAxis(ref X);
         }
 
         public void DisplayAxis(ref GenericDeviceGyroAxis Axis)
@@ -53,7 +52,6 @@ namespace WizardGenericDevices
             _Axis = null;
             LinearRange.Value = (decimal)Axis.LinearRange;
             AngularRange.Value = (decimal)Axis.AngularRange;
-            LinearRange.Enabled = AngularRange.Enabled = _Configuration != null;
             _Axis = Axis;
         }
 

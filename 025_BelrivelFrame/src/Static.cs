@@ -69,12 +69,11 @@ namespace Belrivel.Static
 		/// </summary>
 		public static string WhatIsTheFile(string ReferenceDirectory, string Relative, string Absolute)
 		{
-			if (Relative != "" && System.IO.File.Exists(Normalize(System.IO.Path.Combine(ReferenceDirectory, Relative))))
-				return Normalize(System.IO.Path.Combine(ReferenceDirectory, Relative));
-
-			if (Absolute != "" && System.IO.File.Exists(Normalize(Absolute)))
-				return Normalize(Absolute);
-
+			foreach (string File in new string[] { Relative != "" ? System.IO.Path.Combine(ReferenceDirectory, Relative) : "", Absolute })
+			{
+				if (File != "" && System.IO.File.Exists(Normalize(File)))
+					return Normalize(File);
+			}
 			return "";
 		}
 
