@@ -95,6 +95,42 @@ namespace Belrivel.IHM
 				Item.Enabled = Enabled;
 		}
 
+		public void SetText(object Part, string Text)
+		{
+			this.Text = Text;
+			foreach (ToolStripItem Item in Items)
+				Item.Text = Text;
+		}
+
+		/// <summary>
+		/// The range of the command's progress bars.
+		/// </summary>
+		public void SetProgressRange(object Part, int Minimum, int Maximum)
+		{
+			foreach (ToolStripProgressBar Bar in ProgressBars())
+			{
+				Bar.Minimum = Minimum;
+				Bar.Maximum = Maximum;
+			}
+		}
+
+		public void SetProgressPos(object Part, int Position)
+		{
+			foreach (ToolStripProgressBar Bar in ProgressBars())
+				Bar.Value = Position;
+		}
+
+		ArrayList ProgressBars()
+		{
+			ArrayList Bars = new ArrayList();
+			foreach (ToolStripItem Item in Items)
+			{
+				if (Item is ToolStripProgressBar)
+					Bars.Add(Item);
+			}
+			return Bars;
+		}
+
 		public void SetPersistantParent(ActiveIHMPart Part)
 		{
 			PersistantParent = Part;
@@ -161,6 +197,14 @@ namespace Belrivel.IHM
 				All[Id] = c;
 			}
 			return c;
+		}
+
+		/// <summary>
+		/// The command of that id, for a part that drives or follows it.
+		/// </summary>
+		public static Command Connect(object Part, string Id, string Menu)
+		{
+			return LoadCommand(null, "", Id, Menu, null);
 		}
 	}
 }

@@ -64,6 +64,15 @@ namespace Belrivel.Loader
 			}
 			return Results;
 		}
+
+		/// <summary>
+		/// The first loaded plug-in of that class and service, or null.
+		/// </summary>
+		public static Plugin QueryPlugin(string Class, string Service)
+		{
+			ArrayList Results = QueryPlugins(Class, Service);
+			return Results.Count != 0 ? (Plugin)Results[0] : null;
+		}
 	}
 
 	public class Plugin

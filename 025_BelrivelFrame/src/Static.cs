@@ -86,6 +86,23 @@ namespace Belrivel.Static
 			return string.Equals(Normalize(Path1), Normalize(Path2), StringComparison.OrdinalIgnoreCase);
 		}
 
+		/// <summary>
+		/// True when the type is Container or derives from it.
+		/// </summary>
+		public static bool TypeContainsType(Type Container, Type Type)
+		{
+			return Container.IsAssignableFrom(Type);
+		}
+
+		/// <summary>
+		/// The number with its decimal separator, '.' or ',', written as the current culture writes it.
+		/// </summary>
+		public static string DecimalsToLocalFormatProvider(string Number)
+		{
+			string Separator = System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalSeparator;
+			return Number.Replace(".", Separator).Replace(",", Separator);
+		}
+
 		static string Normalize(string Path)
 		{
 			return System.IO.Path.GetFullPath(Path.Replace('\\', System.IO.Path.DirectorySeparatorChar));

@@ -66,6 +66,70 @@ namespace Microsoft.DirectX
 			return m;
 		}
 
+		/// <summary>
+		/// Rotation of angle radians about the axis, turning as RotationX does about X.
+		/// </summary>
+		public static Matrix RotationAxis(Vector3 axisRotation, float angle)
+		{
+			float l = (float)Math.Sqrt(axisRotation.X * axisRotation.X + axisRotation.Y * axisRotation.Y + axisRotation.Z * axisRotation.Z);
+			float x = axisRotation.X / l, y = axisRotation.Y / l, z = axisRotation.Z / l;
+			float c = (float)Math.Cos(angle), s = (float)Math.Sin(angle), t = 1 - c;
+			Matrix m = Identity;
+			m.M11 = t * x * x + c; m.M12 = t * x * y + s * z; m.M13 = t * x * z - s * y;
+			m.M21 = t * x * y - s * z; m.M22 = t * y * y + c; m.M23 = t * y * z + s * x;
+			m.M31 = t * x * z + s * y; m.M32 = t * y * z - s * x; m.M33 = t * z * z + c;
+			return m;
+		}
+
+		float[] ToArray()
+		{
+			return new float[] { M11, M12, M13, M14, M21, M22, M23, M24, M31, M32, M33, M34, M41, M42, M43, M44 };
+		}
+
+		/// <summary>
+		/// Replaces the matrix with its inverse (Gauss-Jordan elimination with partial pivoting).
+		/// </summary>
+		public void Invert()
+		{
+			float[] a = ToArray();
+			float[] r = Identity.ToArray();
+			for (int col = 0; col < 4; col++)
+			{
+				int pivot = col;
+				for (int row = col + 1; row < 4; row++)
+				{
+					if (Math.Abs(a[row * 4 + col]) > Math.Abs(a[pivot * 4 + col]))
+						pivot = row;
+				}
+				for (int k = 0; k < 4; k++)
+				{
+					float t = a[col * 4 + k]; a[col * 4 + k] = a[pivot * 4 + k]; a[pivot * 4 + k] = t;
+					t = r[col * 4 + k]; r[col * 4 + k] = r[pivot * 4 + k]; r[pivot * 4 + k] = t;
+				}
+				float d = a[col * 4 + col];
+				for (int k = 0; k < 4; k++)
+				{
+					a[col * 4 + k] /= d;
+					r[col * 4 + k] /= d;
+				}
+				for (int row = 0; row < 4; row++)
+				{
+					float f = a[row * 4 + col];
+					if (row == col || f == 0)
+						continue;
+					for (int k = 0; k < 4; k++)
+					{
+						a[row * 4 + k] -= f * a[col * 4 + k];
+						r[row * 4 + k] -= f * r[col * 4 + k];
+					}
+				}
+			}
+			M11 = r[0]; M12 = r[1]; M13 = r[2]; M14 = r[3];
+			M21 = r[4]; M22 = r[5]; M23 = r[6]; M24 = r[7];
+			M31 = r[8]; M32 = r[9]; M33 = r[10]; M34 = r[11];
+			M41 = r[12]; M42 = r[13]; M43 = r[14]; M44 = r[15];
+		}
+
 		public static Matrix operator *(Matrix a, Matrix b)
 		{
 			Matrix r;

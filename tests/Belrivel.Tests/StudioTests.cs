@@ -70,6 +70,9 @@ namespace Belrivel.Tests
 				foreach (string f in Directory.GetFiles(Path.Combine(Out, Folder[0]), "*.dll"))
 					File.Copy(f, Path.Combine(Folder[1], Path.GetFileName(f)));
 			}
+			// The modeler and the importer, which the studio loads by name from bin.
+			foreach (string f in new[] { "Belrivel.PHX.dll", "ImportVRML.dll", "ImportWBT.dll" })
+				File.Copy(Path.Combine(Out, "bin", f), Path.Combine(Folders.BinFolder, f));
 			Device(new GenericDeviceMotorIniFileConfig { MaxRotationalSpeed = 100 }, "GenericMotorDevice.dll", "genericmotor", "M1", "A");
 			Device(new GenericDeviceMotorIniFileConfig { MaxRotationalSpeed = 200 }, "GenericMotorDevice.dll", "genericmotor", "M1", "B");
 			Device(new GenericDeviceMotorIniFileConfig { MaxRotationalSpeed = 300 }, "GenericMotorDevice.dll", "genericmotor", "M2", "C");

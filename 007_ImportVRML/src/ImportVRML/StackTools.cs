@@ -1,6 +1,4 @@
 using Microsoft.DirectX;
-using MarilouPHX;
-using Marilou.Entities;
 
 
 

@@ -2,16 +2,15 @@ using System;
 
 using System.Collections;
 
-using Marilou.Static;
-using Marilou.IHM;
-using Marilou.Entities;
+using Belrivel.IHM;
+using Belrivel.Entities;
 
 using Microsoft.DirectX;
 
 using System.IO;
 using System.Windows.Forms;
 
-using MarilouPHX;
+using BelrivelPHX;
 
 namespace ImportVRML
 {
@@ -285,7 +284,7 @@ namespace ImportVRML
     /// Loads a world file, parses it into a node tree rooted at a synthetic "marilouscene" node,
     /// then executes that tree against a PHX.
     /// </summary>
-    class VRML
+    public class VRML
     {
       ArrayList _Nodes;
       string _FilePath;

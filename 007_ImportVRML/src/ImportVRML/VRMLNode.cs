@@ -537,8 +537,8 @@ namespace ImportVRML
         /// <summary>
         /// Takes the text at i, which must start with '{' or '['; returns the content between it
         /// and the matching closer, and sets theindex just past that closer. The two bracket kinds
-        /// share one depth counter, so "{ ] " also closes. Unclosed or empty blocks return "" and
-        /// leave theindex unchanged.
+        /// share one depth counter, so "{ ] " also closes. Empty blocks return "" too; an unclosed
+        /// block returns "" and leaves theindex unchanged.
         /// </summary>
         string IGetBlock(int i, ref int theindex)
         {
@@ -905,15 +905,16 @@ namespace ImportVRML
                                 }
                                 else if(_index < l) {
                                     if(_Text[_index] == '[' || _Text[_index] == '{') {
+                                        int blockstart = _index;
                                         string block = IGetBlock(_index, ref _index);
-                                        if(block == "") {
+                                        if(_index == blockstart) {
                                             System.Console.WriteLine("Node " + func + " (" + defined_name + ") " + subfunction + " : block startup marker found but the end");
                                             bContinue = false;
                                         }
                                         else {
                                             n.Text = block;
                                         }
-                                        if(!n.IgnoreParse) {
+                                        if(bContinue && !n.IgnoreParse) {
                                             bContinue = n.Parse(this);
                                         }
 

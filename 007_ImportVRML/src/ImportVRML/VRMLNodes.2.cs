@@ -1,5 +1,4 @@
 using System;
-using Marilou.IHM;
 using Microsoft.DirectX;
 
 namespace ImportVRML
@@ -27,9 +26,9 @@ namespace ImportVRML
 			}else if (function == "orientation"){
 				ret = new VRMLNodeORIENTATION();
 			}else if (function == "ambientintensity"){
-				ret = new VRMLNodeORIENTATION();
-			}else if (function == "attenuation"){
 				ret = new VRMLNodeAMBIENTINTENSITY();
+			}else if (function == "attenuation"){
+				ret = new VRMLNodeATTENUATION();
 			}else if (function == "location"){
 				ret = new VRMLNodeLOCATION();
 			}else if (function == "translation"){

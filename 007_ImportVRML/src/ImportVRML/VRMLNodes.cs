@@ -2,9 +2,9 @@ using System;
 using System.Drawing;
 using System.Collections;
 using Microsoft.DirectX;
-using MarilouPHX;
-using Marilou.Entities;
-using Marilou.Static;
+using BelrivelPHX;
+using Belrivel.Entities;
+using Belrivel.Static;
 
 namespace ImportVRML
 {

@@ -1,13 +1,10 @@
 using System;
 using System.Collections;
-using Marilou.IHM;
-using Marilou.PHX;
+using Belrivel.IHM;
+using Belrivel.PHX;
 using Belrivel.PluginAutoSettings;
-using Marilou.Loader;
-using Marilou.PHX.IHM;
+using Belrivel.PHX.IHM;
 using Microsoft.DirectX;
-using Marilou.Static;
-using MarilouPHX;
 using System.IO;
 
 using ImportVRML;
@@ -36,13 +33,13 @@ namespace ImportWBT
 	{
 		private PHXPlugin phxplugin;
 		private DocumentPHX document;
-		private MarilouPHX.PHX phx;
+		private BelrivelPHX.PHX phx;
 		public override void OnLoad(){
 		}
 		public override ArrayList GetCategories(){
 			ArrayList ret = new ArrayList();
 			// The filter string follows the Windows Forms "label|pattern" format for file dialogs.
-			ret.Add(new AutoSettingsCategory(this, "WBT importer", "Webot files (*.WBT)|*.wbt", ".wbt", null));
+			ret.Add(new AutoSettingsCategory(this, "WBT importer", "Webot files (*.WBT)|*.wbt", ".wbt", (System.Drawing.Image)null));
 			return ret;
 		}
 		public override bool ChooseCategory(AutoSettingsCategory Category, AutoSettingsCategoryStartupParameters Parameters){
