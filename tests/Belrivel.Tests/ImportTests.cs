@@ -47,21 +47,14 @@ namespace Belrivel.Tests
 			return Folder;
 		}
 
-		static Hashtable Find(ArrayList Entities, string Name)
+		/// <summary>
+		/// The first entity whose value under that key ("Name", "Class") is Value.
+		/// </summary>
+		static Hashtable Find(ArrayList Entities, string Key, string Value)
 		{
 			foreach (Hashtable e in Entities)
 			{
-				if ((string)e["Name"] == Name)
-					return e;
-			}
-			return null;
-		}
-
-		static Hashtable OfClass(ArrayList Entities, string Class)
-		{
-			foreach (Hashtable e in Entities)
-			{
-				if ((string)e["Class"] == Class)
+				if ((string)e[Key] == Value)
 					return e;
 			}
 			return null;
@@ -160,24 +153,24 @@ Solid {
 
 			// The block: one physics box with the render box's red, its body at its place, and the
 			// small sphere hung under the box at its offset.
-			Hashtable Box = OfClass(Entities, "box");
+			Hashtable Box = Find(Entities, "Class", "box");
 			Assert.Equal(new[] { 1f, 0.5f, 0f }, Translation(Box));
 			Assert.Equal(new[] { 0.2f, 0.4f, 0.6f }, Floats(Box["Scale"]));
 			Assert.Equal(System.Drawing.Color.Red.ToArgb(), ((ArrayList)((Hashtable)Box["Shape"])["Material"])[1]);
-			Assert.Equal(new[] { 1f, 0.5f, 0f }, Translation(Find(Entities, (string)Box["Body"])));
-			Hashtable Small = OfClass(Entities, "rsphere");
+			Assert.Equal(new[] { 1f, 0.5f, 0f }, Translation(Find(Entities, "Name", (string)Box["Body"])));
+			Hashtable Small = Find(Entities, "Class", "rsphere");
 			Assert.Equal(Box["Name"], Small["Parent"]);
 			Assert.Equal(new[] { 0f, 0.3f, 0f }, Translation(Small));
 
 			// The turned solid: its cylinder, and the servo's sphere moved by the servo's translation;
 			// the servo's hinge stands where the servo is attached.
-			Assert.Equal(new[] { -1f, 0f, 0f }, Translation(OfClass(Entities, "cylinder")));
-			Assert.Equal(new[] { 0.1f, 0.1f, 0.5f }, Floats(OfClass(Entities, "cylinder")["Scale"]));
-			Assert.Equal(new[] { -1f, 0.25f, 0f }, Translation(OfClass(Entities, "sphere")));
-			Assert.Equal(new[] { -1f, 0f, 0f }, Translation(OfClass(Entities, "hinge")));
+			Assert.Equal(new[] { -1f, 0f, 0f }, Translation(Find(Entities, "Class", "cylinder")));
+			Assert.Equal(new[] { 0.1f, 0.1f, 0.5f }, Floats(Find(Entities, "Class", "cylinder")["Scale"]));
+			Assert.Equal(new[] { -1f, 0.25f, 0f }, Translation(Find(Entities, "Class", "sphere")));
+			Assert.Equal(new[] { -1f, 0f, 0f }, Translation(Find(Entities, "Class", "hinge")));
 
 			// The light at its location, with the file's attenuation and radius.
-			Hashtable Light = OfClass(Entities, "rlight");
+			Hashtable Light = Find(Entities, "Class", "rlight");
 			Assert.Equal(new[] { 0f, 2f, 0f }, Translation(Light));
 			float[] l = Floats(Light["Light"]);
 			Assert.Equal(new[] { 0f, 0f, 1f, 10f }, new[] { l[1], l[2], l[3], l[7] });
