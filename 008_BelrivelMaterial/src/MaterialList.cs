@@ -495,9 +495,8 @@ namespace Belrivel.Material
 			foreach (Material Mat in MaterialsList.SelectedItems)
 			{
 				string m_FileFullPath = Mat.MaterialFileFullPath;
-				// The stored picture path may hold environment variables, which are expanded to
-				// get a real file path.
-				string ImagePath = System.Environment.ExpandEnvironmentVariables(Mat.ImagePath);
+				// The stored picture path is relative to the version folder.
+				string ImagePath = Belrivel.Static.Tools.ToFullPath(Mat.ImagePath);
 
 				try
 				{

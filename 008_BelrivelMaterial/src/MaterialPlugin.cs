@@ -30,7 +30,7 @@ namespace Belrivel.Material
 				// CreateDirectory does nothing when the folder already exists, so this is repeated
 				// on every load without harm.
 				Directory.CreateDirectory(Folders.VersionFolder + @"\Material");
-				Directory.CreateDirectory(Folders.VersionFolder + @"\Material\Pictures");
+				Directory.CreateDirectory(Folders.VersionFolder + @"\Material\pictures");
 			}
 			catch (Exception ex)
 			{

@@ -143,7 +143,7 @@ namespace Belrivel.Material
 				// Hashtable.Add throws on duplicate keys, so the hash passed in must be empty.
 				Serialize(hash, true);
 
-				XML.SaveInFile(hash, MaterialFileFullPath, Statics.MaterialDocumentType);
+				Belrivel.XML.XML.SaveInFile(hash, MaterialFileFullPath, Statics.MaterialDocumentType);
 
 				res = true;
 			}

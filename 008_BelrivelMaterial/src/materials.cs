@@ -32,13 +32,13 @@ namespace Belrivel.Material
 				{
 					// A file that throws here stops the whole load; only image loading errors are
 					// ignored.
-					Hashtable hashMaterial = XML.ReadFromFile(file, Statics.MaterialDocumentType);
+					Hashtable hashMaterial = Belrivel.XML.XML.ReadFromFile(file, Statics.MaterialDocumentType);
 					Material newMaterial = new Material();
 					newMaterial.Serialize(hashMaterial, false);
 					try
 					{
-						// with smthing like this, we can use a relative path for example
-						string imgPath = System.Environment.ExpandEnvironmentVariables(newMaterial.ImagePath);
+						// the path is saved relative to the version folder
+						string imgPath = Tools.ToFullPath(newMaterial.ImagePath);
 						if (imgPath != "")
 						{
 							newMaterial.Image = System.Drawing.Image.FromFile(imgPath);

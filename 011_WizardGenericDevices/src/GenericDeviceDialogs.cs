@@ -1,5 +1,4 @@
 using System;
-using System.Drawing;
 using System.Windows.Forms;
 using Belrivel;
 using Belrivel.CommonsManaged;
@@ -12,124 +11,21 @@ namespace WizardGenericDevices
     /// kind adds. OK writes the rows into the config given to the constructor, which GetConfig
     /// hands back; Cancel leaves it as it was.
     /// </summary>
-    public class GenericDeviceDialog<T> : Form where T : GenericDeviceIniFileConfig
+    public class GenericDeviceDialog<T> : Belrivel.Controls.RowsDialog where T : GenericDeviceIniFileConfig
     {
         protected T _Config;
         private TextBox Manufacturer;
         private TextBox Family;
         private TextBox Model;
         private TextBox Picture;
-        private int _Top = 12;
 
-        protected GenericDeviceDialog(string Title, T Config)
+        protected GenericDeviceDialog(string Title, T Config) : base(Title)
         {
             _Config = Config;
-            Text = Title;
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            StartPosition = FormStartPosition.CenterParent;
-            MinimizeBox = MaximizeBox = false;
             Manufacturer = AddTextBox("Manufacturer:", Config.Manufacturer);
             Family = AddTextBox("Family:", Config.ManufacturerFamily);
             Model = AddTextBox("Model:", Config.ManufacturerModel);
-            Picture = AddTextBox("Picture:", Config.ImageFile);
-            Picture.Width -= 36;
-            Button Browse = new Button();
-            Browse.Text = "...";
-            Browse.Bounds = new Rectangle(Picture.Right + 6, Picture.Top, 30, 20);
-            Browse.Click += new EventHandler(Browse_Click);
-            Controls.Add(Browse);
-        }
-
-        /// <summary>
-        /// Places the control on a new row, with its label on the left, or across the row when the
-        /// label is null.
-        /// </summary>
-        protected C AddRow<C>(string Label, C Control) where C : Control
-        {
-            if (Label != null)
-            {
-                Label l = new Label();
-                l.AutoSize = true;
-                l.Location = new Point(12, _Top + 3);
-                l.Text = Label;
-                Controls.Add(l);
-                Control.Bounds = new Rectangle(150, _Top, 180, 20);
-            }
-            else
-            {
-                Control.Location = new Point(12, _Top);
-            }
-            Controls.Add(Control);
-            _Top += Control.Height + 6;
-            return Control;
-        }
-
-        protected TextBox AddTextBox(string Label, string Value)
-        {
-            TextBox t = new TextBox();
-            t.Text = Value;
-            return AddRow(Label, t);
-        }
-
-        /// <summary>
-        /// A value out of the range shows as its nearest bound.
-        /// </summary>
-        protected NumericUpDown AddNumeric(string Label, double Minimum, double Maximum, int DecimalPlaces, double Value)
-        {
-            NumericUpDown n = new NumericUpDown();
-            n.DecimalPlaces = DecimalPlaces;
-            n.Increment = (decimal)Math.Pow(10, -DecimalPlaces);
-            n.Minimum = (decimal)Minimum;
-            n.Maximum = (decimal)Maximum;
-            n.Value = (decimal)Math.Max(Minimum, Math.Min(Maximum, Value));
-            return AddRow(Label, n);
-        }
-
-        protected CheckBox AddCheckBox(string Text, bool Value)
-        {
-            CheckBox c = new CheckBox();
-            c.AutoSize = true;
-            c.Text = Text;
-            c.Checked = Value;
-            return AddRow(null, c);
-        }
-
-        protected ComboBox AddComboBox(string Label, Array Values, object Value)
-        {
-            ComboBox c = new ComboBox();
-            c.DropDownStyle = ComboBoxStyle.DropDownList;
-            foreach (object v in Values)
-            {
-                c.Items.Add(v);
-            }
-            c.SelectedItem = Value;
-            return AddRow(Label, c);
-        }
-
-        /// <summary>
-        /// The OK and Cancel buttons go below the last row; the dialog is as wide as its widest row.
-        /// </summary>
-        protected override void OnLoad(EventArgs e)
-        {
-            Button OK = new Button();
-            OK.Text = "OK";
-            OK.Location = new Point(174, _Top + 6);
-            OK.Click += new EventHandler(OK_Click);
-            Button Cancel = new Button();
-            Cancel.Text = "Cancel";
-            Cancel.DialogResult = DialogResult.Cancel;
-            Cancel.Location = new Point(255, _Top + 6);
-            Controls.Add(OK);
-            Controls.Add(Cancel);
-            AcceptButton = OK;
-            CancelButton = Cancel;
-            int Width = 342;
-            foreach (Control c in Controls)
-            {
-                Width = Math.Max(Width, c.Right + 12);
-            }
-            ClientSize = new Size(Width, _Top + 41);
-            base.OnLoad(e);
+            Picture = AddPicture("Picture:", Config.ImageFile);
         }
 
         public T GetConfig()
@@ -137,32 +33,15 @@ namespace WizardGenericDevices
             return _Config;
         }
 
-        private void Browse_Click(object sender, EventArgs e)
-        {
-            OpenFileDialog d = new OpenFileDialog();
-            d.Filter = "Pictures|*.bmp;*.gif;*.jpg;*.jpeg;*.png|All files|*.*";
-            if (d.ShowDialog() == DialogResult.OK)
-            {
-                Picture.Text = d.FileName;
-            }
-        }
-
-        private void OK_Click(object sender, EventArgs e)
+        /// <summary>
+        /// Writes the description, then the kind's own rows, into the config.
+        /// </summary>
+        protected override void Apply()
         {
             _Config.Manufacturer = Manufacturer.Text;
             _Config.ManufacturerFamily = Family.Text;
             _Config.ManufacturerModel = Model.Text;
             _Config.ImageFile = Picture.Text;
-            Apply();
-            DialogResult = DialogResult.OK;
-            Close();
-        }
-
-        /// <summary>
-        /// Writes the kind's own rows into the config.
-        /// </summary>
-        protected virtual void Apply()
-        {
         }
     }
 
@@ -191,6 +70,7 @@ namespace WizardGenericDevices
 
         protected override void Apply()
         {
+            base.Apply();
             _Config.MaxRotationalSpeed = (double)MaxRotationalSpeed.Value;
             _Config.Reduction = (double)Reduction.Value;
             _Config.MaxTorque = (double)MaxTorque.Value;
@@ -222,6 +102,7 @@ namespace WizardGenericDevices
 
         protected override void Apply()
         {
+            base.Apply();
             _Config.MaxSpeed = (double)MaxSpeed.Value;
             _Config.MaxTorque = (double)MaxTorque.Value;
             _Config.ContinuousRotationEnabled = ContinuousRotation.Checked;
@@ -244,6 +125,7 @@ namespace WizardGenericDevices
 
         protected override void Apply()
         {
+            base.Apply();
             _Config.Length = (double)Length.Value;
         }
     }
@@ -269,6 +151,7 @@ namespace WizardGenericDevices
 
         protected override void Apply()
         {
+            base.Apply();
             Settings.FillConfiguration(_Config);
         }
     }
@@ -293,6 +176,7 @@ namespace WizardGenericDevices
 
         protected override void Apply()
         {
+            base.Apply();
             _Config.Norm = (EmitterReceiverNorms)Norm.SelectedItem;
             _Config.NetworkName = NetworkName.Text;
             _Config.IPAddr = IPAddr.Text;
@@ -315,6 +199,7 @@ namespace WizardGenericDevices
 
         protected override void Apply()
         {
+            base.Apply();
             _Config.LimitRangeToZoneLength = LimitRangeToZoneLength.Checked;
         }
     }

@@ -70,7 +70,7 @@ namespace Belrivel.IHM
 
 	/// <summary>
 	/// A command of the menus, tool bars and status bar. A click goes to its persistent parent, or
-	/// else to the active part.
+	/// else to the active document.
 	/// </summary>
 	public class Command
 	{
@@ -146,7 +146,7 @@ namespace Belrivel.IHM
 
 		void OnClick(object sender, EventArgs e)
 		{
-			ActiveIHMPart Target = (PersistantParent != null) ? PersistantParent : ActiveIHMParts.ActivePart;
+			ActiveIHMPart Target = (PersistantParent != null) ? PersistantParent : Documents.ActiveDocument;
 			if (Target != null)
 				Target.OnCommandClick(this);
 		}

@@ -9,13 +9,37 @@ namespace Belrivel.IHM
 	/// </summary>
 	public abstract class Document : ActiveIHMPart
 	{
-		public string Name;
+		string _Name;
 		public string FileName;
+		public bool Opened;
+		public bool Modified;
+
+		/// <summary>
+		/// When set, the document's tab takes a new name as its title, or its file's name when
+		/// AutomaticDocumentPageTitleIsFileName is set.
+		/// </summary>
+		public bool AutomaticDocumentPageTitle;
+		public bool AutomaticDocumentPageTitleIsFileName;
 
 		public Document(string Name, string FileFullPath) : base(Name)
 		{
 			this.Name = Name;
 			this.FileName = FileFullPath;
+		}
+
+		public Document(Belrivel.PluginEx.Category Category, string Name, string FileFullPath) : this(Name, FileFullPath)
+		{
+		}
+
+		public string Name
+		{
+			get { return _Name; }
+			set
+			{
+				_Name = value;
+				if (AutomaticDocumentPageTitle)
+					Documents.SetTitle(this, AutomaticDocumentPageTitleIsFileName ? System.IO.Path.GetFileName(FileName) : value);
+			}
 		}
 
 		/// <summary>
@@ -24,6 +48,14 @@ namespace Belrivel.IHM
 		public abstract Control DoOpen();
 		public abstract void DoClose();
 		public abstract void DoSave();
+
+		/// <summary>
+		/// Saves the document that was just created.
+		/// </summary>
+		public virtual void DoSaveForCreation()
+		{
+		}
+
 		/// <summary>
 		/// False keeps the document open.
 		/// </summary>
@@ -43,6 +75,13 @@ namespace Belrivel.IHM
 		public virtual void RestoreD3DObjects()
 		{
 		}
+	}
+
+	/// <summary>
+	/// A node of the project's tree, from which a document is imported.
+	/// </summary>
+	public class GenericNode
+	{
 	}
 
 	public class DocumentAssociation
@@ -132,6 +171,15 @@ namespace Belrivel.IHM
 					Document.DoDispose();
 					break;
 				}
+			}
+		}
+
+		internal static void SetTitle(Document Document, string Title)
+		{
+			foreach (DocumentAssociation da in DocumentsAssociations)
+			{
+				if (da.Document == Document)
+					da.Page.Text = Title;
 			}
 		}
 

@@ -10,7 +10,7 @@ namespace Belrivel.Loader
 	/// <summary>
 	/// Loads plug-in assemblies and keeps their entry classes: each plug-in DLL has a class named
 	/// Instance, public or not, with static CreateInstance(UInt64, UInt64), GetClass() and
-	/// GetClassService().
+	/// GetClassService(). The plug-in of a file that holds a document plug-in is made at once.
 	/// </summary>
 	public static class Loader
 	{
@@ -38,10 +38,17 @@ namespace Belrivel.Loader
 				string FilePath = Tools.ToFullPath(File, Folders.BinFolder);
 				try
 				{
-					foreach (Type t in Assembly.LoadFrom(FilePath).GetTypes())
+					Type[] Types = Assembly.LoadFrom(FilePath).GetTypes();
+					foreach (Type t in Types)
 					{
 						if (t.Name == "Instance" && t.GetMethod("CreateInstance", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic) != null)
-							Plugins.Add(new Plugin(t, FilePath));
+						{
+							Plugin p = new Plugin(t, FilePath);
+							Plugins.Add(p);
+							// A document plug-in is made now, so that it hooks itself in.
+							if (Array.Exists(Types, d => d.IsSubclassOf(typeof(Belrivel.PluginEx.PluginEx))))
+								Belrivel.PluginEx.PluginEx.Plugins.Add(p.CreateInstance(0));
+						}
 					}
 				}
 				catch (Exception e)

@@ -51,20 +51,46 @@ namespace Belrivel.Project
 				return false;
 
 			Data = Hash;
+			SerializePlugins(false);
 			SetProjectFilePath(FileName);
+			foreach (Belrivel.PluginEx.PluginEx p in Belrivel.PluginEx.PluginEx.Plugins)
+				p.PostProjectStartup();
 			return true;
 		}
 
 		public void SaveProject()
 		{
+			SerializePlugins(true);
 			if (_ProjectFilePath != "")
 				Belrivel.XML.XML.SaveInFile(Data, _ProjectFilePath, ProjectDocumentType);
 		}
 
 		public void SaveProjectAs(string FileName)
 		{
+			SerializePlugins(true);
 			Belrivel.XML.XML.SaveInFile(Data, FileName, ProjectDocumentType);
 			SetProjectFilePath(FileName);
+		}
+
+		/// <summary>
+		/// Reads or writes each document plug-in's pre-project, then post-project data, each a table
+		/// of its own in the project.
+		/// </summary>
+		void SerializePlugins(bool bWrite)
+		{
+			foreach (string Stage in new string[] { "PreProjectData", "PostProjectData" })
+			{
+				foreach (Belrivel.PluginEx.PluginEx p in Belrivel.PluginEx.PluginEx.Plugins)
+				{
+					string Key = Stage + ":" + p.Key;
+					if (bWrite || !(Data[Key] is Hashtable))
+						Data[Key] = new Hashtable();
+					if (Stage == "PreProjectData")
+						p.SerializeInnerPreProjectData((Hashtable)Data[Key], bWrite);
+					else
+						p.SerializeInnerPostProjectData((Hashtable)Data[Key], bWrite);
+				}
+			}
 		}
 
 		void SetProjectFilePath(string FileName)

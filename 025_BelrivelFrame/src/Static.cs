@@ -53,6 +53,37 @@ namespace Belrivel.Static
 		}
 
 		/// <summary>
+		/// A relative path is taken from the version folder; "" stays "".
+		/// </summary>
+		public static string ToFullPath(string Path)
+		{
+			return (Path != "") ? ToFullPath(Path, Folders.VersionFolder) : "";
+		}
+
+		/// <summary>
+		/// The path below the version folder, or the full path when the file is not below it; a
+		/// relative path is taken from the version folder, and "" stays "".
+		/// </summary>
+		public static string FullPathToVersionRelative(string Path)
+		{
+			if (Path == "")
+				return "";
+
+			string Relative = "", Absolute = "";
+			ComputeRelativeAndAbsoluteFromReferenceDirectory(ToFullPath(Path), Folders.VersionFolder, ref Relative, ref Absolute);
+			return Relative != "" ? Relative : Absolute;
+		}
+
+		/// <summary>
+		/// The text without surrounding blanks; a missing or blank text becomes "(none)".
+		/// </summary>
+		public static string NormalizeString(string Text)
+		{
+			Text = (Text == null) ? "" : Text.Trim();
+			return Text != "" ? Text : "(none)";
+		}
+
+		/// <summary>
 		/// Absolute is the file's full path; Relative is its path below ReferenceDirectory, or empty
 		/// when the file is not below it.
 		/// </summary>

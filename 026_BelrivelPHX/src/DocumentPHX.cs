@@ -46,7 +46,7 @@ namespace Belrivel.PHX.IHM
 		/// <summary>
 		/// Writes the new document, so that its file exists from its creation.
 		/// </summary>
-		public void DoSaveForCreation()
+		public override void DoSaveForCreation()
 		{
 			DoSave();
 		}

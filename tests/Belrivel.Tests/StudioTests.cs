@@ -70,8 +70,8 @@ namespace Belrivel.Tests
 				foreach (string f in Directory.GetFiles(Path.Combine(Out, Folder[0]), "*.dll"))
 					File.Copy(f, Path.Combine(Folder[1], Path.GetFileName(f)));
 			}
-			// The modeler and the importer, which the studio loads by name from bin.
-			foreach (string f in new[] { "Belrivel.PHX.dll", "ImportVRML.dll", "ImportWBT.dll" })
+			// The plug-ins that the studio loads by name from bin.
+			foreach (string f in new[] { "Belrivel.Material.dll", "Belrivel.PHX.dll", "ImportVRML.dll", "ImportWBT.dll", "Belrivel.HTMLDocument.dll" })
 				File.Copy(Path.Combine(Out, "bin", f), Path.Combine(Folders.BinFolder, f));
 			Device(new GenericDeviceMotorIniFileConfig { MaxRotationalSpeed = 100 }, "GenericMotorDevice.dll", "genericmotor", "M1", "A");
 			Device(new GenericDeviceMotorIniFileConfig { MaxRotationalSpeed = 200 }, "GenericMotorDevice.dll", "genericmotor", "M1", "B");
