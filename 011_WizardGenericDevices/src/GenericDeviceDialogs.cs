@@ -34,7 +34,7 @@ namespace WizardGenericDevices
         }
 
         /// <summary>
-        /// Writes the description, then the kind's own rows, into the config.
+        /// Writes the description into the config; each kind's Apply writes its own rows after it.
         /// </summary>
         protected override void Apply()
         {
