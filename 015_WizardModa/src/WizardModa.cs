@@ -555,9 +555,9 @@ namespace WizardModa
             Belrivel.Compilers.Configuration Release = Project.QueryConfiguration(Belrivel.Compilers.Configuration.ConfigurationTypes.Release);
             Belrivel.Compilers.Configuration Debug = Project.QueryConfiguration(Belrivel.Compilers.Configuration.ConfigurationTypes.Debug);
 
-            Project.References.Add(new Belrivel.Compilers.AssemblyReference("$(MARILOU_INSTALL_DIR_SDKS)\\Moda\\Libs\\Marilou.Moda.dll", "Marilou.Moda", "2.0.0.0", Belrivel.Compilers.Processors.AnyCPU));
+            Project.References.Add(new Belrivel.Compilers.AssemblyReference("$(MARILOU_INSTALL_DIR_SDKS)\\Moda\\Libs\\Belrivel.Moda.dll", "Belrivel.Moda", "2.0.0.0", Belrivel.Compilers.Processors.AnyCPU));
 
-            Project.References.Add(new Belrivel.Compilers.AssemblyReference("$(MARILOU_INSTALL_DIR_SDKS)\\Moda\\Libs\\Marilou.Commons.dll", "Marilou.Commons", "2.0", Belrivel.Compilers.Processors.AnyCPU));
+            Project.References.Add(new Belrivel.Compilers.AssemblyReference("$(MARILOU_INSTALL_DIR_SDKS)\\Moda\\Libs\\Belrivel.Commons.dll", "Belrivel.Commons", "2.0", Belrivel.Compilers.Processors.AnyCPU));
 
             // The managed C++ project also links the native Moda libraries, with the same include
             // and lib setup as the native 2005 console.
@@ -603,8 +603,8 @@ namespace WizardModa
             Belrivel.Compilers.Configuration Release = Project.QueryConfiguration(Belrivel.Compilers.Configuration.ConfigurationTypes.Release);
             Belrivel.Compilers.Configuration Debug = Project.QueryConfiguration(Belrivel.Compilers.Configuration.ConfigurationTypes.Debug);
 
-            Project.References.Add(new Belrivel.Compilers.AssemblyReference("$(MARILOU_INSTALL_DIR_SDKS)\\Moda\\Libs\\Marilou.Moda.dll", "Marilou.Moda", "2.0.0.0", Belrivel.Compilers.Processors.AnyCPU));
-            Project.References.Add(new Belrivel.Compilers.AssemblyReference("$(MARILOU_INSTALL_DIR_SDKS)\\Moda\\Libs\\Marilou.Commons.dll", "Marilou.Commons", "2.0", Belrivel.Compilers.Processors.AnyCPU));
+            Project.References.Add(new Belrivel.Compilers.AssemblyReference("$(MARILOU_INSTALL_DIR_SDKS)\\Moda\\Libs\\Belrivel.Moda.dll", "Belrivel.Moda", "2.0.0.0", Belrivel.Compilers.Processors.AnyCPU));
+            Project.References.Add(new Belrivel.Compilers.AssemblyReference("$(MARILOU_INSTALL_DIR_SDKS)\\Moda\\Libs\\Belrivel.Commons.dll", "Belrivel.Commons", "2.0", Belrivel.Compilers.Processors.AnyCPU));
 
             Solution.Projects.Add(Project);
 
@@ -626,8 +626,8 @@ namespace WizardModa
             Belrivel.Compilers.Configuration Release = Project.QueryConfiguration(Belrivel.Compilers.Configuration.ConfigurationTypes.Release);
             Belrivel.Compilers.Configuration Debug = Project.QueryConfiguration(Belrivel.Compilers.Configuration.ConfigurationTypes.Debug);
 
-            Project.References.Add(new Belrivel.Compilers.AssemblyReference("$(MARILOU_INSTALL_DIR_SDKS)\\Moda\\Libs\\Marilou.Moda.dll", "Marilou.Moda", "2.0.0.0", Belrivel.Compilers.Processors.AnyCPU));
-            Project.References.Add(new Belrivel.Compilers.AssemblyReference("$(MARILOU_INSTALL_DIR_SDKS)\\Moda\\Libs\\Marilou.Commons.dll", "Marilou.Commons", "2.0", Belrivel.Compilers.Processors.AnyCPU));
+            Project.References.Add(new Belrivel.Compilers.AssemblyReference("$(MARILOU_INSTALL_DIR_SDKS)\\Moda\\Libs\\Belrivel.Moda.dll", "Belrivel.Moda", "2.0.0.0", Belrivel.Compilers.Processors.AnyCPU));
+            Project.References.Add(new Belrivel.Compilers.AssemblyReference("$(MARILOU_INSTALL_DIR_SDKS)\\Moda\\Libs\\Belrivel.Commons.dll", "Belrivel.Commons", "2.0", Belrivel.Compilers.Processors.AnyCPU));
 
             Solution.Projects.Add(Project);
 

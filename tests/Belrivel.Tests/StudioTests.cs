@@ -63,12 +63,19 @@ namespace Belrivel.Tests
 			Plugin(Path.Combine(Folders.DevicesCoreFolder, "Old.mtemp.dll"), "temporary");
 			File.WriteAllText(Path.Combine(Folders.DevicesCoreFolder, "IgnoreList.txt"), "Ignored.dll\r\n");
 
-			// The device plug-ins and the device wizard where the build installs them, and a few devices.
+			// The device plug-ins and the wizards where the build installs them, and a few devices.
 			string Out = Path.Combine(TestBin, "..", "..", "..", "out");
 			foreach (string[] Folder in new[] { new[] { "Devices/Core", Folders.DevicesCoreFolder }, new[] { "Devices/Plugins", Folders.DevicesPluginsFolder }, new[] { "Wizards", Folders.WizardsFolder } })
 			{
 				foreach (string f in Directory.GetFiles(Path.Combine(Out, Folder[0]), "*.dll"))
 					File.Copy(f, Path.Combine(Folder[1], Path.GetFileName(f)));
+			}
+			// The wizards' template files.
+			foreach (string f in Directory.GetFiles(Path.Combine(Out, "Wizards", "Files"), "*", SearchOption.AllDirectories))
+			{
+				string To = Path.Combine(Folders.WizardsFolder, f.Substring(Path.Combine(Out, "Wizards").Length + 1));
+				Directory.CreateDirectory(Path.GetDirectoryName(To));
+				File.Copy(f, To);
 			}
 			// The plug-ins that the studio loads by name from bin.
 			foreach (string f in new[] { "Belrivel.Material.dll", "Belrivel.PHX.dll", "ImportVRML.dll", "ImportWBT.dll", "Belrivel.HTMLDocument.dll" })
@@ -366,7 +373,7 @@ public class Wizard : WizardAutoSettings {
 				Names.Sort();
 				return string.Join(" ", (string[])Names.ToArray(typeof(string)));
 			};
-			Assert.Equal("TestWizard.dll WizardGenericDevices.dll", Loaded("wizard"));
+			Assert.Equal("TestWizard.dll WizardGenericDevices.dll WizardModa.dll", Loaded("wizard"));
 			Assert.Equal("GenericDistanceDevice.dll GenericMotorDevice.dll GenericServoDevice.dll TestDevice.dll", Loaded("device"));
 			Assert.Equal("GenericEmitterReceiverDevice.dll", Loaded("externalplugindevice"));
 			Assert.Empty(Belrivel.Loader.Loader.QueryPlugins("configurable-plugin", "ignored"));

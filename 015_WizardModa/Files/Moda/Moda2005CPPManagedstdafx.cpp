@@ -1,0 +1,3 @@
+// stdafx.cpp: the source that includes only the common headers.
+
+#include "stdafx.h"

@@ -1,0 +1,3 @@
+// stdafx.cpp: builds the precompiled header of stdafx.h.
+
+#include "stdafx.h"
