@@ -65,8 +65,6 @@ namespace Belrivel.Compilers
 					w.WriteLine("# Begin Source File");
 					w.WriteLine();
 					w.WriteLine("SOURCE=.\\" + f.RelativePath);
-					if (f.UsedForPrecompiedHeaders)
-						w.WriteLine("# ADD CPP /Yc\"stdafx.h\"");
 					w.WriteLine("# End Source File");
 				}
 				w.WriteLine("# End Target");

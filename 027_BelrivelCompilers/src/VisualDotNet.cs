@@ -147,7 +147,6 @@ namespace Belrivel.Compilers
 			w.WriteElementString("OutputType", Type == ProjectTypes.FormsCS ? "WinExe" : "Exe");
 			w.WriteElementString("RootNamespace", Name);
 			w.WriteElementString("AssemblyName", Name);
-			w.WriteElementString("ReferencePath", Join(AssembliesSearchPath, "", "", ";"));
 			w.WriteEndElement();
 			foreach (Configuration c in Configurations)
 			{
