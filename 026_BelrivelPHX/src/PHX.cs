@@ -1,16 +1,19 @@
 using System;
 using System.Collections;
 
+using Belrivel.Devices;
 using Belrivel.Entities;
 
 namespace BelrivelPHX
 {
 	/// <summary>
-	/// A physics model: the entities of a document, each with a name unique in it.
+	/// A physics model: the entities of a document, each with a name unique in it, and the devices
+	/// of the robot that it models.
 	/// </summary>
 	public class PHX
 	{
 		ArrayList Entities = new ArrayList();
+		ArrayList Devices = new ArrayList();
 		int Created;
 
 		/// <summary>
@@ -42,6 +45,16 @@ namespace BelrivelPHX
 		public void FrontalRemoveEntity(Entity e)
 		{
 			Entities.Remove(e);
+		}
+
+		public void AddDevice(Device d)
+		{
+			Devices.Add(d);
+		}
+
+		public ArrayList GetDevices()
+		{
+			return Devices;
 		}
 
 		/// <summary>

@@ -63,9 +63,9 @@ namespace Belrivel.Tests
 			Plugin(Path.Combine(Folders.DevicesCoreFolder, "Old.mtemp.dll"), "temporary");
 			File.WriteAllText(Path.Combine(Folders.DevicesCoreFolder, "IgnoreList.txt"), "Ignored.dll\r\n");
 
-			// The device plug-ins and the wizards where the build installs them, and a few devices.
+			// The device, wizard and compatibility plug-ins where the build installs them, and a few devices.
 			string Out = Path.Combine(TestBin, "..", "..", "..", "out");
-			foreach (string[] Folder in new[] { new[] { "Devices/Core", Folders.DevicesCoreFolder }, new[] { "Devices/Plugins", Folders.DevicesPluginsFolder }, new[] { "Wizards", Folders.WizardsFolder } })
+			foreach (string[] Folder in new[] { new[] { "Devices/Core", Folders.DevicesCoreFolder }, new[] { "Devices/Plugins", Folders.DevicesPluginsFolder }, new[] { "Wizards", Folders.WizardsFolder }, new[] { "Compatibility", Folders.CompatibilityPluginsFolder } })
 			{
 				foreach (string f in Directory.GetFiles(Path.Combine(Out, Folder[0]), "*.dll"))
 					File.Copy(f, Path.Combine(Folder[1], Path.GetFileName(f)));

@@ -3,8 +3,7 @@ using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
 using CybeBex;
-using MarilouPHX;
-using Marilou.Devices;
+using BelrivelPHX;
 
 
 namespace BelreNo
@@ -27,7 +26,7 @@ namespace BelreNo
 		/// </summary>
 		private System.ComponentModel.Container components = null;
 
-		public SXW24(ref CybeBex.SXWInitFile inifile, MarilouPHX.PHX pPhx)
+		public SXW24(ref CybeBex.SXWInitFile inifile, BelrivelPHX.PHX pPhx)
 		{
 			//
 			// Required for Windows Form Designer support
@@ -219,6 +218,7 @@ namespace BelreNo
 			}			
 
 			
+			this.DialogResult = DialogResult.OK;
 			this.Close();
 		}
 

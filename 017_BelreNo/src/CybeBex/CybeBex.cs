@@ -1,10 +1,6 @@
 using System;
-using Marilou.Common;
-using Marilou.Generics;
-using Marilou.ADMXMLParser;
-using Marilou.Devices;
+using Belrivel.Devices;
 using Belrivel.PluginAutoSettings;
-using Marilou.Threads;
 
 using System.Collections;
 using System.Drawing;
@@ -12,7 +8,7 @@ using System.Reflection.Emit;
 using System.Resources;
 using System.Windows.Forms;
 
-using MarilouPHX;
+using BelrivelPHX;
 
 namespace CybeBex
 {
@@ -67,7 +63,7 @@ namespace CybeBex
 		/// Each line edits one controller channel. All lines share the same list of possible
 		/// motors, so it must not be changed while the lines are in use.
 		/// </summary>
-		public ServoLine (MarilouPHX.PHX pPhx, int id, ArrayList PossibleDevices)
+		public ServoLine (BelrivelPHX.PHX pPhx, int id, ArrayList PossibleDevices)
 		{
 			_ID				= id;
 			_ServoFullName	= "";
