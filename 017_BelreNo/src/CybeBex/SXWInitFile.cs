@@ -42,13 +42,21 @@ namespace CybeBex
 			for (int i = 0; i < NbServos; i++)
 			{
 				ServoMapping Mapping = new ServoMapping();
-				Registry.GetPrivateProfileStringW(Section, "Servo" + i.ToString("D2") + "Name", null, ref Mapping.DeviceFullName, FilePath);
+				Registry.GetPrivateProfileStringW(Section, Key(i, "Name"), null, ref Mapping.DeviceFullName, FilePath);
 				if (Mapping.DeviceFullName == null)
 					break;
-				Registry.GetPrivateProfileStringW(Section, "Servo" + i.ToString("D2") + "Guid", "", ref Mapping.DeviceGuid, FilePath);
+				Registry.GetPrivateProfileStringW(Section, Key(i, "Guid"), "", ref Mapping.DeviceGuid, FilePath);
 				Mapping.IsEmpty = (Mapping.DeviceFullName == "");
 				Mappings.Add(Mapping);
 			}
+		}
+
+		/// <summary>
+		/// The key of that field of channel i in the file, as Servo00Name.
+		/// </summary>
+		static string Key(int i, string Field)
+		{
+			return "Servo" + i.ToString("D2") + Field;
 		}
 
 		public string GetDeviceMountName()
@@ -85,8 +93,8 @@ namespace CybeBex
 				for (int i = 0; i < Mappings.Count; i++)
 				{
 					ServoMapping Mapping = (ServoMapping)Mappings[i];
-					writer.WriteLine("Servo" + i.ToString("D2") + "Name=" + Mapping.DeviceFullName);
-					writer.WriteLine("Servo" + i.ToString("D2") + "Guid=" + Mapping.DeviceGuid);
+					writer.WriteLine(Key(i, "Name") + "=" + Mapping.DeviceFullName);
+					writer.WriteLine(Key(i, "Guid") + "=" + Mapping.DeviceGuid);
 				}
 			}
 		}
