@@ -592,7 +592,22 @@ namespace Belrivel.CommonsManaged
 		/// above treats it like the other rooted subclasses. Its place after All does not matter,
 		/// since every member has an explicit value.
 		/// </summary>
-		Zone = 0x00400001
+		Zone = 0x00400001,
+		/* The names that the Moda clients read the same classes under. Device is a filter for
+		   the core devices and the devices from plugins. */
+		Unknown = None,
+		Device = CoreDevice | FromPluginDevice,
+		DeviceActuatingCylinder = CoreDeviceActuatingCylinder,
+		DeviceAirPressure = CoreDeviceAirPressure,
+		DeviceContact = CoreDeviceContact,
+		DeviceSurfaceMotion = CoreDeviceSurfaceMotion,
+		DeviceVisionSensor = CoreDeviceImageSource,
+		DeviceJoint = CoreDeviceMotor,
+		DeviceJointServo = CoreDeviceServoMotor,
+		DeviceDistanceSensor = CoreDeviceRayDistance,
+		DeviceAccelGyro = GyroAndAccel,
+		DeviceRotationalAccelGyro = GyroAndAccel,
+		DeviceEmitterReceiver = EmitterReceiver
 	}
 
 	/// <summary>

@@ -280,9 +280,8 @@ public class CameraImage : IDisposable {
 			// stride.
 			Module1.kt(pBack.ToPointer(), pFront.ToPointer(), (uint)pImage->_cbLineSize);
 		
-			// The pointers are advanced through int casts, so addresses must fit in 32 bits.
-			pBack = (IntPtr)((int)pBack + pImage->_cbLineSize);
-			pFront = (IntPtr)((int)pFront + bmd.Stride);
+			pBack = pBack + pImage->_cbLineSize;
+			pFront = pFront + bmd.Stride;
 		  }
 		}
 		else
@@ -291,8 +290,8 @@ public class CameraImage : IDisposable {
 		  {
 			Module1.kt(pBack.ToPointer(), pFront.ToPointer(), (uint)pImage->_cbLineSize);
 		
-			pBack = (IntPtr)((int)pBack + pImage->_cbLineSize);
-			pFront = (IntPtr)((int)pFront + bmd.Stride);
+			pBack = pBack + pImage->_cbLineSize;
+			pFront = pFront + bmd.Stride;
 		  }
 		}
 	  

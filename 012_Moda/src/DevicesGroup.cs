@@ -9,6 +9,7 @@ namespace Moda {
 public abstract class DevicesGroup : IDisposable {
   public DevicesGroup(Connection pConnection)
   {
+	_pConnection = pConnection;
   }
   private void Destroy()
   {

@@ -98,42 +98,18 @@ public static unsafe class _Module
 	{
 	}
 
-	// A pelravik::lib::String holds a buffer pointer and its length in characters.
-	static char** Buffer(pelravik.lib.String* s)
-	{
-		return (char**)s;
-	}
-
-	static int* Length(pelravik.lib.String* s)
-	{
-		return (int*)((byte*)s + sizeof(char*));
-	}
-
 	public static void StringAssign(pelravik.lib.String* pDest, char* chars, int length)
 	{
-		StringDestruct(pDest);
-		char* copy = (char*)_memory_manager.malloc((uint)(length * sizeof(char)));
-		for (int i = 0; i < length; i++)
-		{
-			copy[i] = chars[i];
-		}
-		*Buffer(pDest) = copy;
-		*Length(pDest) = length;
+		NativeString.Assign(pDest, chars, length);
 	}
 
 	public static void StringCopy(pelravik.lib.String* pDest, pelravik.lib.String* pSource)
 	{
-		if (pDest != pSource)
-			StringAssign(pDest, *Buffer(pSource), *Length(pSource));
+		NativeString.Copy(pDest, pSource);
 	}
 
 	public static void StringDestruct(pelravik.lib.String* s)
 	{
-		if (*Buffer(s) != null)
-		{
-			_memory_manager.free(*Buffer(s));
-		}
-		*Buffer(s) = null;
-		*Length(s) = 0;
+		NativeString.Destruct(s);
 	}
 }

@@ -187,7 +187,7 @@ namespace DevicesExplorer
                     v = "DeviceAccelGyro";
                     break;
                 case ActiveEntityClasses.DeviceEmitterReceiver:
-                    v = "DeviceEmiterReceiver";
+                    v = "DeviceEmitterReceiver";
                     break;
             }
             return v;
@@ -226,13 +226,11 @@ namespace DevicesExplorer
                 case ActiveEntityClasses.DeviceSurfaceMotion:
                     v = "QueryCoreDeviceSurfaceMotion";
                     break;
-                // The accel-gyro case here tests DeviceAccelGyro, while GetNameFromClass tests
-                // DeviceRotationalAccelGyro.
                 case ActiveEntityClasses.DeviceAccelGyro:
                     v = "QueryDeviceAccelGyro";
                     break;
                 case ActiveEntityClasses.DeviceEmitterReceiver:
-                    v = "QueryDeviceEmiterReceiver";
+                    v = "QueryDeviceEmitterReceiver";
                     break;
             }
             // Only an unmatched class reaches this switch, so the generic form depends on the code
@@ -242,7 +240,7 @@ namespace DevicesExplorer
                 switch (_CodeType)
                 {
                     case CodeTypes.CPP:
-                        v = "QueryDevice<Marilou::Moda::Device>";
+                        v = "QueryDevice<Belrivel::Moda::Device>";
                         break;
                     case CodeTypes.CPPCLI:
                         v = "QueryDevice<Moda::Device>";
@@ -332,7 +330,7 @@ namespace DevicesExplorer
         void DoCPPCLI(UserSelection selection)
         {
             ArrayList arrDevices = new ArrayList();
-            WriteLine("//Sample C++ CLI code (over Marilou.Moda.dll assembly) to use device(s) from a robotPHX");
+            WriteLine("//Sample C++ CLI code (over Belrivel.Moda.dll assembly) to use device(s) from a robotPHX");
             WriteLine("");
             WriteLine("//...");
             WriteLine("");
@@ -390,7 +388,7 @@ namespace DevicesExplorer
         void DoCS(UserSelection selection)
         {
             ArrayList arrDevices = new ArrayList();
-            WriteLine("//Sample C# code (over Marilou.Moda.dll assembly) to use device(s) from a robotPHX");
+            WriteLine("//Sample C# code (over Belrivel.Moda.dll assembly) to use device(s) from a robotPHX");
             WriteLine("");
             WriteLine("//...");
             WriteLine("");
