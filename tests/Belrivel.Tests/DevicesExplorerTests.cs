@@ -53,7 +53,7 @@ namespace Belrivel.Tests
 		/// </summary>
 		string Code(string Tab)
 		{
-			return Studio.Find<TextBox>(Get<TabPage>(Tab))[0].ToString().Substring("System.Windows.Forms.TextBox, Text: ".Length);
+			return ((TextBox)Studio.Find<TextBox>(Get<TabPage>(Tab))[0]).Text;
 		}
 
 		void Select(params string[] Names)
