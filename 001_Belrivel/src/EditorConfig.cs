@@ -23,7 +23,20 @@ namespace Belrivel
 
 		public static string CurrentProject = "";
 		public static string CommandLineProject = "";
-		public static Langage ChoosenLanguage = Langage.EN;
+		static Langage _ChoosenLanguage = Langage.EN;
+
+		/// <summary>
+		/// The documentation's language: French opens Belrivel_FR.htm, any other Belrivel.htm.
+		/// </summary>
+		public static Langage ChoosenLanguage
+		{
+			get { return _ChoosenLanguage; }
+			set
+			{
+				_ChoosenLanguage = value;
+				Files.DocumentationFile = (value == Langage.FR) ? "Belrivel_FR.htm" : "Belrivel.htm";
+			}
+		}
 
 		static bool AllocConsole = false;
 		static ArrayList LastOpenProjects = new ArrayList();

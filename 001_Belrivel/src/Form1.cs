@@ -459,7 +459,7 @@ namespace Belrivel
 		#region Menu and Project Gestion
 
 		/// <summary>
-		/// Save, Save All and Close Project depend only on whether a project is loaded. Close
+		/// Save, Save As, Save All and Close Project depend only on whether a project is loaded. Close
 		/// follows the active document.
 		/// </summary>
 		void UpdateMenus()
@@ -472,6 +472,7 @@ namespace Belrivel
 
 			// specific to active UIPart
 			CommandSave.SetEnabled(this.InterfaceClass, bProjectAvailable);
+			CommandSaveAs.SetEnabled(this.InterfaceClass, bProjectAvailable);
 			CommandCloseDocument.SetEnabled(this.InterfaceClass, (Belrivel.IHM.Documents.ActiveDocument != null));
 		}
 
@@ -614,7 +615,7 @@ namespace Belrivel
 			CommandCloseDocument = Commands.LoadCommand(null, "Close", "close", "File", null, (Keys.Control|Keys.F4));
 			CommandCloseDocument.SetPersistantParent(this.InterfaceClass);
 
-			CommandSaveAs = Commands.LoadCommand(null, "SaveAs", "saveas", "File", null);
+			CommandSaveAs = Commands.LoadCommand(this.InterfaceClass, "SaveAs", "saveas", "File", null);
 
 			// Save All is loaded with InterfaceClass, so InterfaceClass must exist before this
 			// method runs.
@@ -1614,6 +1615,9 @@ namespace Belrivel
 				{
 					this.Project.SaveProjectAs(SaveDialog.FileName);
 				}
+
+				// update form title
+				DoFormTitle();
 			}
 			else if (Command == CommandCloseDocument)
 			{
@@ -1720,7 +1724,7 @@ namespace Belrivel
         {
             System.Diagnostics.Process PluginProcess = new System.Diagnostics.Process();
 
-            PluginProcess.StartInfo.FileName = Belrivel.Static.Folders.BinFolder + "\\Belrivel.exe";
+            PluginProcess.StartInfo.FileName = System.IO.Path.Combine(Belrivel.Static.Folders.BinFolder, "Belrivel.exe");
             PluginProcess.StartInfo.Verb = "";
             PluginProcess.StartInfo.CreateNoWindow = false;
             PluginProcess.StartInfo.Arguments = "/li";

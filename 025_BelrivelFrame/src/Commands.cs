@@ -70,7 +70,7 @@ namespace Belrivel.IHM
 
 	/// <summary>
 	/// A command of the menus, tool bars and status bar. A click goes to its persistent parent, or
-	/// else to the active document.
+	/// else to the active document, or else to the part that loaded it.
 	/// </summary>
 	public class Command
 	{
@@ -79,6 +79,7 @@ namespace Belrivel.IHM
 		Keys ShortcutKeys;
 		bool Enabled = true;
 		ActiveIHMPart PersistantParent;
+		internal ActiveIHMPart LoadingPart;
 		ArrayList Items = new ArrayList();
 
 		internal Command(string Text, Image Image, Keys ShortcutKeys)
@@ -147,6 +148,8 @@ namespace Belrivel.IHM
 		void OnClick(object sender, EventArgs e)
 		{
 			ActiveIHMPart Target = (PersistantParent != null) ? PersistantParent : Documents.ActiveDocument;
+			if (Target == null)
+				Target = LoadingPart;
 			if (Target != null)
 				Target.OnCommandClick(this);
 		}
@@ -196,6 +199,8 @@ namespace Belrivel.IHM
 				c = new Command(Text, Image, ShortcutKeys);
 				All[Id] = c;
 			}
+			if (Part != null)
+				c.LoadingPart = Part;
 			return c;
 		}
 

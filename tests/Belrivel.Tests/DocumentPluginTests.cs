@@ -200,6 +200,17 @@ namespace Belrivel.Tests
 			Assert.Equal(Shown, File.ReadAllText(Saved));
 			Assert.Equal("Save page.html", S.Get<Belrivel.IHM.Command>("CommandSave").CreateMenuItem().Text);
 
+			// Save As goes to the active document too, not to the studio's project.
+			string Again = Path.Combine(S.Root, "again.html"), Project = S.ProjectPath;
+			S.Do(() =>
+			{
+				using (S.WhenFileDialog(Again))
+					S.Get<Belrivel.IHM.Command>("CommandSaveAs").CreateMenuItem().PerformClick();
+			});
+			Assert.Equal(Again, Doc.FileName);
+			Assert.Equal(Shown, File.ReadAllText(Again));
+			Assert.Equal(Project, S.ProjectPath);
+
 			S.Do(() => Documents.CloseDocument(Doc));
 			Assert.False(Doc.SetHTMLBuffer("<html></html>"));
 		}

@@ -52,8 +52,14 @@ namespace Belrivel.Tests
 			foreach (string f in new[] { Folders.BinFolder, Folders.DevicesCoreFolder, Folders.DevicesPluginsFolder, Path.Combine(Folders.WizardsFolder, "Sub"), Folders.CompatibilityPluginsFolder, Folders.DocumentationFolder })
 				Directory.CreateDirectory(f);
 			string TestBin = Path.GetDirectoryName(new Uri(typeof(Studio).Assembly.CodeBase).LocalPath);
-			File.Copy(Path.Combine(TestBin, "BelrivelNL.exe"), Path.Combine(Folders.BinFolder, "BelrivelNL.exe"));
-			File.WriteAllText(Path.Combine(Folders.DocumentationFolder, Files.DocumentationFile), "<html></html>");
+			string Out = Path.Combine(TestBin, "..", "..", "..", "out");
+
+			// The built bin (the studio, its libraries and the plug-ins that it loads by name) and help files.
+			foreach (string Folder in new[] { "bin", "Documentation" })
+			{
+				foreach (string f in Directory.GetFiles(Path.Combine(Out, Folder)))
+					File.Copy(f, Path.Combine(Folders.VersionFolder, Folder, Path.GetFileName(f)));
+			}
 
 			// Plug-ins: a wizard in a subfolder of Wizards, and in Devices/Core one plug-in that loads,
 			// one named in IgnoreList.txt and a leftover *.mtemp.dll.
@@ -64,7 +70,6 @@ namespace Belrivel.Tests
 			File.WriteAllText(Path.Combine(Folders.DevicesCoreFolder, "IgnoreList.txt"), "Ignored.dll\r\n");
 
 			// The device, wizard and compatibility plug-ins where the build installs them, and a few devices.
-			string Out = Path.Combine(TestBin, "..", "..", "..", "out");
 			foreach (string[] Folder in new[] { new[] { "Devices/Core", Folders.DevicesCoreFolder }, new[] { "Devices/Plugins", Folders.DevicesPluginsFolder }, new[] { "Wizards", Folders.WizardsFolder }, new[] { "Compatibility", Folders.CompatibilityPluginsFolder } })
 			{
 				foreach (string f in Directory.GetFiles(Path.Combine(Out, Folder[0]), "*.dll"))
@@ -77,9 +82,6 @@ namespace Belrivel.Tests
 				Directory.CreateDirectory(Path.GetDirectoryName(To));
 				File.Copy(f, To);
 			}
-			// The plug-ins that the studio loads by name from bin.
-			foreach (string f in new[] { "Belrivel.Material.dll", "Belrivel.PHX.dll", "ImportVRML.dll", "ImportWBT.dll", "Belrivel.HTMLDocument.dll" })
-				File.Copy(Path.Combine(Out, "bin", f), Path.Combine(Folders.BinFolder, f));
 			Device(new GenericDeviceMotorIniFileConfig { MaxRotationalSpeed = 100 }, "GenericMotorDevice.dll", "genericmotor", "M1", "A");
 			Device(new GenericDeviceMotorIniFileConfig { MaxRotationalSpeed = 200 }, "GenericMotorDevice.dll", "genericmotor", "M1", "B");
 			Device(new GenericDeviceMotorIniFileConfig { MaxRotationalSpeed = 300 }, "GenericMotorDevice.dll", "genericmotor", "M2", "C");
@@ -88,11 +90,10 @@ namespace Belrivel.Tests
 			Device(new GenericDeviceEmitterReceiverWithIPAddrIniFileConfig { NetworkName = "net", IPAddr = "10.0.0.7", LimitRangeToZoneLength = true }, "GenericEmitterReceiverDevice.dll", "emitterreceiverradio", "R1", "R");
 			Device(new GenericDeviceEmitterReceiverIniFileConfig(), "GenericEmitterReceiverDevice.dll", "emitterreceiverlight", "L1", "L");
 
-			// A recorder in place of the programs that the studio starts and the desktop's opener.
+			// A recorder in place of the desktop's opener.
 			Recorded = Path.Combine(Root, "recorded.txt");
 			string Recorder = Path.Combine(Root, "recorder.exe");
 			Compile(Recorder, "class P { static void Main(string[] a) { System.IO.File.AppendAllText(@\"" + Recorded + "\", string.Join(\" \", a) + \"\\n\"); } }", true);
-			File.Copy(Recorder, Path.Combine(Folders.BinFolder, "Belrivel.exe"));
 			string Opener = Path.Combine(Root, "xdg-open");
 			File.WriteAllText(Opener, "#!/bin/sh\nexec mono " + Recorder + " \"$@\"\n");
 			System.Diagnostics.Process.Start("chmod", "+x " + Opener).WaitForExit();
@@ -206,8 +207,9 @@ public class Wizard : WizardAutoSettings {
 
 		/// <summary>
 		/// Once the next dialog is up (the last one opened), hands it to Answer (on the UI thread, inside its modal loop).
+		/// Disposing the timer given back stops waiting.
 		/// </summary>
-		public void WhenDialog(Action<Form> Answer)
+		public System.Windows.Forms.Timer WhenDialog(Action<Form> Answer)
 		{
 			System.Windows.Forms.Timer Timer = new System.Windows.Forms.Timer();
 			Timer.Interval = 200;
@@ -226,14 +228,15 @@ public class Wizard : WizardAutoSettings {
 				}
 			};
 			Timer.Start();
+			return Timer;
 		}
 
 		/// <summary>
 		/// Answers a file dialog with that file.
 		/// </summary>
-		public void WhenFileDialog(string FileName)
+		public System.Windows.Forms.Timer WhenFileDialog(string FileName)
 		{
-			WhenDialog(f =>
+			return WhenDialog(f =>
 			{
 				foreach (ComboBox c in Find<ComboBox>(f))
 				{
@@ -349,6 +352,16 @@ public class Wizard : WizardAutoSettings {
 			return File.ReadAllLines(S.Recorded);
 		}
 
+		/// <summary>
+		/// Runs the command and gives the file or address that it handed to the desktop's opener.
+		/// </summary>
+		string Opened(string Command)
+		{
+			int Before = File.Exists(S.Recorded) ? File.ReadAllLines(S.Recorded).Length : 0;
+			S.Command(Command);
+			return WaitRecorded(Before + 1)[Before];
+		}
+
 		class TestDocument : Document
 		{
 			public int Saves;
@@ -437,20 +450,27 @@ public class Wizard : WizardAutoSettings {
 		}
 
 		[Fact]
-		public void SaveGoesToTheActiveDocumentAndSaveAsAndSaveAllWriteTheProjectAndConfiguration()
+		public void SaveAsWritesTheProjectWhenNoDocumentIsActiveSaveGoesToTheActiveDocumentAndSaveAllWritesBoth()
 		{
 			string a = NewProjectFile(), b = Path.Combine(S.Root, Guid.NewGuid().ToString("N") + ".mdsp");
-			TestDocument Doc = new TestDocument();
-			S.Do(() => { S.Call("OpenProject", a); Documents.DisplayDocument(Doc); });
-
-			S.Do(() => S.Get<Belrivel.IHM.Command>("CommandSave").CreateMenuItem().PerformClick());
-			Assert.Equal(1, Doc.Saves);
-
-			S.Do(() => S.WhenFileDialog(b));
-			S.Command("CommandSaveAs");
+			string Title = null;
+			S.Do(() =>
+			{
+				S.Call("OpenProject", a);
+				using (S.WhenFileDialog(b))
+					S.Get<Belrivel.IHM.Command>("CommandSaveAs").CreateMenuItem().PerformClick();
+				Title = S.Form.Text;
+			});
 			Assert.True(File.Exists(b));
 			Assert.Equal(b, S.ProjectPath);
 			Assert.Equal(b, EditorConfig.CurrentProject);
+			Assert.Equal(b, S.RecentProjects()[0]);
+			Assert.StartsWith(Path.GetFileNameWithoutExtension(b) + " - ", Title);
+
+			TestDocument Doc = new TestDocument();
+			S.Do(() => Documents.DisplayDocument(Doc));
+			S.Do(() => S.Get<Belrivel.IHM.Command>("CommandSave").CreateMenuItem().PerformClick());
+			Assert.Equal(1, Doc.Saves);
 
 			File.Delete(b);
 			S.Command("CommandSaveAll");
@@ -460,6 +480,9 @@ public class Wizard : WizardAutoSettings {
 			Assert.Equal(b, Config["CurrentProject"]);
 			Assert.Equal(b, ((ArrayList)Config["LastOpenProjects"])[0]);
 			S.Do(() => Documents.DisposeAllDocuments());
+
+			S.Command("CommandCloseProject");
+			Assert.False(S.Get<Belrivel.IHM.Command>("CommandSaveAs").CreateMenuItem().Enabled);
 		}
 
 		[Fact]
@@ -476,18 +499,29 @@ public class Wizard : WizardAutoSettings {
 			Assert.Equal("", EditorConfig.CurrentProject);
 		}
 
-		[Fact]
-		public void ChosenLanguageIsSavedAndShownAgain()
+		/// <summary>
+		/// Help > Choose Language, answered with the language of that index (Français, English).
+		/// </summary>
+		void ChooseLanguage(int Index)
 		{
 			S.Do(() => S.WhenDialog(d =>
 			{
 				ComboBox c = (ComboBox)Studio.Find<ComboBox>(d)[0];
-				c.SelectedIndex = 0;
+				c.SelectedIndex = Index;
 				((Button)d.AcceptButton).PerformClick();
 			}));
 			S.Command("CommandHelpLanguage");
+		}
+
+		[Fact]
+		public void ChosenLanguageIsSavedShownAgainAndPicksTheHelpFile()
+		{
+			string Config = Path.Combine(Folders.VersionFolder, "EditorConfig.xml");
+			string French = Path.Combine(Folders.DocumentationFolder, "Belrivel_FR.htm"), English = Path.Combine(Folders.DocumentationFolder, "Belrivel.htm");
+			ChooseLanguage(0);
 			Assert.Equal(Langage.FR, EditorConfig.ChoosenLanguage);
-			Assert.Equal("FR", Belrivel.XML.XML.ReadFromFile(Path.Combine(Folders.VersionFolder, "EditorConfig.xml"), "EditorConfig")["Language"]);
+			Assert.Equal("FR", Belrivel.XML.XML.ReadFromFile(Config, "EditorConfig")["Language"]);
+			Assert.Equal(French, Opened("CommandHelpTOC"));
 
 			string Shown = null;
 			S.Do(() => S.WhenDialog(d =>
@@ -497,6 +531,15 @@ public class Wizard : WizardAutoSettings {
 			}));
 			S.Command("CommandHelpLanguage");
 			Assert.Equal("Fran\u00e7ais", Shown);
+
+			ChooseLanguage(1);
+			Assert.Equal(English, Opened("CommandHelpTOC"));
+
+			// The stored choice, as the next start reads it.
+			File.WriteAllText(Config, File.ReadAllText(Config).Replace(">EN<", ">FR<"));
+			S.Do(() => EditorConfig.Read());
+			Assert.Equal(French, Opened("CommandHelpTOC"));
+			Assert.True(File.Exists(French) && File.Exists(English));
 		}
 
 		[Fact]
@@ -509,23 +552,38 @@ public class Wizard : WizardAutoSettings {
 		}
 
 		[Fact]
-		public void HelpContentsSupportForumAndLicencesManagerHandOnTheirFileOrAddress()
+		public void SupportAndForumHandOnTheirAddress()
 		{
-			// Mono's Help.ShowHelp does nothing when given a HelpNavigator, so Index and Search are
-			// left out here.
-			File.Delete(S.Recorded);
-			foreach (string c in new[] { "CommandHelpTOC", "CommandContactSupport", "CommandGoForum", "CommandLicenceManager" })
-			{
-				int Before = File.Exists(S.Recorded) ? File.ReadAllLines(S.Recorded).Length : 0;
-				S.Command(c);
-				WaitRecorded(Before + 1);
-			}
+			Assert.StartsWith("mailto:support@vendor.example?subject=Help requested&body=" + new Belrivel.CommonsManaged.Version().CommercialName, Opened("CommandContactSupport"));
+			Assert.StartsWith("http://forum.vendor.example", Opened("CommandGoForum"));
+		}
 
-			string[] Lines = WaitRecorded(4);
-			Assert.Equal(Path.Combine(Folders.DocumentationFolder, Files.DocumentationFile), Lines[0]);
-			Assert.StartsWith("mailto:support@vendor.example?subject=Help requested&body=" + new Belrivel.CommonsManaged.Version().CommercialName, Lines[1]);
-			Assert.StartsWith("http://forum.vendor.example", Lines[2]);
-			Assert.Equal("/li", Lines[3]);
+		/// <summary>
+		/// Help > Licences Manager starts the studio of bin with /li, which runs the licence install
+		/// (refused by the stand-in) to its end.
+		/// </summary>
+		[Fact]
+		public void LicencesManagerStartsTheStudioThatRunsTheLicenceInstallToItsEnd()
+		{
+			S.Command("CommandLicenceManager");
+			System.Diagnostics.Process Started = null;
+			for (int i = 0; i < 50 && Started == null; i++)
+			{
+				foreach (string d in Directory.GetDirectories("/proc"))
+				{
+					try
+					{
+						if (File.ReadAllText(Path.Combine(d, "cmdline")).EndsWith("Belrivel.exe\0/li\0"))
+							Started = System.Diagnostics.Process.GetProcessById(int.Parse(Path.GetFileName(d)));
+					}
+					catch (Exception)
+					{
+					}
+				}
+			}
+			Assert.NotNull(Started);
+			Assert.True(Started.WaitForExit(30000));
+			Assert.Equal(0, Started.ExitCode);
 		}
 
 		[Fact]
