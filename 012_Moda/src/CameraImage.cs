@@ -225,8 +225,9 @@ public class CameraImage : IDisposable {
 
 	  if (pImage->_bValid)
 	  {
-		// Update the Bitmap Palette (if any)
-		if (pImage->_bPalette)
+		// Update the Bitmap Palette (if any): only the 8-bit indexed bitmap has one
+		bool bIndexed = (_Bitmap.PixelFormat == System.Drawing.Imaging.PixelFormat.Format8bppIndexed);
+		if (bIndexed && pImage->_bPalette)
 		{
 		  System.Drawing.Imaging.ColorPalette Palette = _Bitmap.Palette;
 	  
@@ -240,7 +241,7 @@ public class CameraImage : IDisposable {
 	  
 		  _Bitmap.Palette = Palette;
 		}
-		else
+		else if (bIndexed)
 		{
 		  // Give black and white metrics
 		  System.Drawing.Imaging.ColorPalette Palette = _Bitmap.Palette;

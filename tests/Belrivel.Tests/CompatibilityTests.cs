@@ -81,10 +81,12 @@ namespace Belrivel.Tests
 			string File = NewFile("[SXW24]\nDeviceMountName=ctrl\nNbServos=8\n");
 			ArrayList Rows = new ArrayList();
 			string Name = null;
+			bool OkEnabled = false;
 			ArrayList Offered = new ArrayList();
 			Assert.True(Open(Robot, File, Rows, (d, Combos) =>
 			{
 				Name = ((TextBox)Studio.Find<TextBox>(d)[0]).Text;
+				OkEnabled = ((Button)d.AcceptButton).Enabled;
 				foreach (object i in Combos[0].Items)
 					Offered.Add(i.ToString());
 				Combos[0].SelectedIndex = 2;
@@ -94,6 +96,7 @@ namespace Belrivel.Tests
 			}));
 
 			Assert.Equal("ctrl", Name);
+			Assert.True(OkEnabled);
 			Assert.Equal(new[] { "/robot/s1", "/robot/s2", "/robot/s3" }, Offered.ToArray());
 			Assert.Equal(new[] { "/robot/s1", "/robot/s2", "/robot/s3", "", "", "", "", "" }, Rows.ToArray());
 			string[] Lines = System.IO.File.ReadAllLines(File);
@@ -118,24 +121,25 @@ namespace Belrivel.Tests
 		}
 
 		[Fact]
-		public void WithoutAFileThereAre24ChannelsAnEmptyNameDisablesOkAndCancelWritesNothing()
+		public void WithoutAFileThereAre24ChannelsAnEmptyNameDisablesOkFromTheOpeningAndCancelWritesNothing()
 		{
 			string File = NewFile(null);
 			ArrayList Rows = new ArrayList();
-			bool[] OkEnabled = new bool[2];
+			bool[] OkEnabled = new bool[3];
 			Assert.False(Open(NewRobot("/robot/s1"), File, Rows, (d, Combos) =>
 			{
 				TextBox Name = (TextBox)Studio.Find<TextBox>(d)[0];
-				Name.Text = "x";
 				OkEnabled[0] = ((Button)d.AcceptButton).Enabled;
-				Name.Text = "";
+				Name.Text = "x";
 				OkEnabled[1] = ((Button)d.AcceptButton).Enabled;
+				Name.Text = "";
+				OkEnabled[2] = ((Button)d.AcceptButton).Enabled;
 				((Button)d.CancelButton).PerformClick();
 			}));
 
 			Assert.Equal(24, Rows.Count);
 			Assert.Equal("/robot/s1", Rows[0]);
-			Assert.Equal(new[] { true, false }, OkEnabled);
+			Assert.Equal(new[] { false, true, false }, OkEnabled);
 			Assert.False(System.IO.File.Exists(File));
 		}
 	}

@@ -257,5 +257,44 @@ namespace Belrivel.Tests
 				}
 			}
 		}
+
+		/// <summary>
+		/// A 2x2 frame of 24 or 32 bits, its lines 8 bytes apart: the bitmap has no palette to set
+		/// and takes the frame's pixels.
+		/// </summary>
+		[Theory]
+		[InlineData(_eSurfaceFormats.FORMAT_B8G8R8, 3)]
+		[InlineData(_eSurfaceFormats.FORMAT_B8G8R8A8, 4)]
+		public unsafe void AFrameOf24Or32BitsGivesABitmapOfItsPixels(_eSurfaceFormats Format, int PixelSize)
+		{
+			Color[] Pixels = { Color.FromArgb(10, 20, 30), Color.FromArgb(40, 50, 60), Color.FromArgb(70, 80, 90), Color.FromArgb(200, 150, 100) };
+			byte[] Bits = new byte[16];
+			for (int i = 0; i < 4; i++)
+			{
+				int o = i / 2 * 8 + i % 2 * PixelSize;
+				Bits[o] = Pixels[i].B;
+				Bits[o + 1] = Pixels[i].G;
+				Bits[o + 2] = Pixels[i].R;
+				if (PixelSize == 4)
+					Bits[o + 3] = 255;
+			}
+			ModaCPP.CameraImage Frame = new ModaCPP.CameraImage();
+			fixed (byte* pBits = Bits)
+			{
+				Frame._bValid = true;
+				Frame._dx = 2;
+				Frame._dy = 2;
+				Frame._cbLineSize = 8;
+				Frame._cbBytesSize = Bits.Length;
+				Frame._Format = (int)Format;
+				Frame._pbMask = pBits;
+				using (Bitmap b = new CameraImage(&Frame).ImageBitmap)
+				{
+					Assert.Equal(new Size(2, 2), b.Size);
+					for (int i = 0; i < 4; i++)
+						Assert.Equal(Pixels[i].ToArgb(), b.GetPixel(i % 2, i / 2).ToArgb());
+				}
+			}
+		}
 	}
 }

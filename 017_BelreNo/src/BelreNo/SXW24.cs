@@ -36,6 +36,7 @@ namespace BelreNo
 			_inifile						= inifile;
 			ServosLines		= new System.Collections.ArrayList();
 			this.textBoxDeviceName.Text		= _inifile.GetDeviceMountName();
+			textBoxDeviceName_TextChanged(this.textBoxDeviceName, EventArgs.Empty);
 			
 			CreateServosTable(pPhx);
 		}
