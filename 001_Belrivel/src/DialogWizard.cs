@@ -346,11 +346,14 @@ namespace Belrivel
 				if (category!=null)
 				{
 					// A new image list for each selection, so image indexes start again at 0 for
-					// the templates now listed.
+					// the templates now listed; the list it replaces is disposed.
 					ImageList imageList=new ImageList();
 					imageList.ImageSize=new Size(32, 32);
 					imageList.ColorDepth=ColorDepth.Depth24Bit;
+					ImageList oldImageList=WizardTemplates.LargeImageList;
 					WizardTemplates.LargeImageList=imageList;
+					if (oldImageList!=null)
+						oldImageList.Dispose();
 
 					ArrayList Categories=category.GetWizardPluginCategories();
 					foreach (WizardAutoSettingsCategory subCategory in Categories)

@@ -307,10 +307,10 @@ namespace Belrivel.CommonsManaged
 			int n = MinorVersion;
 			int n2 = MiddleVersion;
 			int n3 = MajorVersion;
-			// This builds "major.middle.minor." with a trailing dot. With the values set above it
-			// reads "2.9.6.". It is computed once here, so changing the number fields afterwards
-			// does not update this string.
-			VersionString = (((n3.ToString() + ".") + n2.ToString()) + ".") + n.ToString() + ".";
+			// This builds "major.middle.minor". With the values set above it reads "2.9.6". It is
+			// computed once here, so changing the number fields afterwards does not update this
+			// string.
+			VersionString = (((n3.ToString() + ".") + n2.ToString()) + ".") + n.ToString();
 			CommercialName = "Marilou Robotics Studio 2008";
 			// Both flags are constant true for every instance built by this constructor.
 			InstallerVersion = true;

@@ -239,6 +239,7 @@ namespace Belrivel.Material
 					RefreshList();
 				}
 			}
+			ME.Dispose();
         }
 
         /// <summary>
@@ -306,6 +307,7 @@ namespace Belrivel.Material
 
 				b.Dispose();
 				b1.Dispose();
+				b2.Dispose();
 			}
 			else
 			{
@@ -460,12 +462,18 @@ namespace Belrivel.Material
 						FillCategories();
 
 
-						// Unless all categories were shown, select the material's category.
+						// Unless all categories were shown, select the material's category;
+						// else all categories again, which FillCategories may have left for the
+						// preselected material's category.
 						if (CatComb != AllCategories)
 						{
 							// Follows the material into its possibly new category so it stays
 							// visible after the refresh.
 							Categories.SelectedItem = Statics.Materials.QueryCategory(Mat.Category);
+						}
+						else
+						{
+							Categories.SelectedItem = AllCategories;
 						}
 
 						RefreshList();
@@ -473,6 +481,7 @@ namespace Belrivel.Material
 						MaterialsList.SelectedItem = Mat;
 					}
 				}
+				ME.Dispose();
 			}
 
 		}

@@ -27,8 +27,10 @@ namespace Belrivel.Material
 			// mode, so Cancel starts disabled.
 			MaterialList ML = new MaterialList(null, false);
 
-			// Modal: the command does not return until the list window is closed.
+			// Modal: the command does not return until the list window is closed, then the
+			// window is released.
 			ML.ShowDialog();
+			ML.Dispose();
 		}
 	}
 }

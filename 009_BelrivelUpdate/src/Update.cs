@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Net;
 
 namespace Belrivel.Update
@@ -13,8 +14,9 @@ namespace Belrivel.Update
         public static void StartUpdate()
         {
             string server = "ftp://files.example";
-            string username = "aaa";
-            string password = "bbb";
+            // The account is a setting of the program that calls this (appSettings of its .config file).
+            string username = ConfigurationManager.AppSettings["UpdateUsername"];
+            string password = ConfigurationManager.AppSettings["UpdatePassword"];
             string filepath = "/belrivel/search.htm";
      
             WebClient request = new WebClient();

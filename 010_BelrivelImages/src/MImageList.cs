@@ -93,9 +93,10 @@ namespace Belrivel.Images
 				}
 				catch (Exception exception)
 				{
-					// A missing or unreadable resource is reported and skipped, so the images
-					// after it shift down one slot and the enum indices no longer match.
+					// A missing or unreadable resource is reported and a blank image takes its
+					// slot, so the images after it keep the enum indices.
 					MessageBox.Show(file + "\n" + exception.ToString());
+					list.Images.Add(new Bitmap(list.ImageSize.Width, list.ImageSize.Height));
 				}
 			}
 			

@@ -94,11 +94,9 @@ namespace Belrivel.HTMLDocument
 				try
 				{
 					// The empty path given at creation makes this throw, which sends the first
-					// save to Save As.
-					StreamWriter sw = File.CreateText( FileName );
-					// Throws when the document is not open, because the browser is then null.
-					sw.Write( WebBrowserForm.DocumentText );
-					sw.Close();
+					// save to Save As. The page is read first, and throws when the document is
+					// not open because the browser is then null; the file is then not touched.
+					File.WriteAllText( FileName, WebBrowserForm.DocumentText );
 				}
 				catch ( Exception )
 				{
@@ -130,18 +128,17 @@ namespace Belrivel.HTMLDocument
 					{
 						string FileFullPath = saveFileDialog.FileName;
 
-						StreamWriter sw = File.CreateText( FileFullPath );
-						sw.Write( WebBrowserForm.DocumentText );
-						sw.Close();
+						File.WriteAllText( FileFullPath, WebBrowserForm.DocumentText );
 		
 						// The name and path change only after a successful write. A failed write
-						// leaves both unchanged and reports nothing.
+						// leaves both unchanged and is reported.
 						FileName = saveFileDialog.FileName;
 						Name = Path.GetFileName( saveFileDialog.FileName );
 
 					}
-					catch ( Exception )
+					catch ( Exception exception )
 					{
+						MessageBox.Show( "Unable to save " + saveFileDialog.FileName + " cause:\n" + exception.Message, Name, MessageBoxButtons.OK, MessageBoxIcon.Hand );
 					}
 				}
 

@@ -211,6 +211,18 @@ namespace Belrivel.Tests
 			Assert.Equal(Shown, File.ReadAllText(Again));
 			Assert.Equal(Project, S.ProjectPath);
 
+			// A Save As that can't write says so and keeps the document's file.
+			string Missing = Path.Combine(S.Root, "missing", "page.html"), Report = null;
+			System.Windows.Forms.Timer Reported = null;
+			S.Do(() =>
+			{
+				using (S.WhenFileDialog(Missing, () => Reported = S.WhenDialog(m => { Report = m.Text; m.Close(); })))
+					S.Get<Belrivel.IHM.Command>("CommandSaveAs").CreateMenuItem().PerformClick();
+				Reported.Dispose();
+			});
+			Assert.Equal("again.html", Report);
+			Assert.Equal(Again, Doc.FileName);
+
 			S.Do(() => Documents.CloseDocument(Doc));
 			Assert.False(Doc.SetHTMLBuffer("<html></html>"));
 		}

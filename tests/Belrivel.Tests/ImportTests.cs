@@ -88,6 +88,7 @@ DEF BLOCK Solid {
     Shape {
       appearance Appearance {
         material Material {
+          ambientIntensity 0.5
           diffuseColor 1 0 0
         }
       }
@@ -151,12 +152,13 @@ Solid {
 			Classes.Sort();
 			Assert.Equal(new[] { "body", "body", "body", "box", "cylinder", "hinge", "rlight", "rsphere", "sphere" }, Classes.ToArray());
 
-			// The block: one physics box with the render box's red, its body at its place, and the
-			// small sphere hung under the box at its offset.
+			// The block: one physics box with the render box's red and half of it as ambient, its body
+			// at its place, and the small sphere hung under the box at its offset.
 			Hashtable Box = Find(Entities, "Class", "box");
 			Assert.Equal(new[] { 1f, 0.5f, 0f }, Translation(Box));
 			Assert.Equal(new[] { 0.2f, 0.4f, 0.6f }, Floats(Box["Scale"]));
-			Assert.Equal(System.Drawing.Color.Red.ToArgb(), ((ArrayList)((Hashtable)Box["Shape"])["Material"])[1]);
+			ArrayList Material = (ArrayList)((Hashtable)Box["Shape"])["Material"];
+			Assert.Equal(new object[] { System.Drawing.Color.FromArgb(127, 0, 0).ToArgb(), System.Drawing.Color.Red.ToArgb() }, new[] { Material[0], Material[1] });
 			Assert.Equal(new[] { 1f, 0.5f, 0f }, Translation(Find(Entities, "Name", (string)Box["Body"])));
 			Hashtable Small = Find(Entities, "Class", "rsphere");
 			Assert.Equal(Box["Name"], Small["Parent"]);

@@ -41,7 +41,7 @@ namespace Belrivel.Tests
 		public void TheVersionStringIsBuiltFromItsNumbers()
 		{
 			var version = new Belrivel.CommonsManaged.Version();
-			Assert.Equal(version.MajorVersion + "." + version.MiddleVersion + "." + version.MinorVersion + ".", version.VersionString);
+			Assert.Equal(version.MajorVersion + "." + version.MiddleVersion + "." + version.MinorVersion, version.VersionString);
 			Assert.False(version.TimeLimited);
 		}
 

@@ -232,9 +232,9 @@ public class Wizard : WizardAutoSettings {
 		}
 
 		/// <summary>
-		/// Answers a file dialog with that file.
+		/// Answers a file dialog with that file; Then, if given, runs just before.
 		/// </summary>
-		public System.Windows.Forms.Timer WhenFileDialog(string FileName)
+		public System.Windows.Forms.Timer WhenFileDialog(string FileName, Action Then = null)
 		{
 			return WhenDialog(f =>
 			{
@@ -243,6 +243,8 @@ public class Wizard : WizardAutoSettings {
 					if (c.DropDownStyle == ComboBoxStyle.DropDown)
 						c.Text = FileName;
 				}
+				if (Then != null)
+					Then();
 				((Button)f.AcceptButton).PerformClick();
 			});
 		}

@@ -9,7 +9,8 @@ namespace Belrivel.Tests
 {
 	/// <summary>
 	/// Update.StartUpdate (009) against Debian's pyftpdlib on port 21 of this machine, which the
-	/// name files.example reaches through the hosts file (.ci/run sets it).
+	/// name files.example reaches through the hosts file (.ci/run sets it), with the account of this
+	/// assembly's settings (App.config).
 	/// </summary>
 	public class UpdateTests
 	{
@@ -37,7 +38,7 @@ namespace Belrivel.Tests
 			string Root = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
 			Directory.CreateDirectory(Path.Combine(Root, "belrivel"));
 			File.WriteAllText(Path.Combine(Root, "belrivel", "search.htm"), "<html>Version 2.1 é</html>");
-			ProcessStartInfo i = new ProcessStartInfo("/usr/bin/python3", "-m pyftpdlib -i 127.0.0.1 -p 21 -u aaa -P bbb -d " + Root);
+			ProcessStartInfo i = new ProcessStartInfo("/usr/bin/python3", "-m pyftpdlib -i 127.0.0.1 -p 21 -u tester -P secret -d " + Root);
 			i.UseShellExecute = false;
 			i.RedirectStandardError = true;
 			using (Process Server = Process.Start(i))

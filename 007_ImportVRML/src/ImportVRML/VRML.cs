@@ -302,12 +302,12 @@ namespace ImportVRML
       {
           bool bReturn = false;
           
-          StreamReader s = File.OpenText(_FilePath);
-          string str = s.ReadToEnd();
-          if(str.Length != 0) {
-              bReturn = ImportFromString(str);
+          using(StreamReader s = File.OpenText(_FilePath)) {
+              string str = s.ReadToEnd();
+              if(str.Length != 0) {
+                  bReturn = ImportFromString(str);
+              }
           }
-          s.Close();
 
           return bReturn;
       }
@@ -360,37 +360,41 @@ namespace ImportVRML
           s.PHX = phx;
 
 
-          // Undo stays locked while geometry is created and is unlocked at the end.
+          // Undo stays locked while geometry is created and is unlocked at the end, even when a
+          // node throws.
           phx.UndoLock();
+          try {
+              Command cm = Commands.Connect(null, "status_progress", "");
+              cm.SetProgressRange(null, 0, 100);
+              cm.SetProgressPos(null, 0);
+              cm.SetText(null, "Creating geoms ");
 
-          Command cm = Commands.Connect(null, "status_progress", "");
-          cm.SetProgressRange(null, 0, 100);
-          cm.SetProgressPos(null, 0);
-          cm.SetText(null, "Creating geoms ");
-
-          // Assumes a parse has already filled _Nodes; _Nodes[0] is the root added by
-          // ImportFromString.
-          ArrayList childs = (_Nodes[0] as VRMLNode).Nodes;
-          if(childs.Count != 0) {
-              // Progress step per child, e.g. 3 children give 33.3, 66.6 and 99.9, shown as 33, 66
-              // and 99.
-              float deltaprogress = 100.0f / (float)childs.Count;
-              float currentprogress = 0.0f;
-              foreach(VRMLNode n in childs) {
-                  currentprogress += deltaprogress;
-                  cm.SetProgressPos(null, (int)currentprogress);
-                  if(n.Executable) {
-                      // Top-level children are detached from the root before executing.
-                      n.Parent = null;
-                      n.Execute(s.Copy());
+              // Assumes a parse has already filled _Nodes; _Nodes[0] is the root added by
+              // ImportFromString.
+              ArrayList childs = (_Nodes[0] as VRMLNode).Nodes;
+              if(childs.Count != 0) {
+                  // Progress step per child, e.g. 3 children give 33.3, 66.6 and 99.9, shown as 33,
+                  // 66 and 99.
+                  float deltaprogress = 100.0f / (float)childs.Count;
+                  float currentprogress = 0.0f;
+                  foreach(VRMLNode n in childs) {
+                      currentprogress += deltaprogress;
+                      cm.SetProgressPos(null, (int)currentprogress);
+                      if(n.Executable) {
+                          // Top-level children are detached from the root before executing.
+                          n.Parent = null;
+                          n.Execute(s.Copy());
+                      }
                   }
               }
-          }
 
           
-          // The progress bar is reset to 0 when done, not left at 100.
-          cm.SetProgressPos(null, 0);
-          phx.UndoUnlock();
+              // The progress bar is reset to 0 when done, not left at 100.
+              cm.SetProgressPos(null, 0);
+          }
+          finally {
+              phx.UndoUnlock();
+          }
           
           return bReturn;
       }

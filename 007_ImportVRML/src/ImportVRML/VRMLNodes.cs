@@ -664,10 +664,11 @@ namespace ImportVRML
 
 			EntityMoveable f = null;
 
-			// The grid spans dimension times spacing along each axis; for an x dimension of 10 and
-			// an x spacing of 0.5 the width is 5.
-			float width = xdimension.Value * xspacing.Value;
-			float length = zdimension.Value * zspacing.Value;
+			// A dimension counts the grid's points, so the grid spans one spacing less than
+			// dimension times spacing along each axis; for an x dimension of 11 and an x spacing
+			// of 0.5 the width is 5.
+			float width = (xdimension.Value - 1) * xspacing.Value;
+			float length = (zdimension.Value - 1) * zspacing.Value;
 
 			// A physical mesh is built only inside a solid's bounding object; everywhere else the
 			// grid becomes a render plane.
@@ -678,9 +679,9 @@ namespace ImportVRML
 				rectangle.Startup();
 				stack.PHX.FrontalAddEntity(rectangle);
 				rectangle.SetPhysicsScale(new Vector3(width, 0, length), new Vector3(1, 0, 1));
-				// The segment counts come from the dimensions truncated to integers, so 10.7 gives
-				// 10 segments.
-				rectangle.SetSegments((int)(xdimension.Value), (int)(zdimension.Value));
+				// The segment counts come from the dimensions truncated to integers, one less
+				// than the points, so 11.7 gives 10 segments.
+				rectangle.SetSegments((int)(xdimension.Value) - 1, (int)(zdimension.Value) - 1);
 				f = rectangle;
 			}
 			else
@@ -690,8 +691,8 @@ namespace ImportVRML
 				plane.Startup();
 				stack.PHX.FrontalAddEntity(plane);
 				plane.SetPhysicsScale(new Vector3(width, 0, length), new Vector3(1, 0, 1));
-				plane.SegsX = (int)(xdimension.Value);
-				plane.SegsY = (int)(zdimension.Value);
+				plane.SegsX = (int)(xdimension.Value) - 1;
+				plane.SegsY = (int)(zdimension.Value) - 1;
 				f = plane;
 			}
 

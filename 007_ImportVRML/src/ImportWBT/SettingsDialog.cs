@@ -24,7 +24,7 @@ namespace ImportWBT
         }
 
         /// <summary>
-        /// The setter also updates the radio button, whose CheckedChanged handler writes back the
+        /// The setter also updates the radio buttons, whose CheckedChanged handlers write back the
         /// same value.
         /// </summary>
         public bool bAsPHX
@@ -37,6 +37,7 @@ namespace ImportWBT
             {
                 _bAsPHX = value;
                 AsPHX.Checked = _bAsPHX;
+                AsWorld.Checked = !_bAsPHX;
             }
         }
         public bool bImportTexture
