@@ -70,8 +70,8 @@ namespace GenericMotorDevice
 
         /// <summary>
         /// Only the first handler to see the event adds the file to the shared cache, then sets
-        /// IgnoreEvent so other instances skip it. This instance's own _Devices and _Categories
-        /// lists are not updated here.
+        /// IgnoreEvent so other instances skip it. Every instance adds it to its own _Devices and
+        /// _Categories, so the new device can be chosen at once.
         /// </summary>
         private void OnFileAddedHandler(ref bool IgnoreEvent, string AssemblyFilePath, string AddedFilePath)
         {
@@ -80,6 +80,7 @@ namespace GenericMotorDevice
                 ConfigManagement.ProcessINIFile<GenericDeviceMotorIniFileConfig>(AddedFilePath, this, ref _DevicesCache, ref _CategoriesCache, Belrivel.CommonsManaged.ActiveEntityClasses.CoreDeviceMotor, "Motor device", "genericmotor");
                 IgnoreEvent = true;
             }
+            ConfigManagement.ProcessINIFile<GenericDeviceMotorIniFileConfig>(AddedFilePath, this, ref _Devices, ref _Categories, Belrivel.CommonsManaged.ActiveEntityClasses.CoreDeviceMotor, "Motor device", "genericmotor");
         }
 
         /// <summary>
@@ -231,7 +232,7 @@ namespace GenericMotorDevice
 
         /// <summary>
         /// On write, both the relative and the absolute path are stored so the file can be found
-        /// after the devices folder moves. A current control with no selected model leaves DC null.
+        /// after the devices folder moves. A current control with no selected model writes nothing.
         /// On read, the state is restored only when no control exists yet, so an already active
         /// selection is kept.
         /// </summary>
@@ -241,7 +242,7 @@ namespace GenericMotorDevice
 
             if (bWrite == true)
             {
-                if (_CurrentUC != null)
+                if (_CurrentUC != null && _CurrentUC.GetSelectedConfig() != null)
                 {
                     GenericDeviceMotorIniFileConfig DC = _CurrentUC.GetSelectedConfig();
 

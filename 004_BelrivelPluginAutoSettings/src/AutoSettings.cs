@@ -345,10 +345,12 @@ namespace Belrivel.PluginAutoSettings
 		/// </summary>
 		public override bool EditValue()
 		{
-			DialogRequiredVariableTCPPort dialog = new DialogRequiredVariableTCPPort(this);
-			if (dialog.ShowDialog() == DialogResult.OK)
+			using (DialogRequiredVariableTCPPort dialog = new DialogRequiredVariableTCPPort(this))
 			{
-				return true;
+				if (dialog.ShowDialog() == DialogResult.OK)
+				{
+					return true;
+				}
 			}
 			return false;
 		}
@@ -411,7 +413,7 @@ namespace Belrivel.PluginAutoSettings
 			// 
 			// buttonOK
 			// 
-			this.buttonOK.DialogResult = System.Windows.Forms.DialogResult.OK;
+			this.buttonOK.DialogResult = System.Windows.Forms.DialogResult.None;
 			this.buttonOK.Location = new System.Drawing.Point(12, 69);
 			this.buttonOK.Name = "buttonOK";
 			this.buttonOK.Size = new System.Drawing.Size(75, 23);

@@ -229,8 +229,9 @@ namespace Belrivel.Overrides
                     = Belrivel.PluginAutoSettings.AutoVariable.AutoVariables.CreateFromHash(phxsafepropertiesVariableOverride.VariableHash, true);
 				this._AutoVariable = autoVariable;
 				// Going through the Active property keeps the checkbox and editor control in step
-				// with the loaded state, and writes it back to the auto variable.
-				this.Active = autoVariable.Active;
+				// with the loaded state, and writes it back to the auto variable. A hash with no
+				// type gives no auto variable, and the record loads inactive.
+				this.Active = autoVariable != null && autoVariable.Active;
 			}
 		}
 
@@ -485,9 +486,9 @@ namespace Belrivel.Overrides
 			while (num < this._VariablesOverrides.Count)
 			{
 				RecordVariable variableOverride = (RecordVariable)this._VariablesOverrides[num];
-				// Assumes each entry has an auto variable; a record made with the parameterless
-				// constructor and never loaded throws here. The first match by name wins.
-				if (variableOverride.VariableAsAutoVariable.Name == Name)
+				// An entry with no auto variable has no name to match. The first match by name
+				// wins.
+				if (variableOverride.VariableAsAutoVariable != null && variableOverride.VariableAsAutoVariable.Name == Name)
 				{
 					result = variableOverride;
 					break;

@@ -122,9 +122,10 @@ namespace Belrivel.Overrides
 								do {
 									RecordVariable item = (RecordVariable)variables[i];
 									// A variable matches only when parent GUID, entity name,
-									// variable name and variable type are all equal; the search
-									// stops at the first match across all owners.
-									if ((item.ParentGuidItem.Guid == variable.ParentGuidItem.Guid) && (item.EntityFullName == variable.EntityFullName) && (item.VariableAsAutoVariable.Name == variable.VariableAsAutoVariable.Name) && (item.VariableAsAutoVariable.VariableType == variable.VariableAsAutoVariable.VariableType)) {
+									// variable name and variable type are all equal (an entry with
+									// no auto variable has neither); the search stops at the first
+									// match across all owners.
+									if ((item.ParentGuidItem.Guid == variable.ParentGuidItem.Guid) && (item.EntityFullName == variable.EntityFullName) && (item.VariableAsAutoVariable != null) && (item.VariableAsAutoVariable.Name == variable.VariableAsAutoVariable.Name) && (item.VariableAsAutoVariable.VariableType == variable.VariableAsAutoVariable.VariableType)) {
 										iquery = item;
 										break;
 									}

@@ -125,6 +125,7 @@ namespace WizardGenericDevices
                 // "genericmotordevice.dll", together with the full path just written.
                 AutoSettingsBridge.PropageOnFileAdded(c.SettingsAssemblyFile.ToLower(), File);
             }
+            s.Dispose();
         }
         void DoGenericServoMotorDevice(AutoSettingsCategory Category, WizardCategoryStartupParameters Parameters)
         {
@@ -138,6 +139,7 @@ namespace WizardGenericDevices
                 c.SaveInFile(File);
                 AutoSettingsBridge.PropageOnFileAdded(c.SettingsAssemblyFile.ToLower(), File);
             }
+            s.Dispose();
         }
 
         void DoGenericDistanceDevice(AutoSettingsCategory Category, WizardCategoryStartupParameters Parameters)
@@ -152,6 +154,7 @@ namespace WizardGenericDevices
                 c.SaveInFile(File);
                 AutoSettingsBridge.PropageOnFileAdded(c.SettingsAssemblyFile.ToLower(), File);
             }
+            s.Dispose();
         }
         void DoGenericRadioDevice(AutoSettingsCategory Category, WizardCategoryStartupParameters Parameters)
         {
@@ -168,6 +171,7 @@ namespace WizardGenericDevices
                 c.SaveInFile(File);
                 AutoSettingsBridge.PropageOnFileAdded(c.SettingsAssemblyFile.ToLower(), File);
             }
+            s.Dispose();
         }
 
         void DoGenericIREmitterReciever(AutoSettingsCategory Category, WizardCategoryStartupParameters Parameters)
@@ -184,6 +188,7 @@ namespace WizardGenericDevices
                 c.SaveInFile(File);
                 AutoSettingsBridge.PropageOnFileAdded(c.SettingsAssemblyFile.ToLower(), File);
             }
+            s.Dispose();
         }
 
         void DoGenericGyro(AutoSettingsCategory Category, WizardCategoryStartupParameters Parameters)
@@ -200,6 +205,7 @@ namespace WizardGenericDevices
                 c.SaveInFile(File);
                 AutoSettingsBridge.PropageOnFileAdded(c.SettingsAssemblyFile.ToLower(), File);
             }
+            s.Dispose();
         }
 
 
@@ -217,6 +223,7 @@ namespace WizardGenericDevices
                 Config = s.GetConfig();
                 Changed = true;
             }
+            s.Dispose();
             return Changed;
         }
         static public bool ModifyDevice(ref GenericDevicesTools.GenericDeviceServoMotorIniFileConfig Config)
@@ -228,6 +235,7 @@ namespace WizardGenericDevices
                 Config = s.GetConfig();
                 Changed = true;
             }
+            s.Dispose();
             return Changed;
         }
         static public bool ModifyDevice(ref GenericDevicesTools.GenericDeviceDistanceIniFileConfig Config)
@@ -239,6 +247,7 @@ namespace WizardGenericDevices
                 Config = s.GetConfig();
                 Changed = true;
             }
+            s.Dispose();
             return Changed;
         }
         static public bool ModifyDevice(ref GenericDevicesTools.GenericDeviceGyroIniFileConfig Config)
@@ -250,6 +259,7 @@ namespace WizardGenericDevices
                 Config = s.GetConfig();
                 Changed = true;
             }
+            s.Dispose();
             return Changed;
         }
 
@@ -266,6 +276,7 @@ namespace WizardGenericDevices
                 Config = s.GetConfig();
                 Changed = true;
             }
+            s.Dispose();
             return Changed;
         }
         /// <summary>
@@ -284,6 +295,7 @@ namespace WizardGenericDevices
                     Config = s.GetConfig();
                     Changed = true;
                 }
+                s.Dispose();
             }
             return Changed;
         }

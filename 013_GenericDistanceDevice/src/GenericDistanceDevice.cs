@@ -74,8 +74,9 @@ namespace GenericDistanceDevice
 
         private void OnFileAddedHandler(ref bool IgnoreEvent, string AssemblyFilePath, string AddedFilePath)
         {
-            // Only files added for this plugin's assembly are parsed, and only once across
-            // instances, because IgnoreEvent is set after the first one handles it.
+            // Only files added for this plugin's assembly are parsed into the shared caches, and
+            // only once across instances, because IgnoreEvent is set after the first one handles
+            // it. Every instance also takes the file into its own lists.
             if (!IgnoreEvent && AssemblyFilePath.ToLower() == LoadInfo.AssemblyFileName)
             {
                 ConfigManagement.ProcessINIFile<GenericDeviceDistanceIniFileConfig>(AddedFilePath, this, ref _DevicesCache, ref _CategoriesCache,
@@ -84,6 +85,10 @@ namespace GenericDistanceDevice
                         "genericdistance");
                 IgnoreEvent = true;
             }
+            ConfigManagement.ProcessINIFile<GenericDeviceDistanceIniFileConfig>(AddedFilePath, this, ref _Devices, ref _Categories,
+                    ActiveEntityClasses.CoreDeviceRayDistance,
+                    "Distance device",
+                    "genericdistance");
         }
         void AutoSettingsBridge_EventOnFileChanged(ref bool IgnoreEvent, string PluginShortFileName, string FileFullPath)
         {
@@ -135,7 +140,7 @@ namespace GenericDistanceDevice
         public override string GetConfigurationFile()
         {
             string sConfigFile = "";
-            if (_CurrentUC != null)
+            if (_CurrentUC != null && _CurrentUC.GetSelectedConfig() != null)
             {
                 sConfigFile = ((GenericDeviceIniFileConfig)_CurrentUC.GetSelectedConfig()).FilePath;
             }
@@ -223,9 +228,8 @@ namespace GenericDistanceDevice
             base.Serialize(hash, bWrite);
             if (bWrite)
             {
-                // Writing assumes the control has a selected model; with none, c is null and
-                // reading FilePath throws.
-                if (_CurrentUC != null)
+                // A control with no selected model writes nothing.
+                if (_CurrentUC != null && _CurrentUC.GetSelectedConfig() != null)
                 {
                     GenericDeviceDistanceIniFileConfig c = _CurrentUC.GetSelectedConfig();
                     string relative = "";

@@ -86,6 +86,10 @@ namespace GenericServoDevice
                     IgnoreEvent = true;
                 }
             }
+            // Every instance also takes the file into its own lists, so the new device can be
+            // chosen at once.
+            ConfigManagement.ProcessINIFile<GenericDeviceServoMotorIniFileConfig>(AddedFilePath, this, ref _Devices, ref _Categories,
+            ActiveEntityClasses.CoreDeviceServoMotor, "Servo Motor device", "genericservomotor");
         }
 
         private void AutoSettingsBridge_EventOnFileChanged(ref bool IgnoreEvent, string PluginShortFileName, string FileFullPath)
@@ -248,8 +252,8 @@ namespace GenericServoDevice
         }
 
         /// <summary>
-        /// Saving needs a live editor; restoring only happens while no editor exists, so a load
-        /// never overwrites a choice already made in this session.
+        /// Saving needs a live editor with a chosen model; restoring only happens while no editor
+        /// exists, so a load never overwrites a choice already made in this session.
         /// </summary>
         public override void Serialize(Hashtable hash, bool bWrite)
         {
@@ -257,7 +261,7 @@ namespace GenericServoDevice
 
             if (bWrite)
             {
-                if (_CurrentUC != null)
+                if (_CurrentUC != null && _CurrentUC.GetSelectedConfig() != null)
                 {
                     // the values we write
                     GenericDeviceServoMotorIniFileConfig pSelectedConfig = _CurrentUC.GetSelectedConfig();

@@ -28,7 +28,9 @@ namespace GenericEmitterReceiverDevice
 
         private void ModifyDefaults_LinkClicked_1(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            OpenDefaultSettings();
+            // The form shows the new default, so OK keeps it.
+            if (OpenDefaultSettings() == true)
+                LimitRangeToZoneLength.Checked = _Config.LimitRangeToZoneLength;
         }
 
         private void OK_Click(object sender, EventArgs e)

@@ -38,7 +38,12 @@ namespace GenericEmitterReceiverDevice
 
         private void ModifyDefaults_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            OpenDefaultSettings();
+            // The form shows the new defaults, so OK keeps them.
+            if (OpenDefaultSettings() == true)
+            {
+                DefaultNetworkName.Text = _Config.NetworkName;
+                LimitRangeToZoneLength.Checked = _Config.LimitRangeToZoneLength;
+            }
         }
 
         private void OK_Click(object sender, EventArgs e)

@@ -394,6 +394,13 @@ namespace GenericEmitterReceiverDevice
                         ((AutoVariable)v).Active = false;
                         newal.Add(v);
 
+                        AutoVarialeSimpleText v4 = new AutoVarialeSimpleText();
+                        v4.Name = "IP Address";
+                        ((AutoVariable)v4).Identifier = "ipaddr";
+                        v4.Text = config.IPAddr;
+                        ((AutoVariable)v4).Active = false;
+                        newal.Add(v4);
+
                         AutoVarialeCheckbox v3 = new AutoVarialeCheckbox();
                         ((AutoVariable)v3).Name = "Limit range to zone length";
                         ((AutoVariable)v3).Identifier = "limitrange";

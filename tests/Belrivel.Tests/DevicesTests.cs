@@ -98,8 +98,9 @@ namespace Belrivel.Tests
 		public void EachWizardCategoryWritesItsDeviceWhichItsPluginListsAtOnceAndAfterANewLoad()
 		{
 			string[] Core = { "GenericMotorDevice.dll", "GenericServoDevice.dll", "GenericDistanceDevice.dll" };
+			Hashtable Loaded = new Hashtable();
 			foreach (string Dll in Core)
-				Load(Dll);
+				Loaded[Dll] = Load(Dll);
 
 			string[][] Kinds =
 			{
@@ -128,6 +129,9 @@ namespace Belrivel.Tests
 					AutoSettingsWithCategoryItems Plugin = Load(Kind[2]);
 					S.Do(() => Assert.True(Lists(Plugin, Name), Kind[1]));
 				}
+				// A plug-in loaded before lists it too.
+				if (Loaded.Contains(Kind[2]))
+					S.Do(() => Assert.True(Lists((AutoSettingsWithCategoryItems)Loaded[Kind[2]], Name), Kind[1]));
 			}
 
 			// A new start scans the folder again.
@@ -183,7 +187,34 @@ namespace Belrivel.Tests
 			Assert.Equal("networkname=net;ipaddr=10.0.0.7;limitrange=1", Plugin.GetSettingsString());
 			ArrayList Overrides = Plugin.GetAutoVariablesOverrides();
 			Assert.Equal("networkname=net", ((Belrivel.PluginAutoSettings.AutoVariable.AutoVariable)Overrides[0]).ToSettingsString());
-			Assert.Equal("limitrange=1", ((Belrivel.PluginAutoSettings.AutoVariable.AutoVariable)Overrides[1]).ToSettingsString());
+			Assert.Equal("ipaddr=10.0.0.7", ((Belrivel.PluginAutoSettings.AutoVariable.AutoVariable)Overrides[1]).ToSettingsString());
+			Assert.Equal("limitrange=1", ((Belrivel.PluginAutoSettings.AutoVariable.AutoVariable)Overrides[2]).ToSettingsString());
+
+			// New defaults from the settings' link are what its OK keeps.
+			string File = Item(Plugin, "R").FilePath, Saved = System.IO.File.ReadAllText(File);
+			try
+			{
+				S.Do(() =>
+				{
+					S.WhenDialog(d =>
+					{
+						S.WhenDialog(w =>
+						{
+							((TextBox)Studio.Find<TextBox>(w)[4]).Text = "changed";
+							((Button)w.AcceptButton).PerformClick();
+						});
+						LinkLabel Link = (LinkLabel)Studio.Find<LinkLabel>(d)[0];
+						typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Link, new object[] { new LinkLabelLinkClickedEventArgs(Link.Links[0]) });
+						((Button)d.Controls.Find("OK", true)[0]).PerformClick();
+					});
+					Assert.True(Plugin.OpenCategoryItemSettings());
+				});
+				Assert.Equal("networkname=changed;ipaddr=10.0.0.7;limitrange=1", Plugin.GetSettingsString());
+			}
+			finally
+			{
+				System.IO.File.WriteAllText(File, Saved);
+			}
 
 			Choose(Plugin, "emitterreceiverlight");
 			Assert.Equal("", Plugin.GetSettingsString());
@@ -254,6 +285,19 @@ namespace Belrivel.Tests
 			Radio.ChooseCategoryItem(Config);
 			Radio.Serialize(Saved, false);
 			Assert.Equal("networkname=saved;ipaddr=10.0.0.7;limitrange=1", Radio.GetSettingsString());
+
+			// A category with no devices leaves no device to save.
+			foreach (string Dll in new[] { "GenericMotorDevice.dll", "GenericServoDevice.dll", "GenericDistanceDevice.dll" })
+			{
+				AutoSettingsWithCategoryItems Empty = Load(Dll);
+				Saved = new Hashtable();
+				S.Do(() =>
+				{
+					Empty.ChooseCategory(new CoreDeviceAutoSettingsCategory(Empty, Belrivel.CommonsManaged.ActiveEntityClasses.CoreDevice, "Empty", "", "Acme/None", (System.Drawing.Image)null), new AutoSettingsCategoryStartupParameters());
+					Empty.Serialize(Saved, true);
+				});
+				Assert.False(Saved.Contains("configinifile-relative"), Dll);
+			}
 		}
 
 		[Fact]

@@ -195,9 +195,11 @@ namespace Belrivel.Tests
 			var variableHash = new Hashtable();
 			networkName.Serialize(variableHash, true);
 
+			// An override whose hash has no type comes first; it has no auto variable.
 			var record = new RecordGUIDItem("guid-1", "robot/arm", null);
+			record.AddVariable(new PHXSafePropertiesVariableOverride("robot/arm", "guid-1", new Hashtable()));
 			record.AddVariable(new PHXSafePropertiesVariableOverride("robot/arm", "guid-1", variableHash));
-			var variable = (RecordVariable)record.Variables[0];
+			var variable = (RecordVariable)record.Variables[1];
 			variable.Active = true;
 			var db = new OverridesDatabase();
 			db.AddRecordGUID(record);
@@ -217,6 +219,7 @@ namespace Belrivel.Tests
 			Assert.Equal(2, read.Entities.Count);
 			RecordVariable readVariable = read.QueryRecordGUID("robot/arm", "guid-1").QueryVariable("Network Name");
 			Assert.True(readVariable.Active);
+			Assert.False(((RecordVariable)read.QueryRecordGUID("robot/arm", "guid-1").Variables[0]).Active);
 			Assert.Equal("Network Name=net1", readVariable.VariableAsAutoVariable.ToSettingsString());
 			Assert.NotNull(read.QueryRecordGUID("robot/leg", "guid-3"));
 		}

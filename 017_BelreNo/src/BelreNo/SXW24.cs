@@ -73,9 +73,9 @@ namespace BelreNo
             // mappings are stored.
             for (int i = 0; i < pInitFile.GetNbServos(); i++) {
                 ServoLine pServoLine	= new ServoLine(pPhx, i, possibleDevices);
-                // Each row starts at the previous start plus its returned value. For example, with
-                // rows returning 20, they start at 2, 22, 42.
-                PixelsLine				= pServoLine.CreateDisplay(panelMapping, PixelsLine) + PixelsLine;
+                // Each row starts just below the previous row's last pixel. For example, with rows
+                // returning 20, they start at 2, 23, 44.
+                PixelsLine				= pServoLine.CreateDisplay(panelMapping, PixelsLine) + PixelsLine + 1;
                 ServosLines.Add(pServoLine);
                 // If no mapping is stored, the default preselection stays. Otherwise, channels
                 // past the stored list are cleared.
