@@ -52,6 +52,8 @@ public class CameraImage : IDisposable {
 		  _GDIPixelFormat = System.Drawing.Imaging.PixelFormat.Format32bppArgb;
 		  break;
 		case (int)_eSurfaceFormats.FORMAT_B8G8R8X8:			// 24-bit with padding
+		  _GDIPixelFormat = System.Drawing.Imaging.PixelFormat.Format32bppRgb;
+		  break;
 		case (int)_eSurfaceFormats.FORMAT_B8G8R8:			// 24-bit
 		  _GDIPixelFormat = System.Drawing.Imaging.PixelFormat.Format24bppRgb;
 		  break;
@@ -190,15 +192,16 @@ public class CameraImage : IDisposable {
   // "Global" method to Display an image in the preferred Graphics
   public void Display(System.Drawing.Graphics g, int x, int y)
   {
-	// A new Bitmap is built on every call and is never disposed in this method.
-	Bitmap _Bitmap = CreateImageBitmap();
-	
-	// Point and image, any size
-	if ((_Bitmap != null) && (g != null))
+	// A new Bitmap is built on every call and is disposed once drawn.
+	using (Bitmap _Bitmap = CreateImageBitmap())
 	{
-	  Point ptStart = new Point(x, y);
+	  // Point and image, any size
+	  if ((_Bitmap != null) && (g != null))
+	  {
+		Point ptStart = new Point(x, y);
 	  
-	  g.DrawImage(_Bitmap, ptStart);
+		g.DrawImage(_Bitmap, ptStart);
+	  }
 	}
   }
 
@@ -206,15 +209,18 @@ public class CameraImage : IDisposable {
   public void Display(int x, int y)
   {
 	// Draw the PBYTE bits in this DIB section...
-	Bitmap _Bitmap = CreateImageBitmap();
-	
-	Display(_Bitmap, x, y);
+	using (Bitmap _Bitmap = CreateImageBitmap())
+	  Display(_Bitmap, x, y);
   }
 
 
   // Encapsulated function...
   protected Bitmap CreateImageBitmap()
   {
+	// A frame with no GDI format (not valid, or R8G8B8) gives no Bitmap
+	if (_GDIPixelFormat == System.Drawing.Imaging.PixelFormat.Undefined)
+	  return null;
+
 	// Create a Bitmap with the given Image
 	Bitmap _Bitmap = new Bitmap(_HorizontalResolution, _VerticalResolution, _GDIPixelFormat);
   

@@ -16,9 +16,13 @@ public partial class Device : IDisposable {
   }
 
   // SPECIFIC: Enums
+  // Returns the class of the device, or None if there is no native device.
   public unsafe Belrivel.CommonsManaged.ActiveEntityClasses GetClass()
   {
-	return (Belrivel.CommonsManaged.ActiveEntityClasses)_pDevice->_Class;
+	ModaCPP.Device *pDevice = _pDevice;
+	if (pDevice == null)
+	  return Belrivel.CommonsManaged.ActiveEntityClasses.None;
+	return (Belrivel.CommonsManaged.ActiveEntityClasses)pDevice->_Class;
   }
 
   // Common properties

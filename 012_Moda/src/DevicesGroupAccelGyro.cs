@@ -14,6 +14,7 @@ public partial class DevicesGroupAccelGyro : DevicesGroup {
 	  Module1.mp(p);
 	  
 	  Module1.delete(p);
+	  _pGroup = null;
 	}
   }
 

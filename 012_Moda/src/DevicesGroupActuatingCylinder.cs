@@ -15,6 +15,7 @@ public partial class DevicesGroupActuatingCylinder : DevicesGroup {
 	  Module1.mv(p);
 	  
 	  Module1.delete(p);
+	  _pGroup = null;
 	}
   }
 

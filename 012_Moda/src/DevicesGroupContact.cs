@@ -15,6 +15,7 @@ public partial class DevicesGroupContact : DevicesGroup {
 	  Module1.nd(p);
 	  
 	  Module1.delete(p);
+	  _pGroup = null;
 	}
   }
 

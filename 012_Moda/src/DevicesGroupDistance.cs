@@ -7,14 +7,15 @@ public partial class DevicesGroupDistance : DevicesGroup {
   {
 	// ***NEW*** v1.2
 	ModaCPP.DevicesGroupDistance *p = _pGroup;
-	// The native group is cleaned up first, then its memory is freed. The pointer is not cleared,
-	// so a second call would free it again.
+	// The native group is cleaned up first, then its memory is freed. The pointer is cleared, so a
+	// second call frees nothing.
 	if (p != null)
 	{
 	  // Obligated sequence: Kill in the class, then the object
 	  Module1.nh(p);
 
 	  Module1.delete(p);
+	  _pGroup = null;
 	}
   }
 

@@ -7,13 +7,14 @@ public partial class DevicesGroupMotor : DevicesGroup {
   {
 	// ***NEW*** v1.2
 	ModaCPP.DevicesGroupMotor *p = _pGroup;
-	// Native cleanup first, then free; the pointer is not cleared afterward.
+	// Native cleanup first, then free; the pointer is cleared afterward.
 	if (p != null)
 	{
 	  // Obligated sequence: Kill in the class, then the object
 	  Module1.nk(p);
 	  
 	  Module1.delete(p);
+	  _pGroup = null;
 	}
   }
 

@@ -15,6 +15,7 @@ public partial class DevicesGroupServo : DevicesGroup {
 	  Module1.ns(p);
 	  
 	  Module1.delete(p);
+	  _pGroup = null;
 	}
   }
 

@@ -14,6 +14,7 @@ public partial class DevicesGroupSurfaceMotion : DevicesGroup {
 	  Module1.od(p);
 	  
 	  Module1.delete(p);
+	  _pGroup = null;
 	}
   }
 

@@ -155,6 +155,7 @@ namespace Belrivel.Tests
 			Assert.Null(Robot.QueryCoreDeviceMotor("Nothing"));
 			Assert.Equal(ActiveEntityClasses.CoreDeviceServoMotor, Robot.QueryDevice<Device>("Arm/Shoulder").GetClass());
 			Assert.Equal(-3, new ExportableCoreDeviceMotor().GetLastSystemError());
+			Assert.Equal(ActiveEntityClasses.None, new ExportableCoreDeviceMotor().GetClass());
 
 			// An order that cannot reach the server leaves its system error in the device.
 			DevicesGroupMotor Group = new DevicesGroupMotor(C);
@@ -196,6 +197,23 @@ namespace Belrivel.Tests
 				Assert.True(Cylinders.Off());
 				Assert.True(Server.Prints("/Rover/Arm/Piston GO 0.25 0.5"));
 				Assert.True(Server.Prints("/Rover/Arm/Piston OFF"));
+			}
+		}
+
+		/// <summary>
+		/// A group disposed of has no native group left: its orders fail and a second Dispose frees
+		/// nothing.
+		/// </summary>
+		[Fact]
+		public void ADisposedGroupTakesNoDeviceAndCanBeDisposedAgain()
+		{
+			DeviceMotor Wheel = Rover().QueryCoreDeviceMotor("LeftWheel");
+			foreach (DevicesGroup Group in new DevicesGroup[] { new DevicesGroupDistance(C), new DevicesGroupAccelGyro(C), new DevicesGroupMotor(C) })
+			{
+				Group.Dispose();
+				Assert.False(Group.AddDevice(Wheel));
+				Assert.False(Group.On());
+				Group.Dispose();
 			}
 		}
 
@@ -259,12 +277,43 @@ namespace Belrivel.Tests
 		}
 
 		/// <summary>
-		/// A 2x2 frame of 24 or 32 bits, its lines 8 bytes apart: the bitmap has no palette to set
-		/// and takes the frame's pixels.
+		/// A frame that is not valid, and one in R8G8B8 that GDI+ has no format for, give no bitmap,
+		/// and displaying them draws nothing.
+		/// </summary>
+		[Fact]
+		public unsafe void AFrameWithNoBitmapFormatGivesNoBitmap()
+		{
+			byte[] Bits = new byte[12];
+			ModaCPP.CameraImage Invalid = new ModaCPP.CameraImage(), Frame = new ModaCPP.CameraImage();
+			fixed (byte* pBits = Bits)
+			{
+				Frame._bValid = true;
+				Frame._dx = 2;
+				Frame._dy = 2;
+				Frame._cbLineSize = 6;
+				Frame._cbBytesSize = Bits.Length;
+				Frame._Format = (int)_eSurfaceFormats.FORMAT_R8G8B8;
+				Frame._pbMask = pBits;
+				using (Bitmap Target = new Bitmap(4, 4))
+				using (Graphics g = Graphics.FromImage(Target))
+				{
+					foreach (CameraImage Image in new[] { new CameraImage(&Invalid), new CameraImage(&Frame) })
+					{
+						Assert.Null(Image.ImageBitmap);
+						Image.Display(g, 0, 0);
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// A 2x2 frame of 24 or 32 bits (or 24 bits padded to 32), its lines 8 bytes apart: the
+		/// bitmap has no palette to set and takes the frame's pixels.
 		/// </summary>
 		[Theory]
 		[InlineData(_eSurfaceFormats.FORMAT_B8G8R8, 3)]
 		[InlineData(_eSurfaceFormats.FORMAT_B8G8R8A8, 4)]
+		[InlineData(_eSurfaceFormats.FORMAT_B8G8R8X8, 4)]
 		public unsafe void AFrameOf24Or32BitsGivesABitmapOfItsPixels(_eSurfaceFormats Format, int PixelSize)
 		{
 			Color[] Pixels = { Color.FromArgb(10, 20, 30), Color.FromArgb(40, 50, 60), Color.FromArgb(70, 80, 90), Color.FromArgb(200, 150, 100) };

@@ -58,6 +58,9 @@ namespace DevicesExplorer
         public void SetInfos(UserSelection selection)
         {
             _ClassCounter.Clear();
+            // With no device selected there is no code to write.
+            if (selection.Devices.Count == 0)
+                return;
             switch (_CodeType)
             {
                 case CodeTypes.CPP:
@@ -288,7 +291,6 @@ namespace DevicesExplorer
                 WriteLineNT(" robot->" + this.GetQueryNameFromClass(userDevice.Class) + "(\"" + userDevice.FullName + "\");");
             }
             WriteLine("");
-            // When no device is selected the loop adds nothing and the emitted condition is empty.
             Write("if( ");
             int i;
             for (i = 0; i < arrDevices.Count; i++)

@@ -235,6 +235,10 @@ namespace WindowsApplication1
             {
                 components.Dispose();
             }
+            if (disposing && (_Connection != null))
+            {
+                _Connection.Dispose();
+            }
             base.Dispose(disposing);
         }
 
