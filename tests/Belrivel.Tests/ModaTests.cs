@@ -235,6 +235,20 @@ namespace Belrivel.Tests
 			Assert.False(Camera.CameraSettings.Valid);
 		}
 
+		// A valid native frame of dx x dy pixels, its lines LineSize bytes apart, on Size bytes at pBits.
+		static unsafe ModaCPP.CameraImage NativeFrame(int dx, int dy, int LineSize, _eSurfaceFormats Format, byte* pBits, int Size)
+		{
+			ModaCPP.CameraImage Frame = new ModaCPP.CameraImage();
+			Frame._bValid = true;
+			Frame._dx = dx;
+			Frame._dy = dy;
+			Frame._cbLineSize = LineSize;
+			Frame._cbBytesSize = Size;
+			Frame._Format = (int)Format;
+			Frame._pbMask = pBits;
+			return Frame;
+		}
+
 		/// <summary>
 		/// A 3x2 luminance frame, its lines 4 bytes apart, with or without its own palette.
 		/// </summary>
@@ -244,7 +258,6 @@ namespace Belrivel.Tests
 		public unsafe void ACameraImageGivesTheBitsAndABitmapOfANativeFrame(bool OwnPalette)
 		{
 			byte[] Bits = { 0, 100, 200, 0, 50, 150, 250, 0 };
-			ModaCPP.CameraImage Frame = new ModaCPP.CameraImage();
 			_Color* Palette = stackalloc _Color[256];
 			for (int i = 0; i < 256; i++)
 			{
@@ -254,13 +267,7 @@ namespace Belrivel.Tests
 			}
 			fixed (byte* pBits = Bits)
 			{
-				Frame._bValid = true;
-				Frame._dx = 3;
-				Frame._dy = 2;
-				Frame._cbLineSize = 4;
-				Frame._cbBytesSize = Bits.Length;
-				Frame._Format = (int)_eSurfaceFormats.FORMAT_LUMINANCE8;
-				Frame._pbMask = pBits;
+				ModaCPP.CameraImage Frame = NativeFrame(3, 2, 4, _eSurfaceFormats.FORMAT_LUMINANCE8, pBits, Bits.Length);
 				Frame._bPalette = OwnPalette;
 				Frame._PaletteRGBQUAD = Palette;
 				CameraImage Image = new CameraImage(&Frame);
@@ -284,16 +291,10 @@ namespace Belrivel.Tests
 		public unsafe void AFrameWithNoBitmapFormatGivesNoBitmap()
 		{
 			byte[] Bits = new byte[12];
-			ModaCPP.CameraImage Invalid = new ModaCPP.CameraImage(), Frame = new ModaCPP.CameraImage();
+			ModaCPP.CameraImage Invalid = new ModaCPP.CameraImage();
 			fixed (byte* pBits = Bits)
 			{
-				Frame._bValid = true;
-				Frame._dx = 2;
-				Frame._dy = 2;
-				Frame._cbLineSize = 6;
-				Frame._cbBytesSize = Bits.Length;
-				Frame._Format = (int)_eSurfaceFormats.FORMAT_R8G8B8;
-				Frame._pbMask = pBits;
+				ModaCPP.CameraImage Frame = NativeFrame(2, 2, 6, _eSurfaceFormats.FORMAT_R8G8B8, pBits, Bits.Length);
 				using (Bitmap Target = new Bitmap(4, 4))
 				using (Graphics g = Graphics.FromImage(Target))
 				{
@@ -327,16 +328,9 @@ namespace Belrivel.Tests
 				if (PixelSize == 4)
 					Bits[o + 3] = 255;
 			}
-			ModaCPP.CameraImage Frame = new ModaCPP.CameraImage();
 			fixed (byte* pBits = Bits)
 			{
-				Frame._bValid = true;
-				Frame._dx = 2;
-				Frame._dy = 2;
-				Frame._cbLineSize = 8;
-				Frame._cbBytesSize = Bits.Length;
-				Frame._Format = (int)Format;
-				Frame._pbMask = pBits;
+				ModaCPP.CameraImage Frame = NativeFrame(2, 2, 8, Format, pBits, Bits.Length);
 				using (Bitmap b = new CameraImage(&Frame).ImageBitmap)
 				{
 					Assert.Equal(new Size(2, 2), b.Size);
