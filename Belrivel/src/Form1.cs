@@ -148,9 +148,9 @@ namespace Belrivel
 
 		#region Startup trial
 
-		bool _bDoNotSaveContig;
+		bool _bDoNotSaveConfig;
 		private System.Threading.EventWaitHandle MarilouEvent;
-        private bool _bCurrentDrawIsAllowed;
+        private bool _bCurrentDragIsAllowed;
 	
         /// <summary>
         /// Claims the first free named event among MARILOU_RUNNINGEVENT_00 to _09 and keeps it open
@@ -160,7 +160,7 @@ namespace Belrivel
         void PreInit()
 		{
     		MarilouEvent = null;
-            _bCurrentDrawIsAllowed = false;
+            _bCurrentDragIsAllowed = false;
 
 			for (int i = 0; i < 10; i++)
 			{
@@ -218,7 +218,7 @@ namespace Belrivel
 			PreInit();
 
 			// init startup states
-			_bDoNotSaveContig = false;
+			_bDoNotSaveConfig = false;
 
 			//
 			// Required for Windows Form Designer support
@@ -279,7 +279,7 @@ namespace Belrivel
 
         /// <summary>
         /// Decides whether a drag of files may drop on the form. On DragEnter (bDragEnter true),
-        /// the file list is checked once and the result is cached in _bCurrentDrawIsAllowed.
+        /// the file list is checked once and the result is cached in _bCurrentDragIsAllowed.
         /// DragOver and DragDrop reuse that cached answer instead of checking the files again.
         /// Returns true only when the drop is accepted.
         /// </summary>
@@ -289,14 +289,14 @@ namespace Belrivel
 
             // Over or drop after an entry that was refused: refuse at once without looking at the
             // data.
-            if (!bDragEnter && !_bCurrentDrawIsAllowed)
+            if (!bDragEnter && !_bCurrentDragIsAllowed)
                 return false;
 
             if (!e.Data.GetDataPresent(DataFormats.FileDrop))
             {
                 e.Effect = DragDropEffects.None;
                 if (bDragEnter)
-                    _bCurrentDrawIsAllowed = false;
+                    _bCurrentDragIsAllowed = false;
             }
             else
             {
@@ -333,13 +333,13 @@ namespace Belrivel
                     if (bValid)
                     {
                         e.Effect = DragDropEffects.Copy;
-                        _bCurrentDrawIsAllowed = true;
+                        _bCurrentDragIsAllowed = true;
                         bResult = true;
                     }
                     else
                     {
                         e.Effect = DragDropEffects.None;
-                        _bCurrentDrawIsAllowed = false;
+                        _bCurrentDragIsAllowed = false;
                         bResult = false;
                     }
                 }
@@ -403,7 +403,7 @@ namespace Belrivel
         /// </summary>
         void ExitNoSavingConfig()
         {
-            _bDoNotSaveContig = true;
+            _bDoNotSaveConfig = true;
             Close();
         }
 
@@ -1705,7 +1705,7 @@ namespace Belrivel
 		{
 			// Skipped after ExitNoSavingConfig, so a failed startup does not overwrite the stored
 			// configuration.
-			if (!_bDoNotSaveContig)
+			if (!_bDoNotSaveConfig)
 			{
 				EditorConfig.Save();
 			}
