@@ -565,8 +565,8 @@ namespace Belrivel
 
 		/// <summary>
 		/// Builds all commands, then the toolbar, menus and status strip. The order of the Add
-		/// calls is the order users see. The numbers passed to l.Images are positions in the shared
-		/// IHM image list.
+		/// calls is the order users see. The images are those of the shared IHM image list, taken by
+		/// the names of its index.
 		/// </summary>
 		void PrepareMenus()
 		{
@@ -580,13 +580,13 @@ namespace Belrivel
 			CommandHelpLanguage = Commands.LoadCommand(null, "Choose Language", "help-language", "Help", null);
 			CommandHelpLanguage.SetPersistantParent(this.InterfaceClass);
 
-			CommandHelpTOC = Commands.LoadCommand(null, "Contents", "help-contents", "Help", l.Images[45], (Keys.Alt|Keys.Control|Keys.F1));
+			CommandHelpTOC = Commands.LoadCommand(null, "Contents", "help-contents", "Help", l.Images[(int)MImageList_IHM.index.helptoc], (Keys.Alt|Keys.Control|Keys.F1));
 			CommandHelpTOC.SetPersistantParent(this.InterfaceClass);
 
-			CommandHelpINDEX = Commands.LoadCommand(null, "Index", "help-index", "Help", l.Images[44], (Keys.Alt|Keys.Control|Keys.F2));
+			CommandHelpINDEX = Commands.LoadCommand(null, "Index", "help-index", "Help", l.Images[(int)MImageList_IHM.index.helpindex], (Keys.Alt|Keys.Control|Keys.F2));
 			CommandHelpINDEX.SetPersistantParent(this.InterfaceClass);
 
-			CommandHelpSEARCH = Commands.LoadCommand(null, "Search", "help-search", "Help", l.Images[46], (Keys.Alt|Keys.Control|Keys.F3));
+			CommandHelpSEARCH = Commands.LoadCommand(null, "Search", "help-search", "Help", l.Images[(int)MImageList_IHM.index.helpsearch], (Keys.Alt|Keys.Control|Keys.F3));
 			CommandHelpSEARCH.SetPersistantParent(this.InterfaceClass);
 
 			CommandAbout = Commands.LoadCommand(null, "About Marilou Robotics Studio", "help-about", "Help", null);
@@ -598,20 +598,20 @@ namespace Belrivel
 			CommandContactSupport = Commands.LoadCommand(null, "Contact support@vendor.example", "help-support", "Help", null);
 			CommandContactSupport.SetPersistantParent(this.InterfaceClass);
 
-			CommandGoForum = Commands.LoadCommand(null, "Visit Marilou forum", "help-forum", "Help", l.Images[48]);
+			CommandGoForum = Commands.LoadCommand(null, "Visit Marilou forum", "help-forum", "Help", l.Images[(int)MImageList_IHM.index.post]);
 			CommandGoForum.SetPersistantParent(this.InterfaceClass);
 
 
-			CommandCut = Commands.LoadCommand(null, "Cut", "cut", "Edit", l.Images[7], (Keys.Control|Keys.X));
-			CommandCopy = Commands.LoadCommand(null, "Copy", "copy", "Edit", l.Images[6], (Keys.Control|Keys.C));
-			CommandPaste = Commands.LoadCommand(null, "Paste", "paste", "Edit", l.Images[8], (Keys.Control|Keys.V));
-			CommandDelete = Commands.LoadCommand(null, "Delete", "delete", "Edit", l.Images[11], Keys.Delete);
+			CommandCut = Commands.LoadCommand(null, "Cut", "cut", "Edit", l.Images[(int)MImageList_IHM.index.cut], (Keys.Control|Keys.X));
+			CommandCopy = Commands.LoadCommand(null, "Copy", "copy", "Edit", l.Images[(int)MImageList_IHM.index.copy], (Keys.Control|Keys.C));
+			CommandPaste = Commands.LoadCommand(null, "Paste", "paste", "Edit", l.Images[(int)MImageList_IHM.index.paste], (Keys.Control|Keys.V));
+			CommandDelete = Commands.LoadCommand(null, "Delete", "delete", "Edit", l.Images[(int)MImageList_IHM.index._delete], Keys.Delete);
 			CommandSelectAll = Commands.LoadCommand(null, "Select All", "selectall", "Edit", null, (Keys.Control|Keys.A));
-			CommandUndo = Commands.LoadCommand(null, "Undo", "undo", "Edit", l.Images[9], (Keys.Control|Keys.Z));
-			CommandRedo = Commands.LoadCommand(null, "Redo", "redo", "Edit", l.Images[10], (Keys.Control|Keys.Y));
+			CommandUndo = Commands.LoadCommand(null, "Undo", "undo", "Edit", l.Images[(int)MImageList_IHM.index.undo], (Keys.Control|Keys.Z));
+			CommandRedo = Commands.LoadCommand(null, "Redo", "redo", "Edit", l.Images[(int)MImageList_IHM.index.redo], (Keys.Control|Keys.Y));
 
 			// general
-			CommandSave = Commands.LoadCommand(null, "Save", "save", "File", l.Images[4], (Keys.Control|Keys.S));
+			CommandSave = Commands.LoadCommand(null, "Save", "save", "File", l.Images[(int)MImageList_IHM.index.save], (Keys.Control|Keys.S));
 			CommandCloseDocument = Commands.LoadCommand(null, "Close", "close", "File", null, (Keys.Control|Keys.F4));
 			CommandCloseDocument.SetPersistantParent(this.InterfaceClass);
 
@@ -619,22 +619,22 @@ namespace Belrivel
 
 			// Save All is loaded with InterfaceClass, so InterfaceClass must exist before this
 			// method runs.
-			CommandSaveAll = Commands.LoadCommand(this.InterfaceClass, "Save All", "saveall", "File", l.Images[5], (Keys.Shift|Keys.Control|Keys.S));
+			CommandSaveAll = Commands.LoadCommand(this.InterfaceClass, "Save All", "saveall", "File", l.Images[(int)MImageList_IHM.index.saveall], (Keys.Shift|Keys.Control|Keys.S));
 			CommandSaveAll.SetPersistantParent(this.InterfaceClass);
 
-			CommandOpenProject = Commands.LoadCommand(null, "Open Project", "openproject", "File", l.Images[2], (Keys.Shift|Keys.Control|Keys.O));
+			CommandOpenProject = Commands.LoadCommand(null, "Open Project", "openproject", "File", l.Images[(int)MImageList_IHM.index.openproject], (Keys.Shift|Keys.Control|Keys.O));
 			CommandOpenProject.SetPersistantParent(this.InterfaceClass);
 
-			CommandNewProject = Commands.LoadCommand(null, "New Project", "newproject", "File", l.Images[0], (Keys.Shift|Keys.Control|Keys.N));
+			CommandNewProject = Commands.LoadCommand(null, "New Project", "newproject", "File", l.Images[(int)MImageList_IHM.index.newproject], (Keys.Shift|Keys.Control|Keys.N));
 			CommandNewProject.SetPersistantParent(this.InterfaceClass);
 
-			CommandNewFromWizard = Commands.LoadCommand(null, "New ...", "newfromwinzard", "File", l.Images[0], (Keys.Control|Keys.N));
+			CommandNewFromWizard = Commands.LoadCommand(null, "New ...", "newfromwinzard", "File", l.Images[(int)MImageList_IHM.index.newproject], (Keys.Control|Keys.N));
 			CommandNewFromWizard.SetPersistantParent(this.InterfaceClass);
 
-			CommandCloseProject = Commands.LoadCommand(null, "Close Project", "closeproject", "File", l.Images[3]);
+			CommandCloseProject = Commands.LoadCommand(null, "Close Project", "closeproject", "File", l.Images[(int)MImageList_IHM.index.closeproject]);
 			CommandCloseProject.SetPersistantParent(this.InterfaceClass);
 
-			CommandProperties = Commands.LoadCommand(null, "Properties", "properties", "Edit", l.Images[14]);
+			CommandProperties = Commands.LoadCommand(null, "Properties", "properties", "Edit", l.Images[(int)MImageList_IHM.index.properties]);
 
 			CommandExit = Commands.LoadCommand(null, "Exit", "exit", "File", null);
 			CommandExit.SetPersistantParent(this.InterfaceClass);
@@ -1100,16 +1100,16 @@ namespace Belrivel
 			//
 			AddPanel = new DockingPanel(IHMManager, Strings.Add, "add", Crownwood.DotNetMagic.Docking.State.DockRight);
 			AddPanel.ImageList = MImageList_PHXboxlevel1.GetImageList();
-			AddPanel.ImageIndex = 0;
+			AddPanel.ImageIndex = (int)MImageList_PHXboxlevel1.index.create;
 
 			// Modify and Display are built on AddPanel, so all three share the right-hand dock.
 			ModifyPanel = new Belrivel.IHM.DockingPanel(AddPanel, Strings.Modify, "modify");
 			ModifyPanel.ImageList = MImageList_PHXboxlevel1.GetImageList();
-			ModifyPanel.ImageIndex = 3;
+			ModifyPanel.ImageIndex = (int)MImageList_PHXboxlevel1.index.properties;
 
 			DisplayPanel = new Belrivel.IHM.DockingPanel(AddPanel, Strings.Display, "display");
 			DisplayPanel.ImageList = MImageList_PHXboxlevel1.GetImageList();
-			DisplayPanel.ImageIndex = 4;
+			DisplayPanel.ImageIndex = (int)MImageList_PHXboxlevel1.index.display;
 
 			//
 			// dockable panels (Outputs)
