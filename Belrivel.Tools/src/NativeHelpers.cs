@@ -8,11 +8,11 @@ using Microsoft.DirectX;
 internal static partial class NativeHelpers
 {
 	/// <summary>
-	/// Native operator new: unmanaged memory of p0 bytes, which the garbage collector never moves.
+	/// Native operator new: unmanaged memory of size bytes, which the garbage collector never moves.
 	/// </summary>
-	public static unsafe void* @new(uint p0)
+	public static unsafe void* @new(uint size)
 	{
-		return (void*)Marshal.AllocHGlobal((IntPtr)p0);
+		return (void*)Marshal.AllocHGlobal((IntPtr)size);
 	}
 
 	internal static float fabsf(float _X)
@@ -25,9 +25,9 @@ internal static partial class NativeHelpers
 		return (float)Math.Asin(_X);
 	}
 
-	internal static float atan2f(float _X, float _Y)
+	internal static float atan2f(float _Y, float _X)
 	{
-		return (float)Math.Atan2(_X, _Y);
+		return (float)Math.Atan2(_Y, _X);
 	}
 
 	internal static float cosf(float _X)
