@@ -17,7 +17,7 @@ internal static partial class NativeHelpers
 
 	internal static float fabsf(float _X)
 	{
-		return (float)Math.Abs(_X);
+		return Math.Abs(_X);
 	}
 
 	internal static float asinf(float _X)
@@ -57,7 +57,7 @@ internal static partial class NativeHelpers
 
 	internal static float fabs(float _X)
 	{
-		return (float)Math.Abs(_X);
+		return Math.Abs(_X);
 	}
 
 	internal static float sin(float _X)
@@ -71,9 +71,9 @@ internal static partial class NativeHelpers
 	/// </summary>
 	internal unsafe static void ToNativeVector(Vector3 vm, D3DXVECTOR3* v)
 	{
-		*(float*)v = vm.X;
-		*(float*)((IntPtr)(void*)v + 4) = vm.Y;
-		*(float*)((IntPtr)(void*)v + 8) = vm.Z;
+		((float*)v)[0] = vm.X;
+		((float*)v)[1] = vm.Y;
+		((float*)v)[2] = vm.Z;
 	}
 
 	/// <summary>
@@ -82,29 +82,29 @@ internal static partial class NativeHelpers
 	/// </summary>
 	internal unsafe static void ToMask(D3DXVECTOR3* v)
 	{
-		if (*(float*)v != 0f)
+		if (((float*)v)[0] != 0f)
 		{
-			*(float*)v = 1f;
+			((float*)v)[0] = 1f;
 		}
 		else
 		{
-			*(float*)v = 0f;
+			((float*)v)[0] = 0f;
 		}
-		if (*(float*)((IntPtr)(void*)v + 4) != 0f)
+		if (((float*)v)[1] != 0f)
 		{
-			*(float*)((IntPtr)(void*)v + 4) = 1f;
-		}
-		else
-		{
-			*(float*)((IntPtr)(void*)v + 4) = 0f;
-		}
-		if (*(float*)((IntPtr)(void*)v + 8) != 0f)
-		{
-			*(float*)((IntPtr)(void*)v + 8) = 1f;
+			((float*)v)[1] = 1f;
 		}
 		else
 		{
-			*(float*)((IntPtr)(void*)v + 8) = 0f;
+			((float*)v)[1] = 0f;
+		}
+		if (((float*)v)[2] != 0f)
+		{
+			((float*)v)[2] = 1f;
+		}
+		else
+		{
+			((float*)v)[2] = 0f;
 		}
 	}
 
@@ -114,10 +114,10 @@ internal static partial class NativeHelpers
 	/// </summary>
 	internal unsafe static void ToSign(D3DXVECTOR3* v)
 	{
-		if (*(float*)v != 0f)
+		if (((float*)v)[0] != 0f)
 		{
 			float num;
-			if (*(float*)v > 0f)
+			if (((float*)v)[0] > 0f)
 			{
 				num = 1f;
 			}
@@ -125,16 +125,16 @@ internal static partial class NativeHelpers
 			{
 				num = -1f;
 			}
-			*(float*)v = num;
+			((float*)v)[0] = num;
 		}
 		else
 		{
-			*(float*)v = 0f;
+			((float*)v)[0] = 0f;
 		}
-		if (*(float*)((IntPtr)(void*)v + 4) != 0f)
+		if (((float*)v)[1] != 0f)
 		{
 			float num2;
-			if (*(float*)((IntPtr)(void*)v + 4) > 0f)
+			if (((float*)v)[1] > 0f)
 			{
 				num2 = 1f;
 			}
@@ -142,16 +142,16 @@ internal static partial class NativeHelpers
 			{
 				num2 = -1f;
 			}
-			*(float*)((IntPtr)(void*)v + 4) = num2;
+			((float*)v)[1] = num2;
 		}
 		else
 		{
-			*(float*)((IntPtr)(void*)v + 4) = 0f;
+			((float*)v)[1] = 0f;
 		}
-		if (*(float*)((IntPtr)(void*)v + 8) != 0f)
+		if (((float*)v)[2] != 0f)
 		{
 			float num3;
-			if (*(float*)((IntPtr)(void*)v + 8) > 0f)
+			if (((float*)v)[2] > 0f)
 			{
 				num3 = 1f;
 			}
@@ -159,19 +159,19 @@ internal static partial class NativeHelpers
 			{
 				num3 = -1f;
 			}
-			*(float*)((IntPtr)(void*)v + 8) = num3;
+			((float*)v)[2] = num3;
 		}
 		else
 		{
-			*(float*)((IntPtr)(void*)v + 8) = 0f;
+			((float*)v)[2] = 0f;
 		}
 	}
 
 	internal unsafe static void Check(D3DXVECTOR3* v, [MarshalAs(UnmanagedType.U1)] bool ZeroForbidden)
 	{
-		Check((ValueType)(*(float*)v), ZeroForbidden);
-		Check((ValueType)(*(float*)((IntPtr)(void*)v + 4)), ZeroForbidden);
-		Check((ValueType)(*(float*)((IntPtr)(void*)v + 8)), ZeroForbidden);
+		Check(((float*)v)[0], ZeroForbidden);
+		Check(((float*)v)[1], ZeroForbidden);
+		Check(((float*)v)[2], ZeroForbidden);
 	}
 
 	/// <summary>
@@ -187,39 +187,38 @@ internal static partial class NativeHelpers
 	}
 
 	/// <summary>
-	/// Reads sixteen floats row by row at four-byte steps, so offset 16 starts row two and offset
-	/// 48 starts row four.
+	/// Reads sixteen floats row by row, so float 4 starts row two and float 12 starts row four.
 	/// </summary>
 	internal unsafe static void ToManagedMatrix(D3DXMATRIX* m, ref Matrix M)
 	{
-		M.M11 = *(float*)m;
-		M.M12 = *(float*)((IntPtr)(void*)m + 4);
-		M.M13 = *(float*)((IntPtr)(void*)m + 8);
-		M.M14 = *(float*)((IntPtr)(void*)m + 12);
-		M.M21 = *(float*)((IntPtr)(void*)m + 16);
-		M.M22 = *(float*)((IntPtr)(void*)m + 20);
-		M.M23 = *(float*)((IntPtr)(void*)m + 24);
-		M.M24 = *(float*)((IntPtr)(void*)m + 28);
-		M.M31 = *(float*)((IntPtr)(void*)m + 32);
-		M.M32 = *(float*)((IntPtr)(void*)m + 36);
-		M.M33 = *(float*)((IntPtr)(void*)m + 40);
-		M.M34 = *(float*)((IntPtr)(void*)m + 44);
-		M.M41 = *(float*)((IntPtr)(void*)m + 48);
-		M.M42 = *(float*)((IntPtr)(void*)m + 52);
-		M.M43 = *(float*)((IntPtr)(void*)m + 56);
-		M.M44 = *(float*)((IntPtr)(void*)m + 60);
+		M.M11 = ((float*)m)[0];
+		M.M12 = ((float*)m)[1];
+		M.M13 = ((float*)m)[2];
+		M.M14 = ((float*)m)[3];
+		M.M21 = ((float*)m)[4];
+		M.M22 = ((float*)m)[5];
+		M.M23 = ((float*)m)[6];
+		M.M24 = ((float*)m)[7];
+		M.M31 = ((float*)m)[8];
+		M.M32 = ((float*)m)[9];
+		M.M33 = ((float*)m)[10];
+		M.M34 = ((float*)m)[11];
+		M.M41 = ((float*)m)[12];
+		M.M42 = ((float*)m)[13];
+		M.M43 = ((float*)m)[14];
+		M.M44 = ((float*)m)[15];
 	}
 
 	/// <summary>
 	/// Each channel is divided by 255, so a byte of 255 maps to 1.0 and 128 to about 0.502; alpha
-	/// goes at offset 12 after R, G and B.
+	/// is the fourth float, after R, G and B.
 	/// </summary>
 	internal unsafe static void ToColorValue(Color c, _D3DCOLORVALUE* v)
 	{
-		*(float*)((IntPtr)(void*)v + 12) = (float)((float)c.A / 255.0);
-		*(float*)v = (float)((float)c.R / 255.0);
-		*(float*)((IntPtr)(void*)v + 4) = (float)((float)c.G / 255.0);
-		*(float*)((IntPtr)(void*)v + 8) = (float)((float)c.B / 255.0);
+		((float*)v)[3] = (float)(c.A / 255.0);
+		((float*)v)[0] = (float)(c.R / 255.0);
+		((float*)v)[1] = (float)(c.G / 255.0);
+		((float*)v)[2] = (float)(c.B / 255.0);
 	}
 
 	/// <summary>
@@ -231,7 +230,7 @@ internal static partial class NativeHelpers
 		uint num = (uint)c.A << 8;
 		uint num2 = (c.R | num) << 8;
 		uint num3 = (c.G | num2) << 8;
-		*(int*)v = c.B | (int)num3;
+		*v = c.B | num3;
 	}
 
 	/// <summary>
@@ -250,7 +249,7 @@ internal static partial class NativeHelpers
 				int num4 = num;
 				while (true)
 				{
-					*(char*)((IntPtr)(void*)pChars + 2 * num4) = pString[num4];
+					pChars[num4] = pString[num4];
 					int num5;
 					if (num4 == num3)
 					{
@@ -268,7 +267,7 @@ internal static partial class NativeHelpers
 				}
 				num = num3 + 1;
 			}
-			*(short*)((IntPtr)(void*)pChars + 2 * num) = 0;
+			pChars[num] = '\0';
 		}
 	}
 
@@ -308,7 +307,7 @@ internal static partial class NativeHelpers
 				}
 				num = num3 + 1;
 			}
-			*(short*)(array + num) = 0;
+			array[num] = '\0';
 			return array;
 		}
 	}

@@ -1,5 +1,5 @@
 // Stand-in for the native D3DX structures (d3dx9 headers) that Belrivel.Tools reads and writes only
-// through pointers and byte offsets: the same sizes, compiled into the assembly that uses them.
+// through pointers to their floats: the same sizes, compiled into the assembly that uses them.
 using System.Runtime.InteropServices;
 
 /// <summary>Three floats: x, y, z.</summary>
