@@ -116,16 +116,7 @@ internal static partial class NativeHelpers
 	{
 		if (((float*)v)[0] != 0f)
 		{
-			float num;
-			if (((float*)v)[0] > 0f)
-			{
-				num = 1f;
-			}
-			else
-			{
-				num = -1f;
-			}
-			((float*)v)[0] = num;
+			((float*)v)[0] = (((float*)v)[0] > 0f) ? 1f : -1f;
 		}
 		else
 		{
@@ -133,16 +124,7 @@ internal static partial class NativeHelpers
 		}
 		if (((float*)v)[1] != 0f)
 		{
-			float num2;
-			if (((float*)v)[1] > 0f)
-			{
-				num2 = 1f;
-			}
-			else
-			{
-				num2 = -1f;
-			}
-			((float*)v)[1] = num2;
+			((float*)v)[1] = (((float*)v)[1] > 0f) ? 1f : -1f;
 		}
 		else
 		{
@@ -150,16 +132,7 @@ internal static partial class NativeHelpers
 		}
 		if (((float*)v)[2] != 0f)
 		{
-			float num3;
-			if (((float*)v)[2] > 0f)
-			{
-				num3 = 1f;
-			}
-			else
-			{
-				num3 = -1f;
-			}
-			((float*)v)[2] = num3;
+			((float*)v)[2] = (((float*)v)[2] > 0f) ? 1f : -1f;
 		}
 		else
 		{
@@ -227,10 +200,7 @@ internal static partial class NativeHelpers
 	/// </summary>
 	internal unsafe static void ToArgb(Color c, uint* v)
 	{
-		uint num = (uint)c.A << 8;
-		uint num2 = (c.R | num) << 8;
-		uint num3 = (c.G | num2) << 8;
-		*v = c.B | num3;
+		*v = c.B | ((c.G | ((c.R | ((uint)c.A << 8)) << 8)) << 8);
 	}
 
 	/// <summary>
@@ -239,36 +209,22 @@ internal static partial class NativeHelpers
 	/// </summary>
 	internal static unsafe void CopyToChars(string pString, char* pChars)
 	{
-		int num = 0;
-		checked
+		int index = 0;
+		int last = pString.Length - 1;
+		if (index <= last)
 		{
-			int num2 = pString.Length - 1;
-			if (num <= num2)
+			while (true)
 			{
-				int num3 = num2;
-				int num4 = num;
-				while (true)
+				pChars[index] = pString[index];
+				if (index == last)
 				{
-					pChars[num4] = pString[num4];
-					int num5;
-					if (num4 == num3)
-					{
-						num5 = 1;
-					}
-					else
-					{
-						num5 = 0;
-					}
-					if (unchecked(num5 != 0))
-					{
-						break;
-					}
-					num4++;
+					break;
 				}
-				num = num3 + 1;
+				index++;
 			}
-			pChars[num] = '\0';
+			index = last + 1;
 		}
+		pChars[index] = '\0';
 	}
 
 	/// <summary>
@@ -277,39 +233,24 @@ internal static partial class NativeHelpers
 	/// </summary>
 	internal static unsafe char* ToChars(string pString)
 	{
-		checked
+		char* array = (char*)@new(((uint)pString.Length + 1u <= int.MaxValue) ? ((uint)(2 * pString.Length + 2)) : uint.MaxValue);
+		int index = 0;
+		int last = pString.Length - 1;
+		if (index <= last)
 		{
-			int num;
-			char* array = (char*)@new(unchecked(((uint)pString.Length + 1u <= int.MaxValue) ? ((uint)(2 * pString.Length + 2)) : uint.MaxValue));
-			num = 0;
-			int num2 = pString.Length - 1;
-			if (num <= num2)
+			while (true)
 			{
-				int num3 = num2;
-				int num4 = num;
-				while (true)
+				array[index] = pString[index];
+				if (index == last)
 				{
-					array[num4] = pString[num4];
-					int num5;
-					if (num4 == num3)
-					{
-						num5 = 1;
-					}
-					else
-					{
-						num5 = 0;
-					}
-					if (unchecked(num5 != 0))
-					{
-						break;
-					}
-					num4++;
+					break;
 				}
-				num = num3 + 1;
+				index++;
 			}
-			array[num] = '\0';
-			return array;
+			index = last + 1;
 		}
+		array[index] = '\0';
+		return array;
 	}
 
 	internal static void PrintMatrix(ref Matrix M)
