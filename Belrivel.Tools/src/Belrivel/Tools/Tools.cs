@@ -24,7 +24,7 @@ namespace Belrivel.Tools
 			uint count = (uint)(pString.Length + 1);
 			// Doubling gives the byte size of the wide characters; counts too large to double
 			// saturate at uint.MaxValue.
-			uint size = count <= 2147483647u ? count << 1 : uint.MaxValue;
+			uint size = count <= int.MaxValue ? count << 1 : uint.MaxValue;
 			char* chars = (char*)NativeHelpers.@new(size);
 			STRINGCOPYTOWCHAR(pString, chars);
 			return chars;
