@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using Win32Calls;
 using GenericDevicesTools;
-using Convert = System.Convert;
 
 namespace Belrivel.PluginAutoSettings
 {
@@ -329,8 +328,7 @@ namespace Belrivel.PluginAutoSettings
 			bool bReturn = true;
 			try
 			{
-				int v = int.Parse(s);
-				_Port = v;
+				_Port = int.Parse(s);
 			}
 			catch (Exception)
 			{
