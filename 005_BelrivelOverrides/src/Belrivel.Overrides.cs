@@ -198,12 +198,11 @@ namespace Belrivel.Overrides
 		{
 			if (bWrite)
 			{
-                Belrivel.PluginAutoSettings.AutoVariable.AutoVariable autoVariable = this._AutoVariable;
-				if (autoVariable != null)
+				if (this._AutoVariable != null)
 				{
 					// The auto variable is validated and written to a fresh table, so its current
 					// edits are saved rather than the hash it was built from.
-					autoVariable.Validate();
+					this._AutoVariable.Validate();
 					Hashtable hashtable = new Hashtable();
 					this._AutoVariable.Serialize(hashtable, true);
 					hash["variable_hash"] = hashtable;
@@ -221,17 +220,12 @@ namespace Belrivel.Overrides
 			{
 				// Reading needs ParentGuidItem to be set first; the GUID comes from the parent
 				// record, not from the table.
-				PHXSafePropertiesVariableOverride phxsafepropertiesVariableOverride
-                    = new PHXSafePropertiesVariableOverride((string)hash["variable_entityparent"], this._ParentGUIDItem.Guid, (Hashtable)hash["variable_hash"]);
-				this._Variable = phxsafepropertiesVariableOverride;
-
-                Belrivel.PluginAutoSettings.AutoVariable.AutoVariable autoVariable
-                    = Belrivel.PluginAutoSettings.AutoVariable.AutoVariables.CreateFromHash(phxsafepropertiesVariableOverride.VariableHash, true);
-				this._AutoVariable = autoVariable;
+				this._Variable = new PHXSafePropertiesVariableOverride((string)hash["variable_entityparent"], this._ParentGUIDItem.Guid, (Hashtable)hash["variable_hash"]);
+				this._AutoVariable = Belrivel.PluginAutoSettings.AutoVariable.AutoVariables.CreateFromHash(this._Variable.VariableHash, true);
 				// Going through the Active property keeps the checkbox and editor control in step
 				// with the loaded state, and writes it back to the auto variable. A hash with no
 				// type gives no auto variable, and the record loads inactive.
-				this.Active = autoVariable != null && autoVariable.Active;
+				this.Active = this._AutoVariable != null && this._AutoVariable.Active;
 			}
 		}
 
@@ -239,10 +233,9 @@ namespace Belrivel.Overrides
 
 		public void Validate()
 		{
-			Belrivel.PluginAutoSettings.AutoVariable.AutoVariable autoVariable = this._AutoVariable;
-			if (autoVariable != null)
+			if (this._AutoVariable != null)
 			{
-				autoVariable.Validate();
+				this._AutoVariable.Validate();
 			}
 		}
 
@@ -258,10 +251,9 @@ namespace Belrivel.Overrides
 			}
 			this._EnableVariableCheckBox = null;
 
-			Belrivel.PluginAutoSettings.AutoVariable.AutoVariable autoVariable = this._AutoVariable;
-			if (autoVariable != null)
+			if (this._AutoVariable != null)
 			{
-				autoVariable.DisposeControl(false);
+				this._AutoVariable.DisposeControl(false);
 			}
 		}
 
@@ -305,11 +297,10 @@ namespace Belrivel.Overrides
 	{
 		public RecordGUIDItem()
 		{
-			string empty = "";
-			this._MountName = empty;
-			this._EntityFullName = empty;
+			this._MountName = "";
+			this._EntityFullName = "";
 			this._Image = null;
-			this._GUID = empty;
+			this._GUID = "";
 			this._VariablesOverrides = new ArrayList();
 		}
 		
@@ -374,8 +365,6 @@ namespace Belrivel.Overrides
 
 		public void Serialize(Hashtable hash, bool bWrite)
 		{
-			int num2;
-
 			// On write, each override is stored under "guid" plus its two-digit index ("guid00",
 			// "guid01", ...), with the count under "variables"; the read branch rebuilds keys the
 			// same way, so both formats must change together. From 100 entries on, D2 gives three
@@ -387,21 +376,20 @@ namespace Belrivel.Overrides
 
 				int count = this._VariablesOverrides.Count;
 
-				int num = 0;
+				int i = 0;
 				if (0 < this._VariablesOverrides.Count)
 				{
 					do
 					{
-						string str = "guid" + num.ToString("D2");
-						RecordVariable variableOverride = (RecordVariable)this._VariablesOverrides[num];
+						string key = "guid" + i.ToString("D2");
+						RecordVariable variableOverride = (RecordVariable)this._VariablesOverrides[i];
 						Hashtable hashtable = new Hashtable();
 						variableOverride.Serialize(hashtable, true);
-						hash[str] = hashtable;
+						hash[key] = hashtable;
 
-						num2 = num + 1;
-						num = num2;
+						i++;
 
-					} while (num < this._VariablesOverrides.Count);
+					} while (i < this._VariablesOverrides.Count);
 				}
 
 				hash["variables"] = count;
@@ -415,31 +403,29 @@ namespace Belrivel.Overrides
 				}
 				if (hash.Contains("guid"))
 				{
-                    string guid = (string)hash["guid"];
-					this._GUID = guid;
+					this._GUID = (string)hash["guid"];
 				}
 
-                int num3 = 0;
+                int count = 0;
 				if (hash.Contains("variables"))
 				{
                     // The count is cast straight to int; a stored value of another numeric type
                     // throws here.
-                    num3 = (int)hash["variables"];
+                    count = (int)hash["variables"];
 				}
 
-				int num = 0;
-				if (0 < num3)
+				int i = 0;
+				if (0 < count)
 				{
 					do
 					{
-                        num2 = num;
-						string str = "guid" + num2.ToString("D2");
+						string key = "guid" + i.ToString("D2");
 						// A missing or null slot is skipped, not an error, so a stored table can
 						// have fewer variables than its "variables" count says.
-						if (hash.Contains(str))
+						if (hash.Contains(key))
 						{
-                            Hashtable hash2 = (Hashtable)hash[str];
-							if (hash2 != null)
+                            Hashtable variableHash = (Hashtable)hash[key];
+							if (variableHash != null)
 							{
                                 // The parent is set before Serialize runs, because reading a
                                 // variable takes the record GUID from ParentGuidItem and would
@@ -447,14 +433,13 @@ namespace Belrivel.Overrides
                                 RecordVariable recordVariable = new RecordVariable();
 								recordVariable.ParentGuidItem = this;
 								this._VariablesOverrides.Add(recordVariable);
-								recordVariable.Serialize(hash2, false);
+								recordVariable.Serialize(variableHash, false);
 							}
 						}
 
-						num2 = num + 1;
-						num = num2;
+						i++;
 
-					} while (num < num3);
+					} while (i < count);
 				}
 			}
 		}

@@ -78,19 +78,18 @@ namespace Belrivel.Overrides
 			string sKey;
 			Hashtable recordHash;
 			string key;
-			RecordGUIDItem recordGuidHash;
-			int num, count;
+			RecordGUIDItem recordGuidItem;
+			int count;
 			if (bWrite) {
 				hash["fullname"] = _EntityFullName;
 				count = _RecordGUIDS.Count;
 				i = 0;
 				if (0 < _RecordGUIDS.Count) {
 					do {
-						num = i;
 						// Keys are zero-padded to two digits, so index 3 becomes "recordguid03"
 						// and index 123 becomes "recordguid123"; the read side must build them the
 						// same way.
-						key = "recordguid" + num.ToString ("D2");
+						key = "recordguid" + i.ToString("D2");
 						RecordGUIDItem item = (RecordGUIDItem)_RecordGUIDS[i];
 						recordHash = new Hashtable();
 						item.Serialize(recordHash, true);
@@ -105,8 +104,7 @@ namespace Belrivel.Overrides
 				hash["typeof"] = "overridesdatabase_entity";
 			} else {
 				if (hash.Contains("fullname")) {
-					string strVar = (string)hash["fullname"];
-					_EntityFullName = strVar;
+					_EntityFullName = (string)hash["fullname"];
 				}
 				count = 0;
 				if (hash.Contains("recordsguids")) {
@@ -116,18 +114,17 @@ namespace Belrivel.Overrides
 				j = 0;
 				if (0 < count) {
 					do {
-						num = j;
-						sKey = "recordguid" + num.ToString("D2");
+						sKey = "recordguid" + j.ToString("D2");
 						// A missing or null entry is skipped without leaving a gap, so the loaded
 						// list can be shorter than the stored count.
 						if (hash.Contains(sKey)) {
 							recordHash = (Hashtable)hash[sKey];
 							if (recordHash != null) {
-								recordGuidHash = new RecordGUIDItem();
+								recordGuidItem = new RecordGUIDItem();
 								// The item is added before it reads its own hash, so it is already
 								// in the list even if that read throws.
-								_RecordGUIDS.Add(recordGuidHash);
-								recordGuidHash.Serialize(recordHash, false);
+								_RecordGUIDS.Add(recordGuidItem);
+								recordGuidItem.Serialize(recordHash, false);
 							}
 						}
 						j++;

@@ -155,21 +155,20 @@ namespace Belrivel.Overrides
 			int j;
 			EntityOwner entityOwner;
 			Hashtable subentityHash;
-			string str;
-			int num, count;
+			string key;
+			int count;
 			if (bWrite) {
 				count = _Entities.Count;
 				i = 0;
 				if (0 < _Entities.Count) {
 					do {
-						num = i;
 						// Same two-digit padding as the record keys: "entity00", "entity01", and
 						// so on.
-						str = "entity" + num.ToString("D2");
+						key = "entity" + i.ToString("D2");
 						EntityOwner owner = (EntityOwner)_Entities[i];
 						subentityHash = new Hashtable();
 						owner.Serialize(subentityHash, true);
-						hash[str] = subentityHash;
+						hash[key] = subentityHash;
 						i++;
 					}
 					while (i < _Entities.Count);
@@ -188,10 +187,9 @@ namespace Belrivel.Overrides
 				j = 0;
 				if (0 < count) {
 					do {
-						num = j;
-						str = "entity" + num.ToString("D2");
-						if (hash.Contains(str)) {
-							subentityHash = (Hashtable)hash[str];
+						key = "entity" + j.ToString("D2");
+						if (hash.Contains(key)) {
+							subentityHash = (Hashtable)hash[key];
 							if (subentityHash != null) {
 								// Each owner takes its name and records from its own hash, read
 								// after it has been added to the list.
