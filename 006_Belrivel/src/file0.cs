@@ -177,7 +177,7 @@ namespace Belrivel
 			DefaultValues.MotorRotationalSpeedRPMMin = 1E-02;
 
 			//max speed in revolutions per minut
-			DefaultValues.MotorRotationalSpeedRPMMax = (double)10000;
+			DefaultValues.MotorRotationalSpeedRPMMax = 10000;
 
 			//min reduction
 			DefaultValues.MotorReductionMin = 1E-03;
@@ -190,7 +190,7 @@ namespace Belrivel
 
 
 			//min ODO in Volt/Radian/Sec
-			DefaultValues.MotorODOMin = (double)1;
+			DefaultValues.MotorODOMin = 1;
 
 			//max ODO in Volt/Radian/Sec
 			DefaultValues.MotorODOMax = 10000;
@@ -202,13 +202,13 @@ namespace Belrivel
 			DefaultValues.MotorTorqueMin = 1E-03;
 
 			//max torque in Newton.Meter
-			DefaultValues.MotorTorqueMax = (double)10000;
+			DefaultValues.MotorTorqueMax = 10000;
 
 			//step for the torque
 			DefaultValues.MotorTorqueIncrement = 1E-02;
 
 			//max torque in Newton.Meter
-			DefaultValues.ServoTorqueMax = (double)2048;
+			DefaultValues.ServoTorqueMax = 2048;
 
 			//min torque in Newton.Meter
 			DefaultValues.ServoTorqueMin = 1E-03;
@@ -218,10 +218,10 @@ namespace Belrivel
 
 
 			//max force in Newton
-			DefaultValues.CylinderForceMax = (double)10000;
+			DefaultValues.CylinderForceMax = 10000;
 
 			//min force in Newton
-			DefaultValues.CylinderForceMin = (double)0;
+			DefaultValues.CylinderForceMin = 0;
 
 			//default force in Newton
 			DefaultValues.CylinderForceDefault = 10;
@@ -230,7 +230,7 @@ namespace Belrivel
 			DefaultValues.CylinderSpeedMax = 10;
 
 			//min speed
-			DefaultValues.CylinderSpeedMin = (double)0;
+			DefaultValues.CylinderSpeedMin = 0;
 			// ERP is the fraction of joint or contact error corrected in each step, so 0.6
 			// corrects 60 percent. Values near 1 correct faster but can make the simulation
 			// jitter.
@@ -922,7 +922,7 @@ namespace Belrivel.CommonsManaged
 		/// <summary>
 		/// Object Category 1 + Object Category 2 +Object Category 3
 		/// </summary>
-		DefaultObjectStyle = (AllCategory | AllCategory),
+		DefaultObjectStyle = AllCategory,
 
 		/// <summary>
 		/// Object Category 1 + Object Category 2 + Object Category 3
@@ -1135,7 +1135,7 @@ namespace Belrivel.CommonsManaged
 		/// <summary>
 		/// specifies the maximum enumerator for view directions.
 		/// </summary>
-		ViewMax = 0x00000006,
+		ViewMax = ViewBottom,
 
 		/// <summary>
 		/// Viewing direction at global 3D viewpoint.
