@@ -1,7 +1,0 @@
-using Microsoft.DirectX;
-
-
-
-namespace ImportVRML
-{
-}
