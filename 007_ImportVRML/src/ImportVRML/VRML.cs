@@ -375,7 +375,7 @@ namespace ImportVRML
               if(childs.Count != 0) {
                   // Progress step per child, e.g. 3 children give 33.3, 66.6 and 99.9, shown as 33,
                   // 66 and 99.
-                  float deltaprogress = 100.0f / (float)childs.Count;
+                  float deltaprogress = 100.0f / childs.Count;
                   float currentprogress = 0.0f;
                   foreach(VRMLNode n in childs) {
                       currentprogress += deltaprogress;

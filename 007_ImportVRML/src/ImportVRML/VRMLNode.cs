@@ -831,8 +831,8 @@ namespace ImportVRML
 
                         bool bExecutable = true;
 
-                        bool bbbObject = false;
-                        bool bgGeometry = false;
+                        bool bBoundingObject = false;
+                        bool bGeometry = false;
 
                         VRMLNode n = null;
 
@@ -840,7 +840,7 @@ namespace ImportVRML
 
 
                         i = _index;
-                        if(GetNodeInfos(this, ref func, ref defined_name, ref usename, ref subfunction, ref bExecutable, ref bbbObject, ref bgGeometry, ref n)) {
+                        if(GetNodeInfos(this, ref func, ref defined_name, ref usename, ref subfunction, ref bExecutable, ref bBoundingObject, ref bGeometry, ref n)) {
 
                             
                             bool bislocal = false;
@@ -858,8 +858,8 @@ namespace ImportVRML
                             n.Executable = bExecutable;
                             n.Parent = this;
                             
-                            n.BoundingObject = bbbObject;
-                            n.Geometry = bgGeometry;
+                            n.BoundingObject = bBoundingObject;
+                            n.Geometry = bGeometry;
 
                             Nodes.Add(n);
 
