@@ -5,9 +5,7 @@ namespace Belrivel.Material
 		public static object CreateInstance(ulong renderHandle, ulong nodeHandle)
 		{
 			// Both handles are ignored; each call returns a new plugin.
-			MaterialPlugin	object_ = new MaterialPlugin() ;
-
-			return object_ ;
+			return new MaterialPlugin() ;
 		}
 
 		private static string GetClass()

@@ -120,14 +120,14 @@ namespace Belrivel.Material
 			DeleteMaterial.Enabled = false;
 
 			ImageList ImgList = MImageList_SolurionTreeExplorer.GetImageList();
-			toolStripButtonCreateNew.Image = ImgList.Images[11];
+			toolStripButtonCreateNew.Image = ImgList.Images[(int)MImageList_SolurionTreeExplorer.index.newelement];
 
 			ImgList = MImageList_IHM.GetImageList();
-			largeImagesToolStripMenuItem.Image = ImgList.Images[24];
-			smallIconsToolStripMenuItem.Image = ImgList.Images[25];
-			ArrangeIcons.Image = ImgList.Images[23];
-			DeleteMaterial.Image = ImgList.Images[11];
-			MaterialProperties.Image = ImgList.Images[14];
+			largeImagesToolStripMenuItem.Image = ImgList.Images[(int)MImageList_IHM.index.arrangebigicons];
+			smallIconsToolStripMenuItem.Image = ImgList.Images[(int)MImageList_IHM.index.arrangesmallicons];
+			ArrangeIcons.Image = ImgList.Images[(int)MImageList_IHM.index.arrangeicons];
+			DeleteMaterial.Image = ImgList.Images[(int)MImageList_IHM.index._delete];
+			MaterialProperties.Image = ImgList.Images[(int)MImageList_IHM.index.properties];
 
 			if (MaterialNameFont == null)
 			{

@@ -62,7 +62,7 @@ namespace Belrivel.Material
 					"Material Editor",
 					"Material Editor",
 					"Tools",
-					MImageList_IHM.GetImageList().Images[22]);
+					MImageList_IHM.GetImageList().Images[(int)MImageList_IHM.index.tools]);
 
 				// Ties the command to the active part before the menu item is built from it.
 				Statics.CommandOpenEditor.SetPersistantParent(Statics.ActivePart);

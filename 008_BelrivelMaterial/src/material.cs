@@ -18,7 +18,7 @@ namespace Belrivel.Material
 
 		#region private fields
 		private float _ForceRestitution;
-		private float _PAMU;
+		private float _PAFMU;
 		private float _CFMMU;
 
 		private float _InfraredReflexion;
@@ -57,7 +57,7 @@ namespace Belrivel.Material
 			// would all map to the same file name.
 			_Guid = System.Guid.Empty.ToString();
 			_ForceRestitution = 0.3f;
-			_PAMU = 0.5f;
+			_PAFMU = 0.5f;
 			_CFMMU = 50.0f;
 
 			_InfraredReflexion = 1.0f;
@@ -166,7 +166,7 @@ namespace Belrivel.Material
 				// writing to hash table
 				hash.Add("typeof", "material");
 				hash.Add("ForceRestitution", _ForceRestitution);
-				hash.Add("pafMU", _PAMU);
+				hash.Add("pafMU", _PAFMU);
 				hash.Add("cfmMU", _CFMMU);
 				
 				hash.Add("InfraredReflexion", _InfraredReflexion);
@@ -193,7 +193,7 @@ namespace Belrivel.Material
 				if (hash.Contains("ForceRestitution") == true) _ForceRestitution = (float) hash["ForceRestitution"];
 				// The casts expect the stored types exactly: float, bool and int; a value read
 				// back as another type throws InvalidCastException.
-				if (hash.Contains("pafMU") == true) _PAMU = (float) hash["pafMU"];
+				if (hash.Contains("pafMU") == true) _PAFMU = (float) hash["pafMU"];
 				if (hash.Contains("cfmMU") == true) _CFMMU= (float) hash["cfmMU"];
 				
 				if (hash.Contains("InfraredReflexion") == true) _InfraredReflexion = (float) hash["InfraredReflexion"];
@@ -317,11 +317,11 @@ namespace Belrivel.Material
 		{
 			get
 			{
-				return _PAMU;
+				return _PAFMU;
 			}
 			set
 			{
-				_PAMU = value;
+				_PAFMU = value;
 			}
 		}
 
