@@ -41,8 +41,8 @@ namespace WizardGenericDevices
 
         private void comboBoxAxis_SelectedIndexChanged(object sender, EventArgs e)
         {
-            GyroAxisItem sln = comboBoxAxis.SelectedItem as GyroAxisItem;
-            switch(sln.AxisSegment)
+            GyroAxisItem item = comboBoxAxis.SelectedItem as GyroAxisItem;
+            switch(item.AxisSegment)
             {
                 case AxisSegments.X: _Axis.DisplayAxis(ref _SaveAxisX); break;
                 case AxisSegments.Y: _Axis.DisplayAxis(ref _SaveAxisY); break;

@@ -311,8 +311,7 @@ namespace WizardGenericDevices
         /// </summary>
         public static object CreateInstance(UInt64 renderHandle, UInt64 nodeHandle)
         {
-            AutoSettings pov = new WizardGenericDevices();
-            return pov;
+            return new WizardGenericDevices();
         }
         /// <summary>
         /// These two strings are how the host classifies the object as a configurable plugin and as
