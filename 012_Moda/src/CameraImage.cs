@@ -156,7 +156,7 @@ public class CameraImage : IDisposable {
 
   public unsafe void* GetCPPImage()
   {
-	return (void*)_pCPPImage;
+	return _pCPPImage;
 	}
 
   // "Global" method to display an image in the preferred Graphics with a GDI+ Bitmap
@@ -383,7 +383,7 @@ public class CameraImage : IDisposable {
   {
 	get 
 	{
-	  return (void*)_pCPPImage;
+	  return _pCPPImage;
 	}
   }
 

@@ -114,7 +114,7 @@ public partial class Connection : IDisposable {
   {
 	// Locks the native critical section inside the connection. Every Lock needs one Unlock on the
 	// same thread.
-	_RTL_CRITICAL_SECTION *lpCriticalSection = (_RTL_CRITICAL_SECTION *)&pConnection->_CritSec;
+	_RTL_CRITICAL_SECTION *lpCriticalSection = &pConnection->_CritSec;
 
 	Module1.EnterCriticalSection(lpCriticalSection);
   }
@@ -122,7 +122,7 @@ public partial class Connection : IDisposable {
   // To resume unlock after a lock()  function
   public unsafe void Unlock()
   {
-	_RTL_CRITICAL_SECTION *lpCriticalSection = (_RTL_CRITICAL_SECTION *)&pConnection->_CritSec;
+	_RTL_CRITICAL_SECTION *lpCriticalSection = &pConnection->_CritSec;
 
 	Module1.LeaveCriticalSection(lpCriticalSection);
   }

@@ -12,11 +12,11 @@ namespace pelravik.lib {
 		/// pointers.
 		/// </summary>
 		unsafe public static void _op_Assign ( pelravik.lib.String* a, pelravik.lib.String* f ) {
-			Module1.ja ( &(*a), &(*f) );
+			Module1.ja ( a, f );
 		}
 
 		unsafe public static void _dtor ( pelravik.lib.String* a ) {
-				Module1.kq ( &(*a) );
+				Module1.kq ( a );
 		}
 	}
 }
