@@ -1,8 +1,8 @@
-// Stand-in for the native Moda client library (ModaCPP) that 012 wraps: the functions of its
+// Stand-in for the native Moda client library (ModaCPP) that Belrivel.Moda wraps: the functions of its
 // module (Module1), its objects (ModaCPP.*) in unmanaged memory, and the Win32 and image types that
-// 012 reads. It talks to the simulation's MODA server over TCP, port 13000: one line of
+// Belrivel.Moda reads. It talks to the simulation's MODA server over TCP, port 13000: one line of
 // tab-separated fields per request, and one per answer, "OK" and its fields or "ERR" and why.
-// Compiled into 012.
+// Compiled into Belrivel.Moda.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -12,7 +12,7 @@ using System.Runtime.InteropServices;
 using System.Threading;
 using Belrivel.CommonsManaged;
 
-// 012's files name this library but use nothing of it.
+// Belrivel.Moda's files name this library but use nothing of it.
 namespace Labters
 {
 }
@@ -29,7 +29,7 @@ public struct _Color
 	public byte bBlue, bGreen, bRed;
 }
 
-// The native formats have the numbers of 012's SurfaceFormats where both name the same layout.
+// The native formats have the numbers of Belrivel.Moda's SurfaceFormats where both name the same layout.
 public enum _eSurfaceFormats
 {
 	FORMAT_B8G8R8A8 = 1,

@@ -78,7 +78,7 @@ namespace Belrivel.Tests
 	}
 
 	/// <summary>
-	/// The Moda library (012) against the server stand-in, as a robot program uses it.
+	/// The Moda library (Belrivel.Moda) against the server stand-in, as a robot program uses it.
 	/// </summary>
 	public class ModaTests : IDisposable
 	{
