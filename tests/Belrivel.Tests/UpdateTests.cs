@@ -8,7 +8,7 @@ using Xunit;
 namespace Belrivel.Tests
 {
 	/// <summary>
-	/// Update.StartUpdate (009) against Debian's pyftpdlib on port 21 of this machine, which the
+	/// Update.StartUpdate (Belrivel.Update) against Debian's pyftpdlib on port 21 of this machine, which the
 	/// name files.example reaches through the hosts file (.ci/run sets it), with the account of this
 	/// assembly's settings (App.config).
 	/// </summary>
