@@ -108,7 +108,7 @@ namespace GenericDistanceDevice
                 ConfigManagement.ReloadFile(ref _Devices, FileFullPath);
 
                 if (_CurrentUC != null && _CurrentUC.GetSelectedConfig() != null
-                    && ((GenericDeviceIniFileConfig)(_CurrentUC.GetSelectedConfig())).FilePath.ToLower() == FileFullPath)
+                    && _CurrentUC.GetSelectedConfig().FilePath.ToLower() == FileFullPath)
                 {
                     _CurrentUC.ChooseConfig(_CurrentUC.GetSelectedConfig());
                     MakeOverride(_CurrentUC.GetSelectedConfig());
@@ -142,7 +142,7 @@ namespace GenericDistanceDevice
             string sConfigFile = "";
             if (_CurrentUC != null && _CurrentUC.GetSelectedConfig() != null)
             {
-                sConfigFile = ((GenericDeviceIniFileConfig)_CurrentUC.GetSelectedConfig()).FilePath;
+                sConfigFile = _CurrentUC.GetSelectedConfig().FilePath;
             }
             return sConfigFile;
         }
