@@ -9,7 +9,7 @@ using Xunit;
 namespace Belrivel.Tests
 {
 	/// <summary>
-	/// The Devices Explorer (016) against the MODA server stand-in, its window worked as a user
+	/// The Devices Explorer (DevicesExplorer) against the MODA server stand-in, its window worked as a user
 	/// does, on the studio's UI thread.
 	/// </summary>
 	[Collection("Studio")]
