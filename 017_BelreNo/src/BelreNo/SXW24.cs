@@ -65,13 +65,12 @@ namespace BelreNo
         	int PixelsLine				= 2;
         	
             ArrayList possibleDevices	= ConfigurablePlugin.GetServoMotors(pPhx);
-            SXWInitFile pInitFile		= _inifile;
             
-            ArrayList serosMappings		= pInitFile.GetMappingArray();
+            ArrayList servosMappings		= _inifile.GetMappingArray();
 
             // The ini file's servo count sets the number of lines, independent of how many
             // mappings are stored.
-            for (int i = 0; i < pInitFile.GetNbServos(); i++) {
+            for (int i = 0; i < _inifile.GetNbServos(); i++) {
                 ServoLine pServoLine	= new ServoLine(pPhx, i, possibleDevices);
                 // Each row starts just below the previous row's last pixel. For example, with rows
                 // returning 20, they start at 2, 23, 44.
@@ -79,9 +78,9 @@ namespace BelreNo
                 ServosLines.Add(pServoLine);
                 // If no mapping is stored, the default preselection stays. Otherwise, channels
                 // past the stored list are cleared.
-                if(serosMappings.Count != 0) {
-                	if(i < serosMappings.Count) {
-                		pServoLine.ChooseMapping( (ServoMapping) serosMappings[i] );
+                if(servosMappings.Count != 0) {
+                	if(i < servosMappings.Count) {
+                		pServoLine.ChooseMapping( (ServoMapping) servosMappings[i] );
                 	}
                 	else {
                 		pServoLine.ChooseMapping(null);
@@ -202,10 +201,10 @@ namespace BelreNo
 		{
 			_inifile.SetDeviceMountName(textBoxDeviceName.Text);
         	
-        	ArrayList serosMappings	= _inifile.GetMappingArray();
+        	ArrayList servosMappings	= _inifile.GetMappingArray();
         	// Rebuilds the list in line order, so index i holds channel i. A line with no
         	// selection adds a ServoMapping with no device set.
-        	serosMappings.Clear();
+        	servosMappings.Clear();
         	
 			for (int i = 0; i < ServosLines.Count; i++) {
 				ServoLine pServoLine= (ServoLine) ServosLines[i];
@@ -215,7 +214,7 @@ namespace BelreNo
 					map.DeviceGuid		= (pServoLine.GetDevice()).GetGuid();
 					map.IsEmpty			= false;
 				}
-				serosMappings.Add(map);
+				servosMappings.Add(map);
 			}			
 
 			

@@ -120,9 +120,8 @@ namespace CybeBex
 			// Preselects the motor at the channel's index in name order, so channel n defaults to
 			// the nth motor. If there are fewer motors than channels, the later channels get
 			// nothing.
-			int n = _ID;
-			if (_Combo.Items.Count > n) {
-				_Combo.SelectedIndex	= n;
+			if (_Combo.Items.Count > _ID) {
+				_Combo.SelectedIndex	= _ID;
 			}
 			// The zero-based last pixel row used. For example, 21 pixels tall returns 20.
 			return Math.Max(_Label.Height,_Combo.Height)-1;
@@ -184,8 +183,7 @@ namespace CybeBex
 			} else {
 				// The stored name matches no current motor, so the combo turns red and nothing is
 				// selected. GetDevice then returns null for this line.
-				Color foreColor				= Color.FromArgb(255,0,0);
-				_Combo.ForeColor			= foreColor;
+				_Combo.ForeColor			= Color.FromArgb(255,0,0);
 				_Combo.Text					= mapping.DeviceFullName;
 				_Combo.SelectedItem			= null;
 			}
