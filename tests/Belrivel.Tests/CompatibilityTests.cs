@@ -11,7 +11,7 @@ using Xunit;
 namespace Belrivel.Tests
 {
 	/// <summary>
-	/// The SXW24 compatibility plug-in (017) as the studio loads it from Compatibility, handed a
+	/// The SXW24 compatibility plug-in (BelreNo) as the studio loads it from Compatibility, handed a
 	/// robot and a mapping file as the robot editor would.
 	/// </summary>
 	[Collection("Studio")]
