@@ -1,4 +1,4 @@
-// Stand-in for the native string class pelravik::lib::String, which Belrivel.Moda and 018 hold through
+// Stand-in for the native string class pelravik::lib::String, which Belrivel.Moda and Belrivel.CStoCPP3D hold through
 // pointers: a buffer of characters and its length, in unmanaged memory. Compiled into both.
 using System;
 using System.Runtime.InteropServices;

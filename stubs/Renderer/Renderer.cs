@@ -1,4 +1,4 @@
-// Stand-in for the native Direct3D 9 renderer that 018 drives (nmRender, nmPrimaryDeviceSurface),
+// Stand-in for the native Direct3D 9 renderer that Belrivel.CStoCPP3D drives (nmRender, nmPrimaryDeviceSurface),
 // its module helpers (_Module) and the CRT heap (_memory_manager). A renderer is not rebuilt here:
 // this keeps the state that the bridge asks for, in unmanaged memory as the native objects are,
 // and draws nothing.
