@@ -44,9 +44,9 @@ namespace GenericServoDevice
 
                 string[] pFiles =
                 Directory.GetFiles(Folders.DevicesCoreFolder, "GenericServo*.ini", SearchOption.AllDirectories);
-                foreach (string ConfigFileShortname in pFiles)
+                foreach (string ConfigFilePath in pFiles)
                 {
-                    ConfigManagement.ProcessINIFile<GenericDeviceServoMotorIniFileConfig>(ConfigFileShortname, this, ref _DevicesCache, ref _CategoriesCache,
+                    ConfigManagement.ProcessINIFile<GenericDeviceServoMotorIniFileConfig>(ConfigFilePath, this, ref _DevicesCache, ref _CategoriesCache,
                     ActiveEntityClasses.CoreDeviceServoMotor, "Servo Motor device", "genericservomotor");
                 }
             }
