@@ -10,9 +10,7 @@ namespace GenericEmitterReceiverDevice
         /// </summary>
         public static object CreateInstance(UInt64 renderHandle, UInt64 nodeHandle)
         {
-            AutoSettings a = new Plugin();
-
-            return a;
+            return new Plugin();
         }
 
         public static string GetClass()

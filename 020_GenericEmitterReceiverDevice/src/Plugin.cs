@@ -116,13 +116,13 @@ namespace GenericEmitterReceiverDevice
 
             if (_CurrentSelectedConfigItem != null)
             {
-                switch (((GenericDeviceIniFileConfig)_CurrentSelectedConfigItem).SettingsAssemblyGenericDeviceCategory)
+                switch (_CurrentSelectedConfigItem.SettingsAssemblyGenericDeviceCategory)
                 {
                     case "emitterreceiverradio":
                         GenericDeviceEmitterReceiverWithIPAddrIniFileConfig config = _CurrentSelectedConfigItem as GenericDeviceEmitterReceiverWithIPAddrIniFileConfig;
                         s += "networkname=" + config.NetworkName + ";";
                         s += "ipaddr=" + config.IPAddr + ";";
-                        s += "limitrange=" + (((GenericDeviceEmitterReceiverIniFileConfig)config).LimitRangeToZoneLength ? "1" : "0");
+                        s += "limitrange=" + (config.LimitRangeToZoneLength ? "1" : "0");
                         break;
                     case "emitterreceiverlight":
                         GenericDeviceEmitterReceiverIniFileConfig config2 = _CurrentSelectedConfigItem as GenericDeviceEmitterReceiverIniFileConfig;
@@ -268,7 +268,7 @@ namespace GenericEmitterReceiverDevice
                             hash["ipaddr"] = config.IPAddr;
                             // limitrange is stored as a bool. Reading casts it back with (bool),
                             // so a hash holding anything else would throw an exception.
-                            hash["limitrange"] = ((GenericDeviceEmitterReceiverIniFileConfig)config).LimitRangeToZoneLength;
+                            hash["limitrange"] = config.LimitRangeToZoneLength;
                             break;
                         case "emitterreceiverlight":
                             GenericDeviceEmitterReceiverIniFileConfig config2 = _CurrentSelectedConfigItem as GenericDeviceEmitterReceiverIniFileConfig;
@@ -294,7 +294,7 @@ namespace GenericEmitterReceiverDevice
                                 config.IPAddr = (string)hash["ipaddr"];
 
                             if (hash.Contains("limitrange"))
-                                ((GenericDeviceEmitterReceiverIniFileConfig)config).LimitRangeToZoneLength = (bool)hash["limitrange"];
+                                config.LimitRangeToZoneLength = (bool)hash["limitrange"];
 
                             break;
                         case "emitterreceiverlight":
@@ -389,32 +389,32 @@ namespace GenericEmitterReceiverDevice
                         GenericDeviceEmitterReceiverWithIPAddrIniFileConfig config = _CurrentSelectedConfigItem as GenericDeviceEmitterReceiverWithIPAddrIniFileConfig;
                         AutoVarialeSimpleText v = new AutoVarialeSimpleText();
                         v.Name = "Network Name";
-                        ((AutoVariable)v).Identifier = "networkname";
+                        v.Identifier = "networkname";
                         v.Text = config.NetworkName;
-                        ((AutoVariable)v).Active = false;
+                        v.Active = false;
                         newal.Add(v);
 
                         AutoVarialeSimpleText v4 = new AutoVarialeSimpleText();
                         v4.Name = "IP Address";
-                        ((AutoVariable)v4).Identifier = "ipaddr";
+                        v4.Identifier = "ipaddr";
                         v4.Text = config.IPAddr;
-                        ((AutoVariable)v4).Active = false;
+                        v4.Active = false;
                         newal.Add(v4);
 
                         AutoVarialeCheckbox v3 = new AutoVarialeCheckbox();
-                        ((AutoVariable)v3).Name = "Limit range to zone length";
-                        ((AutoVariable)v3).Identifier = "limitrange";
-                        v3.Checked = ((GenericDeviceEmitterReceiverIniFileConfig)config).LimitRangeToZoneLength;
-                        ((AutoVariable)v3).Active = false;
+                        v3.Name = "Limit range to zone length";
+                        v3.Identifier = "limitrange";
+                        v3.Checked = config.LimitRangeToZoneLength;
+                        v3.Active = false;
                         newal.Add(v3);
                         break;
                     case "emitterreceiverlight":
                         GenericDeviceEmitterReceiverIniFileConfig config2 = _CurrentSelectedConfigItem as GenericDeviceEmitterReceiverIniFileConfig;
                         AutoVarialeCheckbox v2 = new AutoVarialeCheckbox();
                         v2.Name = "Limit range to zone length";
-                        ((AutoVariable)v2).Identifier = "limitrange";
+                        v2.Identifier = "limitrange";
                         v2.Checked = config2.LimitRangeToZoneLength;
-                        ((AutoVariable)v2).Active = false;
+                        v2.Active = false;
                         newal.Add(v2);
                         break;
                 }
